@@ -1,0 +1,25 @@
+using Xamarin.Forms;
+
+namespace GalnoLor.Mobile.CustomControls
+{
+    public class mNumericEntry : Entry
+    {
+
+        private bool _isEditable;
+
+
+        public mNumericEntry()
+        {
+            // Formatting by EntryNumericValidation stays off until this is set true.
+            IsEditable = false;
+        }
+
+
+        public bool IsEditable
+        {
+            get { return _isEditable; }
+            set { _isEditable = value; }
+        }
+    
+    }
+}

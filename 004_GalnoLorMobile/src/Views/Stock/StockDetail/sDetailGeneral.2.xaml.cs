@@ -1,0 +1,11 @@
+using GalnoLor.Mobile.Helper;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GalnoLor.Mobile.Views.Stock.StockDetail
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class sDetailGeneral : CustomControls.mCntPage
+	{
+	}
+}
