@@ -1,6 +1,4 @@
 using System;
-using System.Data.SqlClient;
-using System.Data.Common;
 
 namespace GalnoLor.EntityMain.Common.Condition
 {

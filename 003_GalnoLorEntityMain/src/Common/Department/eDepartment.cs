@@ -1,5 +1,3 @@
-using System.Data.SqlClient;
-using System.Data.Common;
 
 
 namespace GalnoLor.EntityMain.Common.Department

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GalnoLor.EntityMain.Printer.Objects;
+using GalnoLor.EntityMain.Report.Collection;
 
 namespace GalnoLor.EntityMain.Printer.Objects.Bluetooth
 {
