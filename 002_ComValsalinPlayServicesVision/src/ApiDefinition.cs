@@ -1,13 +1,9 @@
 using System;
-using Android.App;
 using Android.Content;
 using Android.Hardware;
 using Android.Views;
-using Android.Widget;
-using Android.OS;
 using Android.Gms.Vision;
 using Android.Runtime;
-using Android.Graphics;
 using Java.Interop;
 
 namespace Com.Valsalin.Play.Services.Vision
