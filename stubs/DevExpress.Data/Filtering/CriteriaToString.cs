@@ -30,7 +30,7 @@ namespace DevExpress.Data.Filtering.Helpers {
                 case OperandProperty p: return "[" + p.PropertyName + "]";
                 case OperandValue v: return WriteValue(v.Value);
                 case GroupOperator g:
-                    return string.Join(" " + names.GetString(g.OperatorType) + " ", g.Operands.Select(o => WriteOperand(names, o)));
+                    return string.Join(" " + names.GetString(g.OperatorType) + " ", g.Operands.Select(o => o is GroupOperator ? "(" + Write(names, o) + ")" : Write(names, o)));
                 case FunctionOperator f:
                     return names.GetString(f.OperatorType) + "(" + string.Join(", ", f.Operands.Select(o => Write(names, o))) + ")";
                 case BinaryOperator b:
