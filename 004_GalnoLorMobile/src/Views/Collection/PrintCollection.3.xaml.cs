@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MB.BarcodeScanner;
-using Lookup;
 using GalnoLor.Mobile.CustomControls;
 using PCLStorage;
 using Plugin.Messaging;

@@ -2,7 +2,6 @@ using System;
 using GalnoLor.EntityMain.Entity;
 using GalnoLor.Mobile.DataAccessLayer.EntityRepository;
 using GalnoLor.Mobile.Helpers;
-using Rg.Plugins.Popup.Contracts;
 using SegmentedControl.FormsPlugin.Abstractions;
 using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;    

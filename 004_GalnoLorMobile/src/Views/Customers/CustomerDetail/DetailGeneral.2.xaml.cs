@@ -1,13 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GalnoLor.EntityMain;
-using NetCrmPlus.Mobile.Bll.LibraryBll;
 using GalnoLor.Mobile.Common.Library;
 using GalnoLor.Mobile.Views.Master;
 using GalnoLor.Mobile.ViewModels.Customers;
 using GalnoLor.Mobile.Common;
-using Rg.Plugins.Popup.Services;
-using NetCrmPlus.Mobile.Bll.BankBranches;
 
 namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
 {

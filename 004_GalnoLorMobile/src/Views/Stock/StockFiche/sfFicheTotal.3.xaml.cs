@@ -7,7 +7,6 @@ using GalnoLor.Mobile.Classes.Stock;
 using GalnoLor.Mobile.CustomControls;
 using Plugin.Geolocator;
 using Syncfusion.SfBusyIndicator.XForms;
-using Syncfusion.SfChart.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

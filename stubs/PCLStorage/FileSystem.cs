@@ -1,0 +1,81 @@
+// Stand-in for PCLStorage: the app's local storage as real folders and files under the data
+// folder the host gives (FileSystem.DataFolder, else the GALNOLOR_DATA variable).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace PCLStorage
+{
+    public enum CreationCollisionOption { OpenIfExists }
+
+    public interface IFile
+    {
+        string Name { get; }
+        string Path { get; }
+    }
+
+    public interface IFolder
+    {
+        Task<IFolder> CreateFolderAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default);
+        Task<IFile> GetFileAsync(string name, CancellationToken cancellationToken = default);
+        Task<IList<IFile>> GetFilesAsync(CancellationToken cancellationToken = default);
+    }
+
+    public interface IFileSystem
+    {
+        IFolder LocalStorage { get; }
+    }
+
+    public static class FileExtensions
+    {
+        public static Task<string> ReadAllTextAsync(this IFile file)
+        {
+            return File.ReadAllTextAsync(file.Path);
+        }
+    }
+
+    public class FileSystem : IFileSystem
+    {
+        public static IFileSystem Current { get; } = new FileSystem();
+
+        public static string DataFolder { get; set; }
+
+        public IFolder LocalStorage => new Folder(DataFolder ?? Environment.GetEnvironmentVariable("GALNOLOR_DATA")
+            ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GalnoLor"));
+
+        class Folder : IFolder
+        {
+            readonly string path;
+            public Folder(string path) { this.path = path; }
+
+            public Task<IFolder> CreateFolderAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default)
+            {
+                return Task.FromResult<IFolder>(new Folder(Directory.CreateDirectory(System.IO.Path.Combine(path, desiredName)).FullName));
+            }
+
+            public Task<IFile> GetFileAsync(string name, CancellationToken cancellationToken = default)
+            {
+                var file = System.IO.Path.Combine(path, name);
+                if (!File.Exists(file))
+                    throw new FileNotFoundException("File not found: " + file, file);
+                return Task.FromResult<IFile>(new FileItem(file));
+            }
+
+            public Task<IList<IFile>> GetFilesAsync(CancellationToken cancellationToken = default)
+            {
+                IList<IFile> files = Directory.GetFiles(path).OrderBy(f => f).Select(f => (IFile)new FileItem(f)).ToList();
+                return Task.FromResult(files);
+            }
+        }
+
+        class FileItem : IFile
+        {
+            public FileItem(string path) { Path = path; }
+            public string Path { get; }
+            public string Name => System.IO.Path.GetFileName(Path);
+        }
+    }
+}
