@@ -1,6 +1,3 @@
-using GalnoLor.Mobile.Common.CommonProcedures;
-using GalnoLor.Mobile.DataAccess.Local;
-
 namespace GalnoLor.Mobile.Model.lorlarixProcess.Fiche
 {
     /// <summary>
