@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GalnoLor.Mobile.Common.CommonProcedures;
 
 namespace GalnoLor.Mobile.Helper
 {

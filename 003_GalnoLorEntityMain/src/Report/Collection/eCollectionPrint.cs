@@ -42,3 +42,23 @@ namespace GalnoLor.EntityMain.Report.Collection
         public double DovizTutar { get; set; }
     }
 }
+namespace GalnoLor.EntityMain.Report.Collection
+{
+    /// <summary>
+    /// A collection print or e-mail request: the report settings and the collection to print.
+    /// </summary>
+    public class eCollectionPrint
+    {
+        public eReportParameter Parameters { get; set; }
+        public System.Collections.Generic.List<eCollectionPrintReport> Collection { get; set; }
+    }
+    /// <summary>
+    /// A collection ready to print: header, lines and the Bluetooth design to print it with.
+    /// </summary>
+    public class eCollectionPrintReport
+    {
+        public System.Collections.Generic.List<GalnoLor.EntityMain.Printer.Objects.Bluetooth.eBluetoothDesign> Design { get; set; }
+        public eCollectionHeader FisBaslik { get; set; }
+        public System.Collections.Generic.List<eCollectionLine> Hareketler { get; set; }
+    }
+}

@@ -4,7 +4,7 @@ using GalnoLor.Mobile.Model.GPS;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.EntityMain.User;
 using GalnoLor.EntityMain.Common.Company;
-using GalnoLor.Mobile.Model.CommonFiche;
+using eGpsTrack = GalnoLor.Mobile.Model.GPS.eGpsTrack;
 using GalnoLor.EntityMain.Common.Licence;
 
 namespace GalnoLor.Mobile.Services.User
