@@ -1,0 +1,216 @@
+// Stand-in for the phone that runs the app: Forms started headless on the main loop, the pages shown
+// as Android's renderers would show them (appearing/disappearing), alerts, action sheets and prompts
+// answered, and the user's typed commands carried out on the current page or top popup.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Platform
+{
+    public partial class Phone : IDisposable
+    {
+        public static Phone Current { get; private set; }
+
+        public MainLoop Loop { get; }
+        public Application App { get; private set; }
+
+        /// <summary>How long one command may keep the app busy before the view is printed anyway.</summary>
+        public TimeSpan Limit { get; set; } = TimeSpan.FromSeconds(120);
+
+        readonly List<string> log = new List<string>();
+        readonly Queue<string> answers = new Queue<string>();
+        List<Page> shown = new List<Page>();
+        bool updating;
+
+        public Phone()
+        {
+            Loop = new MainLoop { Crashed = e => Log("[error] " + e), Turned = () => UpdatePages() };
+            SynchronizationContext.SetSynchronizationContext(Loop);
+            Device.PlatformServices = new PlatformServices(Loop, Log);
+            Device.SetIdiom(TargetIdiom.Phone);
+            DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, a) =>
+            {
+                var answer = NextAnswer();
+                bool result = answer == null ? a.Accept != null : Same(answer, a.Accept);
+                Log($"[alert] {a.Title}: {a.Message} [{a.Accept}/{a.Cancel}] -> {(result ? a.Accept : a.Cancel)}");
+                Loop.Post(_ => a.SetResult(result), null);
+            });
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, a) =>
+            {
+                var result = NextAnswer() ?? a.Buttons.FirstOrDefault() ?? a.Cancel;
+                Log($"[choose] {a.Title} [{string.Join("/", a.Buttons.Concat(new[] { a.Destruction, a.Cancel }).Where(b => b != null))}] -> {result}");
+                Loop.Post(_ => a.Result.TrySetResult(result), null);
+            });
+            MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, a) =>
+            {
+                var answer = NextAnswer();
+                var result = answer == null ? a.InitialValue : Same(answer, a.Cancel) ? null : answer;
+                Log($"[prompt] {a.Title}: {a.Message} -> {result}");
+                Loop.Post(_ => a.SetResult(result), null);
+            });
+            Current = this;
+        }
+
+        /// <summary>Creates the app as the platform project's activity does, shows its page and starts it.</summary>
+        public string Start(Func<Application> create)
+        {
+            App = create();
+            Application.SetCurrentApplication(App);
+            UpdatePages();
+            App.SendStart();
+            return Settle();
+        }
+
+        /// <summary>Prints a line before the next text view (toasts, printed files, alerts).</summary>
+        public void Log(string line)
+        {
+            lock (log) log.Add(line);
+        }
+
+        /// <summary>Carries out one typed command, runs the app to rest and returns what the phone shows.</summary>
+        public string Run(string command)
+        {
+            var parts = (command ?? "").Trim().Split(new[] { ' ' }, 2);
+            var verb = parts[0].ToLowerInvariant();
+            var rest = parts.Length > 1 ? parts[1].Trim() : "";
+            var args = rest.Split(new[] { ' ' }, 2);
+            var name = args[0];
+            var value = args.Length > 1 ? args[1] : "";
+            try
+            {
+                Do(verb, rest, name, value);
+            }
+            catch (Exception e)
+            {
+                Log((e is ArgumentException || e is FormatException ? "[?] " : "[error] ") + e.Message);
+            }
+            return Settle();
+        }
+
+        void Do(string verb, string rest, string name, string value)
+        {
+            switch (verb)
+            {
+                case "": case "show": break;
+                case "answer": answers.Enqueue(rest); break;
+                case "type": Type(name, value); break;
+                case "tap": Tap(rest); break;
+                case "toggle": Toggle(name); break;
+                case "pick": Pick(name, value); break;
+                case "date": Find<DatePicker>(name).Date = DateTime.ParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture); break;
+                case "row": Row(name, int.Parse(value)); break;
+                case "scan": Scan(rest); break;
+                case "back": Back(); break;
+                default: Log("[?] commands: show, type NAME TEXT, tap NAME|TEXT, toggle NAME, pick NAME ITEM, date NAME yyyy-MM-dd, row NAME N, answer TEXT, scan CODE, back, quit"); break;
+            }
+        }
+
+        string Settle()
+        {
+            if (!Loop.RunToRest(Limit))
+                Log("[busy] the app is still working");
+            while (UpdatePages())
+                Loop.RunToRest(Limit);
+            var text = new StringBuilder();
+            lock (log)
+            {
+                foreach (var line in log) text.AppendLine(line);
+                log.Clear();
+            }
+            return text.Append(View()).ToString();
+        }
+
+        string NextAnswer() => answers.Count > 0 ? answers.Dequeue() : null;
+
+        static bool Same(string a, string b) => b != null && string.Equals(a?.Trim(), b.Trim(), StringComparison.CurrentCultureIgnoreCase);
+
+        // ---- pages
+
+        /// <summary>The pages the renderers would have on screen: the main page (or top modal page) and the pages it shows.</summary>
+        List<Page> VisiblePages()
+        {
+            var pages = new List<Page>();
+            var main = App?.MainPage;
+            if (main == null) return pages;
+            var modal = main.Navigation.ModalStack;
+            for (Page page = modal.Count > 0 ? modal[modal.Count - 1] : main; page != null; )
+            {
+                pages.Add(page);
+                if (page is FlyoutPage flyout)
+                {
+                    if (flyout.Flyout != null) pages.Add(flyout.Flyout);
+                    page = flyout.Detail;
+                }
+                else page = (page as IPageContainer<Page>)?.CurrentPage;
+            }
+            return pages;
+        }
+
+        /// <summary>Sends disappearing to the pages that left the screen and appearing to those that came; true if any did.</summary>
+        bool UpdatePages()
+        {
+            if (updating) return false;
+            updating = true;
+            try
+            {
+                foreach (var popup in Popups()) popup.IsPlatformEnabled = true;
+                var now = VisiblePages();
+                var gone = shown.Where(p => !now.Contains(p)).Reverse().ToList();
+                var come = now.Where(p => !shown.Contains(p)).ToList();
+                shown = now;
+                foreach (var page in gone) page.SendDisappearing();
+                foreach (var page in come)
+                {
+                    page.IsPlatformEnabled = true;
+                    page.SendAppearing();
+                }
+                return gone.Count + come.Count > 0;
+            }
+            finally { updating = false; }
+        }
+
+        /// <summary>The page the user sees: the innermost shown page (the flyout while it is open).</summary>
+        Page CurrentPage()
+        {
+            var main = App?.MainPage;
+            if (main == null) return null;
+            var modal = main.Navigation.ModalStack;
+            Page page = modal.Count > 0 ? modal[modal.Count - 1] : main;
+            while (true)
+            {
+                if (page is FlyoutPage flyout) page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
+                else if (page is IPageContainer<Page> container && container.CurrentPage != null) page = container.CurrentPage;
+                else return page;
+            }
+        }
+
+        /// <summary>The Rg.Plugins.Popup stack, bottom first (empty while the library is not loaded).</summary>
+        static IReadOnlyList<Page> Popups()
+        {
+            var type = System.Type.GetType("Rg.Plugins.Popup.Services.PopupNavigation, Rg.Plugins.Popup");
+            var instance = type?.GetProperty("Instance")?.GetValue(null);
+            if (instance == null) return new Page[0];
+            var stack = type.GetProperty("Instance").PropertyType.GetProperty("PopupStack") ?? instance.GetType().GetProperty("PopupStack");
+            return ((stack?.GetValue(instance) as IEnumerable)?.OfType<Page>() ?? new Page[0]).ToList();
+        }
+
+        /// <summary>What the user looks at: the top popup, or else the current page.</summary>
+        Page Screen() => Popups().LastOrDefault() ?? CurrentPage();
+
+        public void Dispose()
+        {
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
+            if (Current == this) Current = null;
+            if (SynchronizationContext.Current == Loop) SynchronizationContext.SetSynchronizationContext(null);
+        }
+    }
+}

@@ -1,0 +1,198 @@
+// Stand-in for the phone's screen and touch: the text view of what the renderers would draw, and the
+// user's taps, typing and picks on it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using Xamarin.Forms;
+
+namespace Platform
+{
+    public partial class Phone
+    {
+        const int MaxRows = 50;
+
+        /// <summary>The text view of the top popup or the current page: each visible element in order, as "name kind value".</summary>
+        public string View()
+        {
+            var text = new StringBuilder();
+            var page = Screen();
+            if (page == null) return "(no page)" + Environment.NewLine;
+            var popups = Popups();
+            text.AppendLine($"== {Title(page)}{(popups.Count > 0 ? " (popup over " + Title(CurrentPage()) + ")" : "")}{(page.IsBusy ? " [busy]" : "")} ==");
+            if (popups.Count == 0)
+            {
+                foreach (var container in VisiblePages())
+                {
+                    if (container is FlyoutPage flyout && !flyout.IsPresented) text.AppendLine("- Menu (tap menu)");
+                    if (container is TabbedPage tabs)
+                        text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + Title(c) + "]" : Title(c))));
+                }
+                foreach (var item in ToolbarItems())
+                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {item.Text}");
+            }
+            foreach (var element in Elements(page))
+            {
+                var line = Line(element);
+                if (line != null) text.AppendLine($"{element.StyleId ?? "-"} {line}");
+                if (element is ListView list) Rows(list, text);
+                else if (TypeName(element) == "GridControl") GridRows(element, text);
+            }
+            return text.ToString();
+        }
+
+        static string Title(Page page) => page == null ? "" : string.IsNullOrEmpty(page.Title) ? page.GetType().Name : page.Title + " (" + page.GetType().Name + ")";
+
+        IEnumerable<ToolbarItem> ToolbarItems() => VisiblePages().SelectMany(p => p.ToolbarItems);
+
+        /// <summary>The visible elements under root, in drawing order; lists and controls are not entered.</summary>
+        static IEnumerable<Element> Elements(Element root)
+        {
+            if (root == null || root is VisualElement visual && !visual.IsVisible) yield break;
+            yield return root;
+            if (root is ListView || root is InputView || root is Picker || root is Button || TypeName(root) == "SegmentedControl" || TypeName(root) == "GridControl") yield break;
+            foreach (var child in ((IElementController)root).LogicalChildren.ToList())
+                foreach (var element in Elements(child)) yield return element;
+        }
+
+        static string TypeName(object o) => o?.GetType().Name;
+
+        static object Prop(object o, string name) => o?.GetType().GetProperty(name)?.GetValue(o);
+
+        static string Source(ImageSource source) => (source as FileImageSource)?.File ?? (source == null ? "" : "image");
+
+        static bool Tappable(Element e) => e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+
+        static string Quote(string s) => "\"" + (s ?? "") + "\"";
+
+        /// <summary>"kind value" for an element the screen shows, or null for one that shows nothing to read.</summary>
+        static string Line(Element e)
+        {
+            string kind = null, value = null;
+            switch (e)
+            {
+                case Label label: kind = "Label"; value = label.FormattedText?.ToString() ?? label.Text; break;
+                case Entry entry:
+                    kind = "Entry";
+                    value = Quote(entry.IsPassword ? new string('*', (entry.Text ?? "").Length) : entry.Text);
+                    if (string.IsNullOrEmpty(entry.Text) && !string.IsNullOrEmpty(entry.Placeholder)) value += " (" + entry.Placeholder + ")";
+                    break;
+                case SearchBar search: kind = "Search"; value = Quote(search.Text) + (string.IsNullOrEmpty(search.Text) ? " (" + search.Placeholder + ")" : ""); break;
+                case Editor editor: kind = "Editor"; value = Quote(editor.Text); break;
+                case Button button: kind = "Button"; value = button.Text; break;
+                case ImageButton imageButton: kind = "ImageButton"; value = Source(imageButton.Source); break;
+                case Switch toggle: kind = "Switch"; value = toggle.IsToggled ? "on" : "off"; break;
+                case CheckBox check: kind = "CheckBox"; value = check.IsChecked ? "on" : "off"; break;
+                case Picker picker:
+                    kind = "Picker";
+                    value = (picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "(" + picker.Title + ")")
+                        + " of [" + string.Join(" | ", picker.Items.Take(12)) + (picker.Items.Count > 12 ? " | ..." : "") + "]";
+                    break;
+                case DatePicker date: kind = "Date"; value = date.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); break;
+                case TimePicker time: kind = "Time"; value = time.Time.ToString(@"hh\:mm"); break;
+                case Slider slider: kind = "Slider"; value = slider.Value.ToString(CultureInfo.InvariantCulture); break;
+                case Stepper stepper: kind = "Stepper"; value = stepper.Value.ToString(CultureInfo.InvariantCulture); break;
+                case ActivityIndicator activity: if (!activity.IsRunning) return null; kind = "Busy"; break;
+                case ListView list: kind = "List"; break;
+                case Image image: if (!Tappable(image)) return null; kind = "Image"; value = Source(image.Source); break;
+                default:
+                    switch (TypeName(e))
+                    {
+                        case "SfBusyIndicator": if (!(Prop(e, "IsBusy") is true)) return null; kind = "Busy"; value = Prop(e, "Title") as string; break;
+                        case "SegmentedControl":
+                            kind = "Segments";
+                            var selected = Prop(e, "SelectedSegment") as int? ?? -1;
+                            value = string.Join(" | ", Segments(e).Select((s, i) => i == selected ? "[" + s + "]" : s));
+                            break;
+                        case "GridControl": kind = "Grid"; break;
+                        case "BarcodeScanner": kind = "Scanner"; break;
+                        default:
+                            if (!Tappable(e)) return null;
+                            kind = "Tap";
+                            value = string.Join(" ", Elements(e).Skip(1).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
+                            break;
+                    }
+                    break;
+            }
+            if (Tappable(e) && kind != "Tap") value += " (tap)";
+            if (e is VisualElement visual && !visual.IsEnabled) value += " (disabled)";
+            return string.IsNullOrEmpty(value) && e.StyleId == null && kind == "Label" ? null : (kind + " " + value).TrimEnd();
+        }
+
+        static List<string> Segments(Element control) => ((Prop(control, "Children") as IEnumerable)?.Cast<object>() ?? new object[0]).Select(o => Prop(o, "Text") as string).ToList();
+
+        /// <summary>The text an element shows, for "tap TEXT".</summary>
+        static string TextOf(Element e)
+        {
+            switch (e)
+            {
+                case Label label: return label.FormattedText?.ToString() ?? label.Text;
+                case Button button: return button.Text;
+                case ToolbarItem item: return item.Text;
+                case Page page: return page.Title;
+                case Image image: return Source(image.Source);
+                case ImageButton imageButton: return Source(imageButton.Source);
+                default: return null;
+            }
+        }
+
+        /// <summary>The list's rows, numbered across its groups, each as the texts its cell shows.</summary>
+        static void Rows(ListView list, StringBuilder text)
+        {
+            int n = 0;
+            foreach (var (group, cell) in Cells(list))
+            {
+                if (cell == null) { text.AppendLine("    # " + CellText(group.HeaderContent)); continue; }
+                if (n < MaxRows) text.AppendLine($"    [{n}] {CellText(cell)}");
+                n++;
+            }
+            if (n > MaxRows) text.AppendLine($"    ... {n - MaxRows} more rows");
+            if (n == 0) text.AppendLine("    (no rows)");
+        }
+
+        /// <summary>Each group (with a null cell for its header) and row cell of a list, in order.</summary>
+        static IEnumerable<(ITemplatedItemsList<Cell>, Cell)> Cells(ListView list)
+        {
+            ITemplatedItemsList<Cell> items = list.TemplatedItems;
+            if (!list.IsGroupingEnabled)
+            {
+                for (int i = 0; i < items.Count; i++) yield return (items, items[i]);
+                yield break;
+            }
+            for (int g = 0; g < items.Count; g++)
+            {
+                var group = items.GetGroup(g);
+                yield return (group, null);
+                for (int i = 0; i < group.Count; i++) yield return (group, group[i]);
+            }
+        }
+
+        static string CellText(Cell cell)
+        {
+            switch (cell)
+            {
+                case null: return "";
+                case TextCell textCell: return string.Join(" | ", new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t)));
+                case SwitchCell switchCell: return switchCell.Text + " " + (switchCell.On ? "on" : "off");
+                case EntryCell entryCell: return entryCell.Label + " " + Quote(entryCell.Text);
+                case ViewCell viewCell:
+                    return string.Join(" | ", Elements(viewCell.View).Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text : Line(e) == null ? null : (e.StyleId ?? "") + " " + Line(e))
+                        .Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim()));
+                default: return cell.GetType().Name;
+            }
+        }
+
+        /// <summary>The report grid's columns and rows (the grid's own control, read by its property names).</summary>
+        static void GridRows(Element grid, StringBuilder text)
+        {
+            var fields = ((Prop(grid, "Columns") as IEnumerable)?.Cast<object>() ?? new object[0]).Select(c => Prop(c, "FieldName") as string).Where(f => f != null).ToList();
+            text.AppendLine("    # " + string.Join(" | ", fields));
+            var rows = ((Prop(grid, "ItemsSource") as IEnumerable)?.Cast<object>() ?? new object[0]).ToList();
+            for (int i = 0; i < rows.Count && i < MaxRows; i++)
+                text.AppendLine($"    [{i}] " + string.Join(" | ", fields.Select(f => Convert.ToString(Prop(rows[i], f), CultureInfo.CurrentCulture))));
+            if (rows.Count > MaxRows) text.AppendLine($"    ... {rows.Count - MaxRows} more rows");
+        }
+    }
+}

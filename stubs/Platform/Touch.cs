@@ -1,0 +1,141 @@
+// Stand-in for the user's hands on the phone: the typed commands carried out as touches, keys and picks.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+
+namespace Platform
+{
+    public partial class Phone
+    {
+        IEnumerable<Element> Reachable() => Elements(Screen()).Concat(Popups().Count > 0 ? new Element[0] : ToolbarItems());
+
+        T Find<T>(string name) where T : class
+        {
+            var element = Reachable().FirstOrDefault(e => e.StyleId == name && e is T) as T;
+            if (element == null) throw new ArgumentException($"no {typeof(T).Name} named {name} on this screen");
+            return element;
+        }
+
+        void Type(string name, string text)
+        {
+            var input = Find<InputView>(name);
+            input.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            input.Text = text;
+            // The keyboard's done key.
+            if (input is Entry entry) entry.SendCompleted();
+            else if (input is SearchBar search) search.OnSearchButtonPressed();
+            input.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+        }
+
+        void Tap(string target)
+        {
+            var elements = Reachable().ToList();
+            var element = elements.FirstOrDefault(e => e.StyleId == target)
+                ?? elements.FirstOrDefault(e => Same(target, TextOf(e)))
+                ?? elements.FirstOrDefault(e => TextOf(e)?.IndexOf(target, StringComparison.CurrentCultureIgnoreCase) >= 0);
+            if (element == null)
+            {
+                var tabs = VisiblePages().OfType<TabbedPage>().LastOrDefault();
+                var tab = tabs?.Children.FirstOrDefault(p => Same(target, p.Title));
+                var flyout = VisiblePages().OfType<FlyoutPage>().LastOrDefault();
+                if (tab != null) tabs.CurrentPage = tab;
+                else if (flyout != null && Same(target, "menu")) flyout.IsPresented = !flyout.IsPresented;
+                else throw new ArgumentException($"nothing named or showing \"{target}\" on this screen");
+                return;
+            }
+            if (element is VisualElement visual && !visual.IsEnabled) { Log($"[tap] {target} is disabled"); return; }
+            switch (element)
+            {
+                case Button button: button.SendClicked(); return;
+                case ImageButton imageButton: imageButton.SendClicked(); return;
+                case ToolbarItem item: ((IMenuItemController)item).Activate(); return;
+            }
+            for (var e = element; e != null && !(e is Page); e = e.Parent)
+                if (e is View view && Tappable(view))
+                {
+                    foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList()) tap.SendTapped(view);
+                    return;
+                }
+            throw new ArgumentException($"{target} does not answer a tap");
+        }
+
+        void Toggle(string name)
+        {
+            var element = Reachable().FirstOrDefault(e => e.StyleId == name);
+            if (element is Switch toggle) toggle.IsToggled = !toggle.IsToggled;
+            else if (element is CheckBox check) check.IsChecked = !check.IsChecked;
+            else throw new ArgumentException($"no switch named {name} on this screen");
+        }
+
+        void Pick(string name, string item)
+        {
+            var element = Reachable().FirstOrDefault(e => e.StyleId == name);
+            var items = element is Picker picker ? picker.Items.ToList() : TypeName(element) == "SegmentedControl" ? Segments(element) : null;
+            if (items == null) throw new ArgumentException($"no picker named {name} on this screen");
+            int index = items.FindIndex(i => Same(item, i));
+            if (index < 0 && !int.TryParse(item, out index)) throw new ArgumentException($"{name} has no item {item}");
+            if (element is Picker p) p.SelectedIndex = index;
+            else element.GetType().GetProperty("SelectedSegment").SetValue(element, index);
+        }
+
+        void Row(string name, int n)
+        {
+            var list = Find<ListView>(name);
+            int row = 0;
+            foreach (var (group, cell) in Cells(list))
+            {
+                if (cell == null) continue;
+                if (row++ < n) continue;
+                var items = (ITemplatedItemsList<Cell>)list.TemplatedItems;
+                if (list.IsGroupingEnabled) list.NotifyRowTapped(GroupIndex(items, group), group.IndexOf(cell), cell);
+                else list.NotifyRowTapped(n, cell);
+                return;
+            }
+            throw new ArgumentException($"{name} has no row {n}");
+        }
+
+        static int GroupIndex(ITemplatedItemsList<Cell> items, ITemplatedItemsList<Cell> group)
+        {
+            for (int g = 0; g < items.Count; g++) if (items.GetGroup(g) == group) return g;
+            return -1;
+        }
+
+        /// <summary>The camera sees CODE: the scanner view on the screen reads it.</summary>
+        void Scan(string code)
+        {
+            var scanner = Reachable().FirstOrDefault(e => TypeName(e) == "BarcodeScanner");
+            if (scanner == null) throw new ArgumentException("no scanner on this screen");
+            var read = scanner.GetType().GetMethods().FirstOrDefault(m => m.DeclaringType == scanner.GetType() && !m.IsSpecialName
+                && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string));
+            if (read == null) throw new ArgumentException("the scanner takes no code");
+            read.Invoke(scanner, new object[] { code });
+        }
+
+        /// <summary>The hardware back button: the top popup, then an open flyout, a modal page, the navigation stack.</summary>
+        void Back()
+        {
+            var popup = Popups().LastOrDefault();
+            if (popup != null)
+            {
+                if (!popup.SendBackButtonPressed())
+                {
+                    var type = System.Type.GetType("Rg.Plugins.Popup.Services.PopupNavigation, Rg.Plugins.Popup");
+                    var instance = type.GetProperty("Instance").GetValue(null);
+                    instance.GetType().GetMethod("PopAsync", new[] { typeof(bool) }).Invoke(instance, new object[] { true });
+                }
+                return;
+            }
+            var flyout = VisiblePages().OfType<FlyoutPage>().LastOrDefault(f => f.IsPresented);
+            if (flyout != null) { flyout.IsPresented = false; return; }
+            var main = App?.MainPage;
+            var modal = main?.Navigation.ModalStack;
+            if (modal?.Count > 0)
+            {
+                if (!modal[modal.Count - 1].SendBackButtonPressed()) main.Navigation.PopModalAsync();
+                return;
+            }
+            if (main != null && !main.SendBackButtonPressed()) Log("[back] the app would close");
+        }
+    }
+}
