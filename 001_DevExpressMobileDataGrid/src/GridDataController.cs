@@ -13,6 +13,7 @@ namespace DevExpress.Mobile.DataGrid {
 	/// only the outermost present layer is the one the grid reads.
 	/// </summary>
 	public class GridDataController : IGridDataController, IReadWriteDataProcessingLocker, IGridDataSource, ISortGroupDataSettings, IPropertyTypeProvider {
+		public const int NewItemRowHandle = int.MinValue + 1;
 		InnerGridDataSource dataSource;
 		Type dataObjectType;
 		SortDescriptor<IRowData> comparer;

@@ -27,6 +27,12 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 
         public ExtendedScrollView() {
             PreventAndroidScrolling = false;
+            // Without a native renderer the offset and the viewport come from the Forms view itself.
+            Scrolled += (s, e) => ((IExtendedScrollView)this).SetOffset(new Point(e.ScrollX, e.ScrollY));
+        }
+        protected override void OnSizeAllocated(double width, double height) {
+            base.OnSizeAllocated(width, height);
+            Redraw(width, height);
         }
 
         public event EventHandler RefreshStarted;

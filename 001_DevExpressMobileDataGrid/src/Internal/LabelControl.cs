@@ -22,6 +22,12 @@ namespace DevExpress.Mobile.DataGrid.Internal {
                 OnPropertyChanged("LabelText");
             }
         }
+        // What the label shows is LabelText; Text is only set to measuring text by its editor.
+        protected override void OnPropertyChanged(string propertyName = null) {
+            base.OnPropertyChanged(propertyName);
+            if ((propertyName == "LabelText" || propertyName == TextProperty.PropertyName) && Text != labelText)
+                Text = labelText;
+        }
         public bool FontUnderline {
             get { return fontUnderline; }
             set {

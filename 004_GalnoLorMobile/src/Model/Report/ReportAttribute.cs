@@ -1,7 +1,7 @@
 using DevExpress.Mobile.DataGrid;
 using System;
 
-namespace GalnoLor.Mobile.Model.Report
+namespace DevExpress.Mobile.DataGrid
 {
     /// <summary>
     /// Per-property settings that build the grid column: caption, format, width, pinning and footer

@@ -15,7 +15,6 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using GalnoLor.Mobile.Context.Local;
 using GalnoLor.EntityMain.Job;
-using DevExpress.Mobile.Grid;
 using System.Linq.Expressions;
 namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
 {

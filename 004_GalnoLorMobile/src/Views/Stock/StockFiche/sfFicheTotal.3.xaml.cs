@@ -1,5 +1,4 @@
 using GalnoLor.Mobile.Views.Base;
-using DevExpress.Mobile.Grid;
 using GalnoLor.Mobile.Classes.Cashbox;
 using GalnoLor.Mobile.Classes.Master;
 using GalnoLor.Mobile.Classes.Sale;

@@ -1,3 +1,4 @@
+using DevExpress.Mobile.DataGrid;
 using System.Collections.Generic;
 
 namespace GalnoLor.Mobile.Model.Report.Stock.Balance

@@ -1,3 +1,4 @@
+using DevExpress.Mobile.DataGrid;
 using System;
 using System.Collections.Generic;
 
