@@ -63,7 +63,19 @@ namespace MB.BarcodeScanner
         public bool Torch { get => (bool)GetValue(TorchProperty); set => SetValue(TorchProperty, value); }
         public double Zoom { get => (double)GetValue(ZoomProperty); set => SetValue(ZoomProperty, value); }
 
-        bool IsReading => IsEnabled && PreviewActive && BarcodeDecoder && Parent != null;
+        bool IsReading => IsEnabled && PreviewActive && BarcodeDecoder && OnScreen;
+
+        /// <summary>Its page is shown: the page (or popup) is in the app's tree.</summary>
+        bool OnScreen
+        {
+            get
+            {
+                Element element = this;
+                while (element != null && !(element is Application))
+                    element = element.Parent;
+                return element != null;
+            }
+        }
 
         /// <summary>The host's "scan CODE": the newest scanner that is reading reads the code.</summary>
         public static bool Scan(string code)
