@@ -1,10 +1,8 @@
 // Stand-in for the MB.BarcodeScanner camera scanner view. This machine has no camera: the code
-// typed into the host ("scan CODE") is what the camera reads. BarcodeScanner.Scan(code) hands it
-// to the newest scanner on screen that is enabled with its preview and decoder on; Read(code)
-// hands it to one scanner.
+// typed into the host ("scan CODE") is what the camera reads; the phone stand-in hands it to the
+// scanner on the screen through Read(code), which reads it while the scanner is enabled with its
+// preview and decoder on.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -24,8 +22,6 @@ namespace MB.BarcodeScanner
 
     public class BarcodeScanner : View
     {
-        static readonly List<WeakReference<BarcodeScanner>> scanners = new List<WeakReference<BarcodeScanner>>();
-
         public static readonly BindableProperty PreviewActivatedCommandProperty =
             BindableProperty.Create(nameof(PreviewActivatedCommand), typeof(ICommand), typeof(BarcodeScanner), null, propertyChanged: PreviewChanged);
         public static readonly BindableProperty BarcodeChangedCommandProperty =
@@ -44,15 +40,6 @@ namespace MB.BarcodeScanner
         bool previewStarted;
         string lastResult;
 
-        public BarcodeScanner()
-        {
-            lock (scanners)
-            {
-                scanners.RemoveAll(w => !w.TryGetTarget(out _));
-                scanners.Add(new WeakReference<BarcodeScanner>(this));
-            }
-        }
-
         public event EventHandler<BarcodeEventArgs> BarcodeChanged;
 
         public ICommand PreviewActivatedCommand { get => (ICommand)GetValue(PreviewActivatedCommandProperty); set => SetValue(PreviewActivatedCommandProperty, value); }
@@ -63,33 +50,10 @@ namespace MB.BarcodeScanner
         public bool Torch { get => (bool)GetValue(TorchProperty); set => SetValue(TorchProperty, value); }
         public double Zoom { get => (double)GetValue(ZoomProperty); set => SetValue(ZoomProperty, value); }
 
-        bool IsReading => IsEnabled && PreviewActive && BarcodeDecoder && OnScreen;
-
-        /// <summary>Its page is shown: the page (or popup) is in the app's tree.</summary>
-        bool OnScreen
-        {
-            get
-            {
-                Element element = this;
-                while (element != null && !(element is Application))
-                    element = element.Parent;
-                return element != null;
-            }
-        }
-
-        /// <summary>The host's "scan CODE": the newest scanner that is reading reads the code.</summary>
-        public static bool Scan(string code)
-        {
-            BarcodeScanner scanner;
-            lock (scanners)
-                scanner = scanners.Select(w => w.TryGetTarget(out var s) ? s : null).LastOrDefault(s => s != null && s.IsReading);
-            return scanner != null && scanner.Read(code);
-        }
-
         /// <summary>The camera reads the code: decoded, and changed when it differs from the last one.</summary>
         public bool Read(string code)
         {
-            if (!IsReading)
+            if (!IsEnabled || !PreviewActive || !BarcodeDecoder)
                 return false;
             var barcode = new Barcode(code);
             Execute(BarcodeDecodedCommand, barcode);

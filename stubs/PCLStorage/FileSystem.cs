@@ -44,7 +44,7 @@ namespace PCLStorage
         public static string DataFolder { get; set; }
 
         public IFolder LocalStorage => new Folder(DataFolder ?? Environment.GetEnvironmentVariable("GALNOLOR_DATA")
-            ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GalnoLor"));
+            ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "GalnoLor"));
 
         class Folder : IFolder
         {

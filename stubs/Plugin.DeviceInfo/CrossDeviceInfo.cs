@@ -33,7 +33,7 @@ namespace Plugin.DeviceInfo
                 get
                 {
                     var folder = DataFolder ?? Environment.GetEnvironmentVariable("GALNOLOR_DATA")
-                        ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GalnoLor");
+                        ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "GalnoLor");
                     var file = Path.Combine(folder, "device-id");
                     if (!File.Exists(file))
                     {

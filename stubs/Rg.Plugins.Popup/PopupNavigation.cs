@@ -1,26 +1,30 @@
 // Stand-in for Rg.Plugins.Popup's PopupNavigation and its INavigation extensions: the popup
-// stack. A pushed popup is shown over the current page (the phone stand-in reads PopupStack and
-// shows its top) and gets its appearing; a popped one gets its disappearing.
+// stack. A pushed popup is shown over the current page (the phone stand-in reads
+// PopupNavigation.Instance.PopupStack and shows its top) and gets its appearing; a popped one
+// gets its disappearing.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
-namespace Rg.Plugins.Popup.Extensions
+namespace Rg.Plugins.Popup.Services
 {
-    public static class PopupNavigation
+    public class PopupNavigation
     {
-        static readonly List<PopupPage> stack = new List<PopupPage>();
+        readonly List<PopupPage> stack = new List<PopupPage>();
+
+        public static PopupNavigation Instance { get; } = new PopupNavigation();
 
         /// <summary>The open popups, the top one last.</summary>
-        public static IReadOnlyList<PopupPage> PopupStack => stack;
+        public IReadOnlyList<PopupPage> PopupStack => stack;
 
         /// <summary>
         /// The popup lives in the app's tree (its styles and resources apply) and its Navigation
         /// reaches the navigation of the page that opened it, so pages it pushes go under it.
         /// </summary>
-        public static Task PushAsync(PopupPage page, INavigation opener = null)
+        public Task PushAsync(PopupPage page, bool animate = true, INavigation opener = null)
         {
             page.Parent = Application.Current;
             if (opener != null && page.Navigation is NavigationProxy proxy && proxy.Inner == null)
@@ -30,18 +34,18 @@ namespace Rg.Plugins.Popup.Extensions
             return Task.CompletedTask;
         }
 
-        public static Task PopAsync()
+        public Task PopAsync(bool animate = true)
         {
             return stack.Count == 0 ? Task.CompletedTask : RemovePageAsync(stack[stack.Count - 1]);
         }
 
-        public static async Task PopAllAsync()
+        public async Task PopAllAsync(bool animate = true)
         {
             while (stack.Count > 0)
-                await PopAsync();
+                await PopAsync(animate);
         }
 
-        public static Task RemovePageAsync(PopupPage page)
+        public Task RemovePageAsync(PopupPage page, bool animate = true)
         {
             if (stack.Remove(page))
             {
@@ -51,22 +55,25 @@ namespace Rg.Plugins.Popup.Extensions
             return Task.CompletedTask;
         }
     }
+}
 
+namespace Rg.Plugins.Popup.Extensions
+{
     public static class NavigationExtension
     {
         public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true)
         {
-            return PopupNavigation.PushAsync(page, sender);
+            return PopupNavigation.Instance.PushAsync(page, animate, sender);
         }
 
         public static Task PopPopupAsync(this INavigation sender, bool animate = true)
         {
-            return PopupNavigation.PopAsync();
+            return PopupNavigation.Instance.PopAsync(animate);
         }
 
         public static Task PopAllPopupAsync(this INavigation sender, bool animate = true)
         {
-            return PopupNavigation.PopAllAsync();
+            return PopupNavigation.Instance.PopAllAsync(animate);
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Rg.Plugins.Popup's PopupPage: a ContentPage shown over the current page while it
 // stands in the popup stack (see PopupNavigation).
 using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Pages
@@ -21,7 +21,7 @@ namespace Rg.Plugins.Popup.Pages
         public async void SendBackgroundClick()
         {
             if (OnBackgroundClicked())
-                await PopupNavigation.RemovePageAsync(this);
+                await PopupNavigation.Instance.RemovePageAsync(this);
         }
     }
 }

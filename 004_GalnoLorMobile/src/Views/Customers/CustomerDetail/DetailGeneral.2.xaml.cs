@@ -5,6 +5,7 @@ using GalnoLor.Mobile.Common.Library;
 using GalnoLor.Mobile.Views.Master;
 using GalnoLor.Mobile.ViewModels.Customers;
 using GalnoLor.Mobile.Common;
+using Rg.Plugins.Popup.Services;
 
 namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
 {
