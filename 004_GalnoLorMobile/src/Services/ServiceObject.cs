@@ -49,7 +49,7 @@ namespace GalnoLor.Mobile.Services
             {
                 return new eOperationResult<T>(eOperationResultType.Failed, route, "Sunucu zaman aşımına uğradı.");
             }
-            catch (Exception ex) when (ex is HttpRequestException || ex is JsonException)
+            catch (Exception)
             {
                 return new eOperationResult<T>(eOperationResultType.Failed, route, "Sunucu bağlantısı sağlanamadı.");
             }
