@@ -70,6 +70,10 @@ namespace GalnoLor.EntityMain.lorlarixProcess.Stock
             USER_CASH_CODE = "";
         }
 
+        /// <summary>
+        /// Local row key; the local store makes it the auto-increment primary key.
+        /// </summary>
+        public int ID { get; set; }
         public String GUID
         {
             get

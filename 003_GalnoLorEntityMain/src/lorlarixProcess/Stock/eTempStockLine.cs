@@ -111,6 +111,10 @@ namespace GalnoLor.EntityMain.lorlarixProcess.Stock
         }
 
 
+        /// <summary>
+        /// Local row key; the local store makes it the auto-increment primary key.
+        /// </summary>
+        public int ID { get; set; }
         public int FICHE_ID
         {
             get

@@ -1,6 +1,5 @@
 using GalnoLor.EntityMain.Customer.CARD;
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.Services.Rota;
 using SQLite;
 
 namespace GalnoLor.Mobile.Model.Rota

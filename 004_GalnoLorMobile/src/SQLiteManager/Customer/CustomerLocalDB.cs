@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model.Rota;
 using GalnoLor.Mobile.SQLiteManager.Rota;
-using GalnoLor.EntityMain.Common.CommonResult;
 using GalnoLor.EntityMain.Common.Specodes;
 using GalnoLor.EntityMain.Customer.CARD;
 using GalnoLor.EntityMain.Stock;
@@ -567,7 +566,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Customer
         /// and the method returns null. An empty result is also returned as null, not as an empty
         /// list.
         /// </summary>
-        public List<eSpecodes> SpecodeList(eSpecodeSP Parameters, bool fromAutoComplete)
+        public List<eSpecodes> SpecodeList(eSpecodeSP Parameters, bool fromAutoComplete = false)
         {
             List<eSpecodes> result = null;
 

@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
+using eOperationResultType = GalnoLor.Mobile.Model.eOperationResultType;
 
 namespace GalnoLor.Mobile.SQLiteManager.Fiche
 {

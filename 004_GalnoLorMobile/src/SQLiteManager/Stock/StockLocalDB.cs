@@ -31,7 +31,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Stock
         /// filtered by group code or by a search text. Runs on a worker thread and returns null
         /// instead of throwing when the query fails.
         /// </summary>
-        public Task<IList<eStockCardForList>> stockCardList(string Code, string GroupCode, string GroupCodeArea, bool fromAutoComplete)
+        public Task<IList<eStockCardForList>> stockCardList(string Code, string GroupCode, string GroupCodeArea, bool fromAutoComplete = false)
         {
             return Task.Run(() =>
             {

@@ -2,7 +2,6 @@ using GalnoLor.EntityMain.Common.Company;
 using GalnoLor.EntityMain.Customer.CARD;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
-using GalnoLor.Mobile.ServiceCalls;
 using System;
 using System.Threading.Tasks;
 

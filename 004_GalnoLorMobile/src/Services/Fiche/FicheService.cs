@@ -3,12 +3,11 @@ using System.Threading.Tasks;
 using GalnoLor.EntityMain.User;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.EntityMain.Common.Company;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
 using GalnoLor.Mobile.Model.lorlarixProcess.Collection;
 using GalnoLor.Mobile.Model.GPS;
-using GalnoLor.Mobile.Model.CommonFiche;
 
 namespace GalnoLor.Mobile.Services.Fiche
 {

@@ -4,8 +4,8 @@ using GalnoLor.Mobile.Model.GPS;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.EntityMain.User;
 using GalnoLor.EntityMain.Common.Company;
-using GalnoLor.Mobile.Model.CommonFiche;
 using GalnoLor.EntityMain.Common.Licence;
+using eGpsTrack = GalnoLor.Mobile.Model.GPS.eGpsTrack;
 
 namespace GalnoLor.Mobile.Services.User
 {

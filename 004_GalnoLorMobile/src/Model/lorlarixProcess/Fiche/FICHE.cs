@@ -1,5 +1,3 @@
-using GalnoLor.Mobile.Common.CommonProcedures;
-using GalnoLor.Mobile.DataAccess.Local;
 using GalnoLor.Mobile.Model.lorlarixProcess.ItemLine;
 using System.Collections.Generic;
 
