@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using eCurrencyRate = GalnoLor.Mobile.Model.Currency.eCurrencyRate;
 
 namespace GalnoLor.Mobile.SQLiteManager.Currency
 {
