@@ -1,12 +1,5 @@
-using GalnoLor.EntityMain.EntityLogic.Item;
-using GalnoLor.EntityMain.EntityLogic.StokSatirlari;
-using GalnoLor.Mobile.Controllers.General;
-using GalnoLor.Mobile.Controllers.Stok;
-using GalnoLor.Mobile.Controllers.Users;
-using GalnoLor.Mobile.GridView.Filter;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
-using GalnoLor.Mobile.Model.GeneralDBModel;
 using GalnoLor.Mobile.Model.UserMenu;
 using GalnoLor.Mobile.SQLiteManager.General;
 using GalnoLor.Mobile.SQLiteManager.UserMenu;
