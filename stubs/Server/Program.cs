@@ -1,3 +1,3 @@
-// Stand-in for the back-office server: see the README. Filled by its own work item.
-var app = Microsoft.AspNetCore.Builder.WebApplication.CreateBuilder(args).Build();
-app.Run();
+// Stand-in for the back-office server the app reaches over HTTP (see ServerApp).
+// Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080 [--data DIR]
+GalnoLor.Server.ServerApp.Build(args).Run();
