@@ -26,13 +26,13 @@ namespace GalnoLor.Server
                 .Select(c => new { CariKodu = c.CODE, CariUnvan = c.DEFINITION_, Bakiye = store.Balance(c.CODE), Telefon1 = c.TELNRS1, Telefon2 = c.TELNRS2, Email = c.EMAILADDR, Yetkili = "", Sehir = c.CITY }));
             Reports["EncokSatisYapilanCari"] = p => TopCustomers(p, true);
             Reports["EncokAlimYapilanCari"] = p => TopCustomers(p, false);
-            Reports["CariStokTercih"] = p => R(Period(p), Lines(p, p.GCFlaq != "A").Where(x => x.h.CUSTOMERCODE == p.CustomerCode).GroupBy(x => x.l.STOCK_CODE)
+            Reports["CariStokTercih"] = p => R(Period(p), Lines(p, p.GCFlaq != "G").Where(x => x.h.CUSTOMERCODE == p.CustomerCode).GroupBy(x => x.l.STOCK_CODE)
                 .Select(g => new { StokKodu = g.Key, StokCinsi = g.First().l.STOCK_NAME, Miktar = g.Sum(x => x.l.AMOUNT), Bakiye = store.StockBalances(g.Key).Sum(b => b.BALANCE), Fiyat = g.Last().l.PRICE, Tutar = g.Sum(x => x.l.TOTAL) })
                 .OrderByDescending(x => x.Miktar));
             Reports["CariHareketListe"] = p => R(Period(p), store.Movements().Where(m => m.Kind != "D" && Store.In(m.Date, p.Date1, p.Date2) && Store.Like(m.Customer, p.CustomerCode))
                 .Select(m => new { Tarih = m.Date, CariKodu = m.Customer, CariUnvan = store.Customer(m.Customer)?.DEFINITION_, IslemTipi = m.Kind, FisTipi = m.Type, EvrakNo = m.DocNo, Aciklama = m.Explain, Borc = m.Debit, Alacak = m.Credit, RefNo = m.RefNo }));
             Reports["MusteriCekSenetListe"] = p => R(Period(p), CheckBond(p, 0).Where(c => string.IsNullOrWhiteSpace(p.CustomerCode) || c.CariKodu == p.CustomerCode));
-            Reports["CheckBondDetail"] = p => R(Period(p), CheckBond(p, p.GCFlaq == "S" ? 2 : p.GCFlaq == "C" ? 1 : 0));
+            Reports["CheckBondDetail"] = p => R(Period(p), CheckBond(p, p.GeneralCode == "1" ? 1 : 2));
             Reports["FisMaliyet"] = p => R(Period(p), Lines(p, true).Where(x => Store.Like(x.h.CUSTOMERCODE, p.CustomerCode)).Select(x =>
             {
                 double cost = store.Stock(x.l.STOCK_CODE)?.PURCHASEPRICE1 ?? 0, net = x.l.TOTAL - x.l.DISC_TOTAL, costTotal = cost * x.l.AMOUNT;

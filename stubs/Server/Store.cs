@@ -112,8 +112,9 @@ namespace GalnoLor.Server
             DataDir = dataDir;
             Directory.CreateDirectory(dataDir);
             foreach (var f in Data.Fiches) Stamp(f.FicheHeader);
-            // A seed route stop with no date is a daily route: it stands for the day the server starts.
+            // A seed route stop or currency rate with no date stands for the day the server starts.
             foreach (var t in Data.Routes.Where(t => string.IsNullOrEmpty(t.RootDate))) t.RootDate = DateTime.Today.ToString("yyyy-MM-dd");
+            foreach (var t in Data.CurrencyRates.Where(t => string.IsNullOrEmpty(t.CURDATE))) t.CURDATE = DateTime.Today.ToString("yyyy-MM-dd");
         }
 
         public string Folder(string name) { var p = Path.Combine(DataDir, name); Directory.CreateDirectory(p); return p; }
