@@ -139,7 +139,8 @@ namespace GalnoLor.Server
             return store.Data.Fiches.Select(f => f.FicheHeader).Where(h =>
                 (p.FicheSource == 0 || h.SOURCE == p.FicheSource) && (p.TRCODE == 0 || h.TRCODE == p.TRCODE)
                 && (string.IsNullOrWhiteSpace(p.InputOutput) || Store.IsSales(h) == (p.InputOutput == "C"))
-                && (string.IsNullOrWhiteSpace(p.CustomerCode) || h.CUSTOMERCODE == p.CustomerCode)
+                && (string.IsNullOrWhiteSpace(p.CustomerCode) || (string.IsNullOrWhiteSpace(p.CustomerCode2) ? h.CUSTOMERCODE == p.CustomerCode
+                    : string.CompareOrdinal(h.CUSTOMERCODE, p.CustomerCode) >= 0 && string.CompareOrdinal(h.CUSTOMERCODE, p.CustomerCode2) <= 0))
                 && Store.In(Store.Day(h.DATE), from, to) && (!p.OnlyOwnFiches || h.SALESMAN_CODE == p.SalesmanCode)
                 && (p.Status != 4 || !h.isORDER_CONFIRMED)).OrderBy(h => Store.Day(h.DATE)).ThenBy(h => h.DORLEVEL_REC_REFNO).ToList();
         }

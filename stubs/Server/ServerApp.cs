@@ -45,7 +45,8 @@ namespace GalnoLor.Server
                     return Json(new eOperationResult(eOperationResultType.Failed, controller + "/" + action + " servisi bulunamadı."), 404);
                 try
                 {
-                    JToken payload = string.IsNullOrWhiteSpace(body) ? new JObject() : JToken.Parse(body);
+                    // Dates stay text until a handler reads them, so "yyyy-MM-dd" fields come back as sent.
+                    JToken payload = string.IsNullOrWhiteSpace(body) ? new JObject() : JToken.ReadFrom(new JsonTextReader(new StringReader(body)) { DateParseHandling = DateParseHandling.None });
                     object result;
                     lock (store) { result = route(payload); }
                     return Json(result);
