@@ -129,12 +129,13 @@ namespace GalnoLor.Server
 
         /// <summary>
         /// A table named after the entity class with a column per plain property, as sqlite-net's
-        /// CreateTable makes it; list properties (eStockCard's units, prices…) get no column.
+        /// CreateTable makes it; list properties (eStockCard's units, prices…) get no column, and a
+        /// [PrimaryKey] one is the table's key.
         /// </summary>
         static void Table<T>(SQLiteConnection db, List<T> rows)
         {
             var props = typeof(T).GetProperties().Where(p => p.CanRead && p.CanWrite && SqlType(p.PropertyType) != null).ToList();
-            db.Execute("CREATE TABLE \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\" " + SqlType(p.PropertyType))) + ")");
+            db.Execute("CREATE TABLE \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\" " + SqlType(p.PropertyType) + (p.IsDefined(typeof(PrimaryKeyAttribute), true) ? " primary key autoincrement not null" : ""))) + ")");
             string insert = "INSERT INTO \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\"")) + ") VALUES (" + string.Join(", ", props.Select(p => "?")) + ")";
             foreach (var row in rows) db.Execute(insert, props.Select(p => p.GetValue(row)).ToArray());
         }

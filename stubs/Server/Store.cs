@@ -35,9 +35,17 @@ namespace GalnoLor.Server
         public eUser User { get; set; }
     }
 
+    /// <summary>A currency rate row as the app's Currency.db3 keeps it (keyed by ID).</summary>
+    public class eCurrencyRate : GalnoLor.EntityMain.Currency.eCurrencyRate
+    {
+        [SQLite.PrimaryKey, SQLite.AutoIncrement]
+        public int ID { get; set; }
+    }
+
     /// <summary>A route stop as the app's Rota.db3 holds it.</summary>
     public class eRoot
     {
+        [SQLite.PrimaryKey, SQLite.AutoIncrement]
         public int ID { get; set; }
         public int CompanyID { get; set; }
         public int OrderNumber { get; set; }
