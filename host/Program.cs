@@ -49,6 +49,7 @@ namespace GalnoLor.Host
             DependencyService.RegisterSingleton<Mobile.Helper.ShareDialog.ISharePath>(new Share(data, phone));
             DependencyService.RegisterSingleton<Mobile.Helper.TransferManager.IDBFiles>(new DBFiles(data));
             DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(new Message(phone));
+            RegisterBluetooth(data, phone);
             Application app = null;
             CreateApp(ref app);
             if (app == null)
@@ -60,6 +61,9 @@ namespace GalnoLor.Host
             shown = phone.Start(() => app);
             return phone;
         }
+
+        /// <summary>Registers the Bluetooth printer stand-in (in BluetoothManager.cs, which builds once the app's interface does).</summary>
+        static partial void RegisterBluetooth(string data, Phone phone);
 
         /// <summary>Creates the app (in App.cs, which builds once the app's App class does).</summary>
         static partial void CreateApp(ref Application app);

@@ -26,6 +26,7 @@ namespace Platform
         readonly List<string> log = new List<string>();
         readonly Queue<string> answers = new Queue<string>();
         List<Page> shown = new List<Page>();
+        readonly HashSet<NavigationPage> hooked = new HashSet<NavigationPage>();
         bool updating;
 
         public Phone()
@@ -162,6 +163,9 @@ namespace Platform
             {
                 foreach (var popup in Popups()) popup.IsPlatformEnabled = true;
                 var now = VisiblePages();
+                // As a renderer does, a push finishes only once the new page has appeared.
+                foreach (var navigation in now.OfType<NavigationPage>().Where(hooked.Add))
+                    ((INavigationPageController)navigation).PushRequested += (sender, e) => { if (Thread.CurrentThread == Loop.Thread) e.Task = Shown(); };
                 var gone = shown.Where(p => !now.Contains(p)).Reverse().ToList();
                 var come = now.Where(p => !shown.Contains(p)).ToList();
                 shown = now;
@@ -174,6 +178,13 @@ namespace Platform
                 return gone.Count + come.Count > 0;
             }
             finally { updating = false; }
+        }
+
+        async System.Threading.Tasks.Task<bool> Shown()
+        {
+            await System.Threading.Tasks.Task.Yield();
+            UpdatePages();
+            return true;
         }
 
         /// <summary>The page the user sees: the innermost shown page (the flyout while it is open).</summary>
