@@ -2,7 +2,6 @@
 // as Android's renderers would show them (appearing/disappearing), alerts, action sheets and prompts
 // answered, and the user's typed commands carried out on the current page or top popup.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -202,15 +201,8 @@ namespace Platform
             }
         }
 
-        /// <summary>The Rg.Plugins.Popup stack, bottom first (empty while the library is not loaded).</summary>
-        static IReadOnlyList<Page> Popups()
-        {
-            var type = System.Type.GetType("Rg.Plugins.Popup.Services.PopupNavigation, Rg.Plugins.Popup");
-            var instance = type?.GetProperty("Instance")?.GetValue(null);
-            if (instance == null) return new Page[0];
-            var stack = type.GetProperty("Instance").PropertyType.GetProperty("PopupStack") ?? instance.GetType().GetProperty("PopupStack");
-            return ((stack?.GetValue(instance) as IEnumerable)?.OfType<Page>() ?? new Page[0]).ToList();
-        }
+        /// <summary>The open popups (Rg.Plugins.Popup), the top one last.</summary>
+        static IReadOnlyList<Page> Popups() => Rg.Plugins.Popup.Extensions.PopupNavigation.PopupStack;
 
         /// <summary>What the user looks at: the top popup, or else the current page.</summary>
         Page Screen() => Popups().LastOrDefault() ?? CurrentPage();

@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Segments = SegmentedControl.FormsPlugin.Abstractions.SegmentedControl;
+using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;
 
 namespace Platform
@@ -52,7 +54,7 @@ namespace Platform
         {
             if (root == null || root is VisualElement visual && !visual.IsVisible) yield break;
             yield return root;
-            if (root is ListView || root is InputView || root is Picker || root is Button || TypeName(root) == "SegmentedControl" || TypeName(root) == "GridControl") yield break;
+            if (root is ListView || root is InputView || root is Picker || root is Button || root is Segments || TypeName(root) == "GridControl") yield break;
             foreach (var child in ((IElementController)root).LogicalChildren.ToList())
                 foreach (var element in Elements(child)) yield return element;
         }
@@ -96,32 +98,24 @@ namespace Platform
                 case Stepper stepper: kind = "Stepper"; value = stepper.Value.ToString(CultureInfo.InvariantCulture); break;
                 case ActivityIndicator activity: if (!activity.IsRunning) return null; kind = "Busy"; break;
                 case ListView list: kind = "List"; break;
+                case MB.BarcodeScanner.BarcodeScanner scanner: kind = "Scanner"; break;
+                case SfBusyIndicator busy: if (!busy.IsBusy) return null; kind = "Busy"; value = busy.Title; break;
+                case Segments segments:
+                    kind = "Segments";
+                    value = string.Join(" | ", segments.Children.Select((s, i) => i == segments.SelectedSegment ? "[" + s.Text + "]" : s.Text));
+                    break;
                 case Image image: if (!Tappable(image)) return null; kind = "Image"; value = Source(image.Source); break;
                 default:
-                    switch (TypeName(e))
-                    {
-                        case "SfBusyIndicator": if (!(Prop(e, "IsBusy") is true)) return null; kind = "Busy"; value = Prop(e, "Title") as string; break;
-                        case "SegmentedControl":
-                            kind = "Segments";
-                            var selected = Prop(e, "SelectedSegment") as int? ?? -1;
-                            value = string.Join(" | ", Segments(e).Select((s, i) => i == selected ? "[" + s + "]" : s));
-                            break;
-                        case "GridControl": kind = "Grid"; break;
-                        case "BarcodeScanner": kind = "Scanner"; break;
-                        default:
-                            if (!Tappable(e)) return null;
-                            kind = "Tap";
-                            value = string.Join(" ", Elements(e).Skip(1).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
-                            break;
-                    }
+                    if (TypeName(e) == "GridControl") { kind = "Grid"; break; }
+                    if (!Tappable(e)) return null;
+                    kind = "Tap";
+                    value = string.Join(" ", Elements(e).Skip(1).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
                     break;
             }
             if (Tappable(e) && kind != "Tap") value += " (tap)";
             if (e is VisualElement visual && !visual.IsEnabled) value += " (disabled)";
             return string.IsNullOrEmpty(value) && e.StyleId == null && kind == "Label" ? null : (kind + " " + value).TrimEnd();
         }
-
-        static List<string> Segments(Element control) => ((Prop(control, "Children") as IEnumerable)?.Cast<object>() ?? new object[0]).Select(o => Prop(o, "Text") as string).ToList();
 
         /// <summary>The text an element shows, for "tap TEXT".</summary>
         static string TextOf(Element e)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Segments = SegmentedControl.FormsPlugin.Abstractions.SegmentedControl;
 using Xamarin.Forms;
 
 namespace Platform
@@ -71,12 +72,12 @@ namespace Platform
         void Pick(string name, string item)
         {
             var element = Reachable().FirstOrDefault(e => e.StyleId == name);
-            var items = element is Picker picker ? picker.Items.ToList() : TypeName(element) == "SegmentedControl" ? Segments(element) : null;
+            var items = element is Picker picker ? picker.Items.ToList() : (element as Segments)?.Children.Select(c => c.Text).ToList();
             if (items == null) throw new ArgumentException($"no picker named {name} on this screen");
             int index = items.FindIndex(i => Same(item, i));
             if (index < 0 && !int.TryParse(item, out index)) throw new ArgumentException($"{name} has no item {item}");
             if (element is Picker p) p.SelectedIndex = index;
-            else element.GetType().GetProperty("SelectedSegment").SetValue(element, index);
+            else ((Segments)element).SelectedSegment = index;
         }
 
         void Row(string name, int n)
@@ -104,12 +105,9 @@ namespace Platform
         /// <summary>The camera sees CODE: the scanner view on the screen reads it.</summary>
         void Scan(string code)
         {
-            var scanner = Reachable().FirstOrDefault(e => TypeName(e) == "BarcodeScanner");
+            var scanner = Reachable().OfType<MB.BarcodeScanner.BarcodeScanner>().FirstOrDefault();
             if (scanner == null) throw new ArgumentException("no scanner on this screen");
-            var read = scanner.GetType().GetMethods().FirstOrDefault(m => m.DeclaringType == scanner.GetType() && !m.IsSpecialName
-                && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string));
-            if (read == null) throw new ArgumentException("the scanner takes no code");
-            read.Invoke(scanner, new object[] { code });
+            if (!scanner.Read(code)) Log("[scan] the scanner is not reading");
         }
 
         /// <summary>The hardware back button: the top popup, then an open flyout, a modal page, the navigation stack.</summary>
@@ -118,12 +116,7 @@ namespace Platform
             var popup = Popups().LastOrDefault();
             if (popup != null)
             {
-                if (!popup.SendBackButtonPressed())
-                {
-                    var type = System.Type.GetType("Rg.Plugins.Popup.Services.PopupNavigation, Rg.Plugins.Popup");
-                    var instance = type.GetProperty("Instance").GetValue(null);
-                    instance.GetType().GetMethod("PopAsync", new[] { typeof(bool) }).Invoke(instance, new object[] { true });
-                }
+                if (!popup.SendBackButtonPressed()) Rg.Plugins.Popup.Extensions.PopupNavigation.PopAsync();
                 return;
             }
             var flyout = VisiblePages().OfType<FlyoutPage>().LastOrDefault(f => f.IsPresented);
