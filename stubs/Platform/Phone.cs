@@ -27,6 +27,7 @@ namespace Platform
         List<Page> shown = new List<Page>();
         readonly HashSet<NavigationPage> hooked = new HashSet<NavigationPage>();
         bool updating;
+        readonly SynchronizationContext before = SynchronizationContext.Current;
 
         public Phone()
         {
@@ -35,6 +36,8 @@ namespace Platform
             Device.PlatformServices = new PlatformServices(Loop, Log);
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            // A phone starts with no popup open.
+            Rg.Plugins.Popup.Extensions.PopupNavigation.PopAllAsync();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, a) =>
             {
                 var answer = NextAnswer();
@@ -213,7 +216,7 @@ namespace Platform
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
             if (Current == this) Current = null;
-            if (SynchronizationContext.Current == Loop) SynchronizationContext.SetSynchronizationContext(null);
+            if (SynchronizationContext.Current == Loop) SynchronizationContext.SetSynchronizationContext(before);
         }
     }
 }

@@ -113,10 +113,9 @@ namespace Platform
         /// <summary>The hardware back button: the top popup, then an open flyout, a modal page, the navigation stack.</summary>
         void Back()
         {
-            var popup = Popups().LastOrDefault();
-            if (popup != null)
+            if (Popups().Count > 0)
             {
-                if (!popup.SendBackButtonPressed()) Rg.Plugins.Popup.Extensions.PopupNavigation.PopAsync();
+                Rg.Plugins.Popup.Extensions.PopupNavigation.PopAsync();
                 return;
             }
             var flyout = VisiblePages().OfType<FlyoutPage>().LastOrDefault(f => f.IsPresented);
