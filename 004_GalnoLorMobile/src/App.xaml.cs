@@ -7,9 +7,7 @@ using Newtonsoft.Json;
 using System.Net.NetworkInformation;
 using GalnoLor.Mobile.Helper;
 using Syncfusion.Licensing;
-using GalnoLor.Mobile.Classes;
 using Rg.Plugins.Popup.Extensions;
-using GalnoLor.Mobile.Views.ClosedSiparis;
 using MB.BarcodeScanner;
 
 namespace GalnoLor.Mobile

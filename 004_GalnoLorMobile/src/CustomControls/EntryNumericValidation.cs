@@ -1,4 +1,3 @@
-using DevExpress.Mobile.Grid;
 using GalnoLor.Mobile.CustomControls;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using DevExpress.Mobile.Grid;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using Xamarin.Forms;
