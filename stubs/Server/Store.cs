@@ -21,6 +21,7 @@ using GalnoLor.EntityMain.lorlarixProcess.Fiche;
 using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.EntityMain.Printer.Objects.Bluetooth;
 using GalnoLor.EntityMain.Printer.Objects.Local;
+using GalnoLor.EntityMain.Root_VisitEntity.Visit;
 using GalnoLor.EntityMain.Stock;
 using GalnoLor.EntityMain.User;
 using Newtonsoft.Json;
@@ -77,6 +78,9 @@ namespace GalnoLor.Server
         public List<eProject> Projects { get; set; } = new();
         public List<GalnoLor.EntityMain.Common.eCondition> Conditions { get; set; } = new();
         public List<eStockGroup> StockGroups { get; set; } = new();
+        public List<eVisitType> VisitTypes { get; set; } = new();
+        public List<eVisitDepartment> VisitDepartments { get; set; } = new();
+        public List<eVisitCustomerType> VisitCustomerTypes { get; set; } = new();
         public List<eSpecodes> Specodes { get; set; } = new();
         public List<eCustomerCardDefination> Customers { get; set; } = new();
         public Dictionary<string, double> RiskLimits { get; set; } = new();
