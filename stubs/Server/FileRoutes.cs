@@ -156,11 +156,26 @@ namespace GalnoLor.Server
 
         List<string> ReportText(eReportParameter p)
         {
-            if (p == null || !reports.Reports.TryGetValue(p.ReportName ?? "", out var report)) return null;
-            var result = report(p);
+            if (p == null) return null;
+            var result = reports.Reports.TryGetValue(p.ReportName ?? "", out var report) ? report(p) : ListReport(p);
+            if (result == null) return null;
             var lines = new List<string> { p.ReportName + "  " + p.Date1.ToString("dd.MM.yyyy") + " - " + p.Date2.ToString("dd.MM.yyyy") };
             lines.AddRange(Text(JToken.FromObject(result is GalnoLor.EntityMain.Common.eOperationResult o ? o.ReturnData ?? o.Message : result)));
             return lines;
+        }
+
+        /// <summary>The reports the app lists itself (fiche, visit and GPS lists), for their PDF and e-mail.</summary>
+        object ListReport(eReportParameter p)
+        {
+            int source = p.ReportName == "FaturaListesi" ? 1 : p.ReportName == "IrsaliyeListesi" ? 2 : p.ReportName == "SiparisListesi" ? 3 : 0;
+            if (source != 0)
+                return new FicheRoutes(store).FicheList(new GalnoLor.EntityMain.lorlarixProcess.Fiche.eTempFicheParameters { FicheSource = source, InputOutput = p.GCFlaq,
+                    BeginDate = p.Date1.ToString("yyyy-MM-dd"), EndDate = p.Date2.ToString("yyyy-MM-dd"), CustomerCode = p.CustomerCode, CustomerCode2 = p.CustomerCode2 });
+            if (p.ReportName == "ZiyaretListesi")
+                return store.Data.Visits.Where(v => Store.In(Store.Day((string)v["StartDate"]), p.Date1, p.Date2) && Store.Like((string)v["CustomerCode"], p.CustomerCode)).ToList();
+            if (p.ReportName == "SaticiGPSRapor")
+                return store.Data.GpsTracks.Where(g => Store.Like(g.UserName, p.SalesmanCode) && Store.In(g.TrackDate, p.Date1, p.Date2)).ToList();
+            return null;
         }
 
         /// <summary>Plain text of a JSON document: one line of scalar fields per object, nested lists below it.</summary>
