@@ -36,7 +36,10 @@ namespace GalnoLor.Server
                 if (f?.FicheHeader == null) return Fail("Fiş bilgisi boş.");
                 if (store.Customer(f.FicheHeader.CUSTOMERCODE) == null) return Fail(f.FicheHeader.CUSTOMERCODE + " kodlu cari kart bulunamadı.");
                 if (f.FicheLines == null || f.FicheLines.Count == 0) return Fail("Fişte satır bulunmuyor.");
-                store.Stamp(f.FicheHeader);
+                // An order or offer taken back for editing comes again under its document number and replaces the stored one.
+                var h = f.FicheHeader;
+                if (h.isORDERUPDATE) store.Data.Fiches.RemoveAll(x => x.FicheHeader.DOCUMENT_NUMBER == h.DOCUMENT_NUMBER && x.FicheHeader.SOURCE == h.SOURCE && x.FicheHeader.CUSTOMERCODE == h.CUSTOMERCODE);
+                store.Stamp(h);
                 store.Data.Fiches.Add(f);
                 return Ok(f.FicheHeader, f.FicheHeader.DOCUMENT_NUMBER + " numaralı fiş kaydedildi.");
             };
