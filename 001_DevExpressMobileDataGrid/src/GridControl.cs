@@ -22,7 +22,7 @@ namespace DevExpress.Mobile.DataGrid {
 	/// panel, over a data controller that filters, sorts and groups the ItemsSource rows. The columns'
 	/// sort, group, pin, width and auto-filter state drive it; its own commands change that state.
 	/// </summary>
-	public class GridControl : ContentView, IHorizontalScrollingData, ISelectedRowHandleProvider, IThemeChangingHandler {
+	public class GridControl : ContentView, IHorizontalScrollingData, ISelectedRowHandleProvider, IThemeChangingHandler, IRowContentProviderDelegate {
 		public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create("ItemsSource", typeof(object), typeof(GridControl), null,
 			propertyChanged: (b, o, n) => ((GridControl)b).OnItemsSourceChanged(n));
 		readonly GridDataController dataController = new GridDataController();
@@ -60,6 +60,7 @@ namespace DevExpress.Mobile.DataGrid {
 			scrollView = new ExtendedScrollView { Orientation = ScrollOrientation.Both, Content = rowsLayout, Delegate = virtualizer };
 			autoFilterRow = new RowContainer(autoFilterProvider, -1, this);
 			totalSummaryPanel = new TotalSummaryContainer(totalSummaryProvider);
+			((IRowContentProvider)autoFilterProvider).RegisterDelegate(this);
 			commandFactory = new GridCommandFactoryService(this);
 			filter = new GridFilter(this);
 			gestureHandler = new GridGestureHandler(this);
@@ -247,6 +248,22 @@ namespace DevExpress.Mobile.DataGrid {
 			int index = visibleColumns.ToList().IndexOf(column);
 			View view = index >= 0 && index < headerPanel.Children.Count ? headerPanel.Children[index] : null;
 			return new GridHitInfo(headerPanel, Point.Zero, -1, new GridCellInfo(index, view, column, view == null ? Rectangle.Zero : view.Bounds), null, GridElementType.Header);
+		}
+		void IRowContentProviderDelegate.ContentInvalidated(bool hardDropCaches, bool softDropCaches) {
+			autoFilterRow.Recreate();
+		}
+		void IRowContentProviderDelegate.ContentArranged() {
+			((IVirtualizerAccess)autoFilterRow).UpdateLayout();
+		}
+		void IRowContentProviderDelegate.ContentUpdated() {
+			((IVirtualizerAccess)autoFilterRow).UpdateLayout();
+		}
+		/// <summary>
+		/// A double tap on a total-summary cell opens the summary menu of its column.
+		/// </summary>
+		internal void OnTotalSummaryCellTapped(View cell) {
+			GridHitInfo hitInfo = ((IHitTestAccess)totalSummaryPanel).HitTest(new Point(cell.X + cell.Width / 2, 1));
+			gestureHandler.HandleGesture(Gesture.LongTap, new GridGestureData { HitInfo = hitInfo });
 		}
 		void OnTotalSummariesChanged(object sender, NotifyCollectionChangedEventArgs e) {
 			totalSummaryProvider.SetTotalSummariesCollection(TotalSummaries);
@@ -454,7 +471,7 @@ namespace DevExpress.Mobile.DataGrid {
 		#endregion
 	}
 
-	public class GridGestureData : GestureData {
+	public class GridGestureData : TapGestureData {
 		public GridHitInfo HitInfo { get; set; }
 	}
 	/// <summary>

@@ -1,8 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using DevExpress.Data;
+using DevExpress.Mobile.Core;
 using DevExpress.Mobile.DataGrid;
+using DevExpress.Mobile.DataGrid.Commands;
 using DevExpress.Mobile.DataGrid.Internal;
+using DevExpress.Mobile.DataGrid.Theme;
+using GalnoLor.Mobile.Model.Report.Stock.Balance;
 using Platform;
 using Xamarin.Forms;
 using Xunit;
@@ -56,12 +62,104 @@ namespace GalnoLor.Tests
             }
         }
 
-        // The visible data rows as the phone shows them: each cell's label text, top row first.
+        // The visible rows as the phone shows them: each cell's label text (a group row's one text), top row first.
         static List<string[]> ShownRows(GridControl grid)
         {
-            return Descendants(grid).OfType<RowContainer>().Where(r => r.RowHandle >= 0 && !(r is GroupRowContainer) && r.Parent is RowsLayout)
+            return Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible)
                 .OrderBy(r => r.Y)
-                .Select(r => r.CellViews.Select(c => ((Label)((CellView)c).Content).Text).ToArray()).ToList();
+                .Select(r => r.CellViews.Select(c => ((Label)((ContentView)c).Content).Text).ToArray()).ToList();
+        }
+
+        // The report grid as ReportPage builds it: its theme, a column per visible Report mark, a Sum total
+        // for marked numbers, then the rows.
+        static GridControl ReportGrid(IList<eStockBalanceLines> lines)
+        {
+            ThemeManager.ThemeName = "Light";
+            ThemeManager.Theme.HeaderCustomizer.BackgroundColor = Color.FromRgb(41, 70, 138);
+            ThemeManager.Theme.TotalSummaryCustomizer.Font = new ThemeFontAttributes("Tahoma", ThemeFontAttributes.FontSizeFromNamedSize(NamedSize.Default), FontAttributes.None, Color.White);
+            var grid = new GridControl { AutoFilterPanelVisibility = true, TotalSummaryVisibility = GridElementVisibility.Always, IsTotalSummaryMenuEnabled = true };
+            ThemeManager.RefreshTheme();
+            foreach (var property in typeof(eStockBalanceLines).GetProperties())
+            {
+                var mark = property.GetCustomAttribute<ReportAttribute>();
+                GridColumn column = property.PropertyType == typeof(string) ? new TextColumn() : (GridColumn)new NumberColumn();
+                column.FieldName = property.Name;
+                column.Caption = mark.Caption;
+                column.FixedStyle = mark.FixedStyle;
+                column.DisplayFormat = mark.DisplayFormat;
+                column.AutoFilterCondition = AutoFilterCondition.Equals;
+                if (mark.Width != 0) column.Width = mark.Width;
+                grid.Columns.Add(column);
+                if (mark.IsTotalSummary)
+                    grid.TotalSummaries.Add(new GridColumnSummary { FieldName = property.Name, DisplayFormat = mark.DisplayFormat, IgnoreNullValues = true, Type = mark.SummaryType });
+            }
+            grid.ItemsSource = lines;
+            Show(grid);
+            return grid;
+        }
+
+        static readonly List<eStockBalanceLines> Stock = new List<eStockBalanceLines>
+        {
+            new eStockBalanceLines { StokKodu = "S1", StokCinsi = "Elma", Bakiye = 5 },
+            new eStockBalanceLines { StokKodu = "S2", StokCinsi = "Armut", Bakiye = 12.5 },
+            new eStockBalanceLines { StokKodu = "S3", StokCinsi = "Elma", Bakiye = 2.25 },
+            new eStockBalanceLines { StokKodu = "S4", StokCinsi = "Ayva", Bakiye = 7 },
+        };
+
+        static string N2(double value) { return string.Format("{0:N2}", value); }
+
+        static Label Header(GridControl grid, string caption)
+        {
+            return Descendants(grid).OfType<Label>().Single(l => l.BindingContext is GridColumn c && c.Caption == caption && l.GestureRecognizers.Count == 2);
+        }
+
+        static void Tap(View view, int taps = 1)
+        {
+            view.GestureRecognizers.OfType<TapGestureRecognizer>().Single(g => g.NumberOfTapsRequired == taps).SendTapped(view);
+        }
+
+        static void Choose(GridControl grid, string item)
+        {
+            ((IButtonController)Descendants(grid.Adorner).OfType<Button>().Single(b => b.Text == item)).SendClicked();
+        }
+
+        static string Total(GridControl grid)
+        {
+            return Descendants(grid).OfType<TotalSummaryView>().Select(v => ((Label)v.Content).Text).Single(t => !string.IsNullOrEmpty(t));
+        }
+
+        static string[] Codes(GridControl grid)
+        {
+            return ShownRows(grid).Select(r => r[0]).ToArray();
+        }
+
+        [Fact]
+        public void ReportGridSortsGroupsFiltersAndTotalsThroughItsOwnCommands()
+        {
+            var grid = ReportGrid(Stock.ToList());
+            Assert.Equal(Color.FromRgb(41, 70, 138), Header(grid, "Bakiye").BackgroundColor);
+            Assert.Equal(N2(26.75), Total(grid));
+
+            Tap(Header(grid, "Bakiye"));
+            Assert.Equal(new[] { "S3", "S1", "S4", "S2" }, Codes(grid));
+            Tap(Header(grid, "Bakiye"));
+            Assert.Equal(new[] { "S2", "S4", "S1", "S3" }, Codes(grid));
+
+            Tap(Header(grid, "Cinsi"), 2);
+            Choose(grid, "Group By This Column");
+            Assert.Equal(new[] { "\u25BC Armut (1)", "S2", "\u25BC Ayva (1)", "S4", "\u25BC Elma (2)", "S1", "S3" }, Codes(grid));
+            grid.ExecuteCommand(null, GridCommandId.GroupsCollapseAll);
+            Assert.Equal(new[] { "\u25B6 Armut (1)", "\u25B6 Ayva (1)", "\u25B6 Elma (2)" }, Codes(grid));
+            Tap(Header(grid, "Kod"), 2);
+            Choose(grid, "Ungroup");
+            Assert.Equal(4, Codes(grid).Length);
+
+            var filter = Descendants(grid).OfType<AutoFilterCellView>().Single(c => c.Column.Caption == "Cinsi");
+            ((Editor)filter.Content).Text = "elma";
+            Assert.Equal(new[] { "S1", "S3" }, Codes(grid));
+            Assert.Equal(N2(7.25), Total(grid));
+            ((Editor)filter.Content).Text = "";
+            Assert.Equal(N2(26.75), Total(grid));
         }
 
         [Fact]

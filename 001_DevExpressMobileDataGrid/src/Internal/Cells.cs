@@ -197,7 +197,8 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 		}
 		void ApplyCellData() {
 			CellData data = CellData;
-			if(editor == null || data == null || editor is IBindableEditValue && !(editor is LabelBaseEdit))
+			bool autoFilter = this is AutoFilterCellView;
+			if(editor == null || data == null || editor is IBindableEditValue && !(editor is LabelBaseEdit) && !autoFilter)
 				return;
 			object shown = data.DisplayText;
 			if(shown == null) {
@@ -206,6 +207,8 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 					? DisplayTextHelper.Instance.GetDisplayText(column.DisplayFormat, data.Value) : data.Value;
 			}
 			editor.EditValue = shown;
+			if(autoFilter)
+				return;
 			ICellCustomizer customizer = ThemeManager.Theme.CellCustomizer;
 			BackgroundColor = data.IsSelected ? customizer.SelectionColor : customizer.BackgroundColor;
 			editor.FontColor = data.IsSelected ? customizer.SelectionFontColor : customizer.Font.Color;
@@ -239,6 +242,11 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 	public class TotalSummaryView : BaseCellView {
 		public TotalSummaryView(View content) {
 			Content = content;
+			GestureRecognizers.Add(new TapGestureRecognizer { NumberOfTapsRequired = 2, Command = new Command(() => {
+				GridControl grid = RowContainer.FindGrid(this);
+				if(grid != null)
+					grid.OnTotalSummaryCellTapped(this);
+			}) });
 		}
 	}
 	/// <summary>

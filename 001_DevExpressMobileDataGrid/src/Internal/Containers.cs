@@ -191,6 +191,7 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 				UpdateLayout();
 		}
 		public override void UpdateRowSelection() { UpdateLayout(); }
+		internal void Recreate() { RecreateLayout(); }
 		void OnTapped() {
 			GridControl grid = FindGrid(this);
 			if(grid != null && RowHandle >= 0 || grid != null && this is GroupRowContainer)
