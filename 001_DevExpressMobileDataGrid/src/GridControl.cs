@@ -266,7 +266,14 @@ namespace DevExpress.Mobile.DataGrid {
 			gestureHandler.HandleGesture(Gesture.LongTap, new GridGestureData { HitInfo = hitInfo });
 		}
 		void OnTotalSummariesChanged(object sender, NotifyCollectionChangedEventArgs e) {
+			if(e.NewItems != null)
+				foreach(GridColumnSummary summary in e.NewItems)
+					summary.PropertyChanged += OnTotalSummaryChanged;
 			totalSummaryProvider.SetTotalSummariesCollection(TotalSummaries);
+		}
+		void OnTotalSummaryChanged(object sender, PropertyChangedEventArgs e) {
+			if(e.PropertyName != "SummaryValue")
+				((IRowContentProviderDelegate)totalSummaryPanel).ContentUpdated();
 		}
 		void OnDataChanged(object sender, GridDataControllerDataChangedEventArgs e) {
 			((IRowContentProviderDelegate)totalSummaryPanel).ContentUpdated();

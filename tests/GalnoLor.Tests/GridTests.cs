@@ -134,6 +134,40 @@ namespace GalnoLor.Tests
         }
 
         [Fact]
+        public void ReportGridMenusRowTapAndLayoutActAsReportPageUsesThem()
+        {
+            var grid = ReportGrid(Stock.ToList());
+            string original = grid.SaveLayoutToXml();
+            GridColumn active = null;
+            grid.PopupMenuCustomization += (s, e) =>
+            {
+                if (e.MenuType != GridPopupMenuType.ColumnHeader) return;
+                active = e.Column;
+                var item = new PopupMenuItem { Caption = "Sol Tarafa Sabitle" };
+                item.Click += (o, a) => active.FixedStyle = FixedStyle.Left;
+                e.Menu.Items.Add(item);
+            };
+            Tap(Header(grid, "Bakiye"), 2);
+            Choose(grid, "Sol Tarafa Sabitle");
+            Assert.Equal(FixedStyle.Left, active.FixedStyle);
+            Assert.Equal(new[] { N2(5), "S1", "Elma" }, ShownRows(grid)[0]);
+
+            object tapped = null;
+            grid.RowTap += (s, e) => tapped = grid.GetRow(e.RowHandle).DataObject;
+            Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).ElementAt(1));
+            Assert.Same(grid.ItemsSource is IList<eStockBalanceLines> list ? list[1] : null, tapped);
+
+            Tap(Descendants(grid).OfType<TotalSummaryView>().Single(v => !string.IsNullOrEmpty(((Label)v.Content).Text)), 2);
+            Choose(grid, "Max");
+            Assert.Equal(N2(12.5), Total(grid));
+
+            grid.RestoreLayoutFromXml(original);
+            Assert.Equal(FixedStyle.None, active.FixedStyle);
+            Assert.Equal(N2(26.75), Total(grid));
+            Assert.Equal(new[] { "S1", "Elma", N2(5) }, ShownRows(grid)[0]);
+        }
+
+        [Fact]
         public void ReportGridSortsGroupsFiltersAndTotalsThroughItsOwnCommands()
         {
             var grid = ReportGrid(Stock.ToList());
