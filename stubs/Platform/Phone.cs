@@ -2,7 +2,6 @@
 // as Android's renderers would show them (appearing/disappearing), alerts, action sheets and prompts
 // answered, and the user's typed commands carried out on the current page or top popup.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -26,7 +25,9 @@ namespace Platform
         readonly List<string> log = new List<string>();
         readonly Queue<string> answers = new Queue<string>();
         List<Page> shown = new List<Page>();
+        readonly HashSet<NavigationPage> hooked = new HashSet<NavigationPage>();
         bool updating;
+        readonly SynchronizationContext before = SynchronizationContext.Current;
 
         public Phone()
         {
@@ -35,6 +36,8 @@ namespace Platform
             Device.PlatformServices = new PlatformServices(Loop, Log);
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            // A phone starts with no popup open.
+            Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, a) =>
             {
                 var answer = NextAnswer();
@@ -162,6 +165,9 @@ namespace Platform
             {
                 foreach (var popup in Popups()) popup.IsPlatformEnabled = true;
                 var now = VisiblePages();
+                // As a renderer does, a push finishes only once the new page has appeared.
+                foreach (var navigation in now.OfType<NavigationPage>().Where(hooked.Add))
+                    ((INavigationPageController)navigation).PushRequested += (sender, e) => { if (Thread.CurrentThread == Loop.Thread) e.Task = Shown(); };
                 var gone = shown.Where(p => !now.Contains(p)).Reverse().ToList();
                 var come = now.Where(p => !shown.Contains(p)).ToList();
                 shown = now;
@@ -174,6 +180,13 @@ namespace Platform
                 return gone.Count + come.Count > 0;
             }
             finally { updating = false; }
+        }
+
+        async System.Threading.Tasks.Task<bool> Shown()
+        {
+            await System.Threading.Tasks.Task.Yield();
+            UpdatePages();
+            return true;
         }
 
         /// <summary>The page the user sees: the innermost shown page (the flyout while it is open).</summary>
@@ -191,15 +204,8 @@ namespace Platform
             }
         }
 
-        /// <summary>The Rg.Plugins.Popup stack, bottom first (empty while the library is not loaded).</summary>
-        static IReadOnlyList<Page> Popups()
-        {
-            var type = System.Type.GetType("Rg.Plugins.Popup.Services.PopupNavigation, Rg.Plugins.Popup");
-            var instance = type?.GetProperty("Instance")?.GetValue(null);
-            if (instance == null) return new Page[0];
-            var stack = type.GetProperty("Instance").PropertyType.GetProperty("PopupStack") ?? instance.GetType().GetProperty("PopupStack");
-            return ((stack?.GetValue(instance) as IEnumerable)?.OfType<Page>() ?? new Page[0]).ToList();
-        }
+        /// <summary>The open popups (Rg.Plugins.Popup), the top one last.</summary>
+        static IReadOnlyList<Page> Popups() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack;
 
         /// <summary>What the user looks at: the top popup, or else the current page.</summary>
         Page Screen() => Popups().LastOrDefault() ?? CurrentPage();
@@ -210,7 +216,7 @@ namespace Platform
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
             if (Current == this) Current = null;
-            if (SynchronizationContext.Current == Loop) SynchronizationContext.SetSynchronizationContext(null);
+            if (SynchronizationContext.Current == Loop) SynchronizationContext.SetSynchronizationContext(before);
         }
     }
 }
