@@ -91,14 +91,9 @@ namespace DevExpress.Mobile.DataGrid {
 		public abstract void Visit(IGridColumnVisitor visitor);
 		public View CreateTotalSummaryLabel() {
 			Label label = new Label { VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = GetTextContentAlignment() };
-			ThemeFontAttributesHelper.Apply(label);
+			Theme.ThemeManager.Theme.TotalSummaryCustomizer.Font.ApplyToLabel(label);
 			label.SetBinding(Label.TextProperty, "Text");
 			return label;
-		}
-	}
-	static class ThemeFontAttributesHelper {
-		internal static void Apply(Label label) {
-			Theme.ThemeManager.Theme.TotalSummaryCustomizer.Font.ApplyToLabel(label);
 		}
 	}
 	public class TextColumn : GridColumn {

@@ -325,10 +325,12 @@ namespace DevExpress.Mobile.DataGrid {
 			if(RowTap != null)
 				RowTap(this, new RowTapEventArgs(rowHandle, columns[fieldName]));
 		}
-		internal void OnRowContainerTapped(VirtualRowContainer row) {
-			CommandRowIndex = row.RowHandle;
-			ExecuteCommand(dataController.IsGroupRow(row.RowHandle) ? null : CommandColumn, GridCommandId.DataRowSelect,
-				new GridHitInfo(row, Point.Zero, row.RowHandle, row.GetCellInfoByPosition(0), row, row is GroupRowContainer ? GridElementType.GroupRow : GridElementType.Data));
+		/// <summary>
+		/// A tap (or, for the row menu, a double tap) on a row, at its first cell.
+		/// </summary>
+		internal void OnRowContainerTapped(VirtualRowContainer row, bool menu) {
+			GridHitInfo hitInfo = new GridHitInfo(row, Point.Zero, row.RowHandle, row.GetCellInfoByPosition(0), row, row is GroupRowContainer ? GridElementType.GroupRow : GridElementType.Data);
+			gestureHandler.HandleGesture(menu ? Gesture.LongTap : Gesture.SingleTap, new GridGestureData { HitInfo = hitInfo });
 		}
 		public void OpenEditor(CellIndex index) {
 			if(IsReadOnly || !AllowEditRows)

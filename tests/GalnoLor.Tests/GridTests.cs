@@ -62,6 +62,21 @@ namespace GalnoLor.Tests
             }
         }
 
+        [Fact]
+        public void GridMaterializesTheRowsItIsScrolledTo()
+        {
+            var grid = new GridControl();
+            grid.Columns.Add(new TextColumn { FieldName = "Name" });
+            grid.ItemsSource = Enumerable.Range(0, 40).Select(i => new Line { Name = "R" + i }).ToList();
+            Show(grid);
+            Assert.Contains("R0", ShownRows(grid).Select(r => r[0]));
+            Assert.DoesNotContain("R39", ShownRows(grid).Select(r => r[0]));
+            Descendants(grid).OfType<ScrollView>().Single().SetScrolledPosition(0, 40 * 40 - 560);
+            var shown = ShownRows(grid).Select(r => r[0]).ToList();
+            Assert.Contains("R39", shown);
+            Assert.DoesNotContain("R0", shown);
+        }
+
         // The visible rows as the phone shows them: each cell's label text (a group row's one text), top row first.
         static List<string[]> ShownRows(GridControl grid)
         {

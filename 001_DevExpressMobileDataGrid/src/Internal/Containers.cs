@@ -178,7 +178,8 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 	/// </summary>
 	public class RowContainer : VirtualRowContainer {
 		public RowContainer(IRowContentProvider p, int rowHandle, ISelectedRowHandleProvider s) : base(p, rowHandle, s) {
-			GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(OnTapped) });
+			GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => OnTapped(false)) });
+			GestureRecognizers.Add(new TapGestureRecognizer { NumberOfTapsRequired = 2, Command = new Command(() => OnTapped(true)) });
 		}
 		protected override int ViewsCount { get { return RowContentProvider.CellsCount; } }
 		protected override void UpdateCellData(BaseCellView cellView, int cellIndex) {
@@ -192,10 +193,10 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 		}
 		public override void UpdateRowSelection() { UpdateLayout(); }
 		internal void Recreate() { RecreateLayout(); }
-		void OnTapped() {
+		void OnTapped(bool menu) {
 			GridControl grid = FindGrid(this);
-			if(grid != null && RowHandle >= 0 || grid != null && this is GroupRowContainer)
-				grid.OnRowContainerTapped(this);
+			if(grid != null && (RowHandle >= 0 || this is GroupRowContainer))
+				grid.OnRowContainerTapped(this, menu);
 		}
 		internal static GridControl FindGrid(VisualElement element) {
 			VisualElement parent = element.GetParentView();

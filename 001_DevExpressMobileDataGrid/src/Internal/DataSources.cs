@@ -233,10 +233,13 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 		public IList<int> IndexMap { get { return indexMap; } }
 		protected List<int> Map {
 			get {
-				if(indexMap == null)
-					indexMap = BuildMap();
+				EnsureMap();
 				return indexMap;
 			}
+		}
+		protected void EnsureMap() {
+			if(indexMap == null)
+				indexMap = BuildMap();
 		}
 		protected abstract List<int> BuildMap();
 		public virtual void ResetIndexMap() { indexMap = null; }
@@ -359,8 +362,10 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 		}
 		List<GroupInfo> Groups {
 			get {
-				if(groups == null)
-					Map.TrimExcess();
+				if(groups == null) {
+					base.ResetIndexMap();
+					EnsureMap();
+				}
 				return groups;
 			}
 		}

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace DevExpress.Mobile.DataGrid.Internal {
     /// <summary>
-    /// Adds a LabelText kept apart from Label.Text, plus underline and strikeout flags. Each raises
+    /// Adds a LabelText, which Label.Text follows, plus underline and strikeout flags. Each raises
     /// changing and changed notifications only on a real change.
     /// </summary>
     public class LabelControl : Label {
@@ -22,7 +22,6 @@ namespace DevExpress.Mobile.DataGrid.Internal {
                 OnPropertyChanged("LabelText");
             }
         }
-        // What the label shows is LabelText; Text is only set to measuring text by its editor.
         protected override void OnPropertyChanged(string propertyName = null) {
             base.OnPropertyChanged(propertyName);
             if ((propertyName == "LabelText" || propertyName == TextProperty.PropertyName) && Text != labelText)

@@ -35,12 +35,13 @@ namespace DevExpress.Mobile.DataGrid.Internal {
             }
         }
         public bool IsHidden {
-            // Without a native element the row reads as visible and setting the value does
-            // nothing.
-            get { return NativeElement != null && NativeElement.IsHidden; }
+            // Without a native element the row is hidden as a plain Forms view.
+            get { return NativeElement != null ? NativeElement.IsHidden : !IsVisible; }
             set {
                 if (NativeElement != null)
                     NativeElement.IsHidden = value;
+                else
+                    IsVisible = !value;
             }
         }
         public VirtualRowContainer(IRowContentProvider rowContentProvider, int rowHandle, ISelectedRowHandleProvider selectedRowHandleProvider) : base(rowContentProvider) {
