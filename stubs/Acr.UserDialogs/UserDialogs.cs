@@ -1,5 +1,5 @@
-// Stand-in for Acr.UserDialogs: the progress dialog. It is open from Progress() until disposed
-// and holds the title and the percentage last set; the phone stand-in may show Current.
+// Stand-in for Acr.UserDialogs: the progress dialog. With no screen to draw it on, it holds the
+// title and the percentage last set until it is disposed (closed).
 using System;
 
 namespace Acr.UserDialogs
@@ -19,12 +19,9 @@ namespace Acr.UserDialogs
     {
         public static IUserDialogs Instance { get; } = new UserDialogs();
 
-        /// <summary>The progress dialog now open, or null.</summary>
-        public static IProgressDialog Current { get; private set; }
-
         public IProgressDialog Progress(string title)
         {
-            return Current = new ProgressDialog { Title = title };
+            return new ProgressDialog { Title = title };
         }
 
         class ProgressDialog : IProgressDialog
@@ -34,8 +31,6 @@ namespace Acr.UserDialogs
 
             public void Dispose()
             {
-                if (Current == this)
-                    Current = null;
             }
         }
     }
