@@ -5,7 +5,7 @@ using GalnoLor.EntityMain.User;
 using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Helper.ShareDialog;
-using GalnoLor.Mobile.Model.Report.Customer.Balance;
+using GalnoLor.EntityMain.Report.Customer.Balance;
 using GalnoLor.Mobile.Model.Report.Customer.Collection.CollectionDetail;
 using GalnoLor.Mobile.Model.Report.Customer.Collection.CollectionSummary;
 using GalnoLor.Mobile.Model.Report.Customer.DailyTransaction;

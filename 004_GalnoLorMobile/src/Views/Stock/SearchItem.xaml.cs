@@ -5,7 +5,7 @@ using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.lorlarixProcess;
 using GalnoLor.Mobile.Model.lorlarixProcess.ItemLine;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.Views.Camera;
 using GalnoLor.Mobile.Views.Stock.StockDetail;

@@ -211,11 +211,11 @@ namespace GalnoLor.Mobile.Views.Stock
 
                                     await Task.Delay(50);
 
-                                    GalnoLor.Mobile.Model.lorlarixProcess.Stock.eTempStockLine StkTempLine = null;
+                                    GalnoLor.EntityMain.lorlarixProcess.Stock.eTempStockLine StkTempLine = null;
                                     // Stock fiche lines are prepared by the stock fiche manager,
                                     // separately from order lines.
                                     StkTempLine = stockficheManager.
-                                        PrepareTempLine(StockCard, false, out GalnoLor.Mobile.Model.eOperationResult<GalnoLor.Mobile.Model.lorlarixProcess.Stock.eTempStockLine> TempResult);
+                                        PrepareTempLine(StockCard, false, out GalnoLor.Mobile.Model.eOperationResult<GalnoLor.EntityMain.lorlarixProcess.Stock.eTempStockLine> TempResult);
                                     if (!TempResult.IsSucceeded)
                                     {
                                         lstStockCard.IsEnabled = true;

@@ -6,7 +6,7 @@ using GalnoLor.Mobile.Helper.TransferManager;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.lorlarixProcess;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.Services.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Stock;

@@ -1,4 +1,4 @@
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

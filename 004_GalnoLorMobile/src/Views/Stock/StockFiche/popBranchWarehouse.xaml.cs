@@ -3,7 +3,7 @@ using GalnoLor.EntityMain.Common.Warehouse;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.General;
 using Rg.Plugins.Popup.Extensions;

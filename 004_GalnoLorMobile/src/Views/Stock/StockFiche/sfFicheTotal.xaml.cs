@@ -3,7 +3,7 @@ using GalnoLor.Mobile.EntityServices.lorlarixProcess.Stock;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.GPS;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using mRenderer = GalnoLor.Mobile.Renderers;
 using GalnoLor.Mobile.Services.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Fiche;

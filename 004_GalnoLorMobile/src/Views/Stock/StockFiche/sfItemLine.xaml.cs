@@ -2,7 +2,8 @@ using GalnoLor.EntityMain.Stock;
 using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.User;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.General;
 using GalnoLor.Mobile.Worker.Fiche;
@@ -145,8 +146,8 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche
         {
             if (sData.ActiveUser != null)
             {
-                eAuthorizationDetail Athorization = sData.ActiveUser.AuthorizationDetail;
-                eGeneralSetting Setting = sData.ActiveUser.GeneralSettings;
+                eAuthorization Athorization = sData.ActiveUser.AuthorizationDetail;
+                eGeneralSettings Setting = sData.ActiveUser.GeneralSettings;
             }
         }
         private void PrepareTempLineForScreen(eTempStockLine et)

@@ -6,7 +6,7 @@ using GalnoLor.EntityMain.Stock;
 using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Stock;
 using GalnoLor.Mobile.Worker.Stock;

@@ -2,7 +2,7 @@ using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.Worker.Fiche;
 using Rg.Plugins.Popup.Extensions;
