@@ -1,5 +1,4 @@
 using GalnoLor.Mobile.Views.Base;
-using DevExpress.Mobile.Grid;
 using GalnoLor.Mobile.Classes.Cashbox;
 using GalnoLor.Mobile.Classes.Master;
 using GalnoLor.Mobile.Classes.Sale;
@@ -7,7 +6,6 @@ using GalnoLor.Mobile.Classes.Stock;
 using GalnoLor.Mobile.CustomControls;
 using Plugin.Geolocator;
 using Syncfusion.SfBusyIndicator.XForms;
-using Syncfusion.SfChart.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
