@@ -12,6 +12,7 @@ using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
 using GalnoLor.Mobile.Services;
 using lorlarix.Helper;
 using Newtonsoft.Json;
+using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;
 
 namespace GalnoLor.Mobile.Helper
@@ -105,12 +106,14 @@ namespace GalnoLor.Mobile.Helper
 
         public static string GUID() { return Guid.NewGuid().ToString(); }
 
-        public static void showIndicator(View indicator)
+        public static void showIndicator(SfBusyIndicator indicator)
         {
             indicator.IsVisible = true;
+            indicator.IsBusy = true;
         }
-        public static void hideIndicator(View indicator)
+        public static void hideIndicator(SfBusyIndicator indicator)
         {
+            indicator.IsBusy = false;
             indicator.IsVisible = false;
         }
 

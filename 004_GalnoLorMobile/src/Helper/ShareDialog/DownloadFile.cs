@@ -6,6 +6,7 @@ using GalnoLor.EntityMain.Report.Collection;
 using GalnoLor.EntityMain.Report.FichePrint;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Services;
+using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;
 
 namespace GalnoLor.Mobile.Helper.ShareDialog
@@ -21,15 +22,15 @@ namespace GalnoLor.Mobile.Helper.ShareDialog
             return DependencyService.Get<ISharePath>().FolderPath();
         }
 
-        public Task<bool> DownloadFilesForReport(View indicator, eReportParameter Parameters, string SavePath)
+        public Task<bool> DownloadFilesForReport(SfBusyIndicator indicator, eReportParameter Parameters, string SavePath)
         {
             return Download(indicator, "Download/Report", new { Company = sData.Company, Parameters = Parameters }, Parameters, SavePath);
         }
-        public Task<bool> DownloadFileForFiche(View indicator, eFichePrint Params, string SavePath)
+        public Task<bool> DownloadFileForFiche(SfBusyIndicator indicator, eFichePrint Params, string SavePath)
         {
             return Download(indicator, "Download/Fiche", new { Company = sData.Company, Params = Params }, Params.Parameters, SavePath);
         }
-        public Task<bool> DownloadFileForCollection(View indicator, eCollectionPrint Params, string SavePath)
+        public Task<bool> DownloadFileForCollection(SfBusyIndicator indicator, eCollectionPrint Params, string SavePath)
         {
             return Download(indicator, "Download/Collection", new { Company = sData.Company, Params = Params }, Params.Parameters, SavePath);
         }
@@ -38,7 +39,7 @@ namespace GalnoLor.Mobile.Helper.ShareDialog
         /// The server sends the file as base64 in ReturnData. A failure shows its message and
         /// hides the indicator.
         /// </summary>
-        async Task<bool> Download(View indicator, string route, object payload, eReportParameter Parameters, string SavePath)
+        async Task<bool> Download(SfBusyIndicator indicator, string route, object payload, eReportParameter Parameters, string SavePath)
         {
             ServiceObject<string> _ObjService = new ServiceObject<string>();
             eOperationResult<string> result = await _ObjService.GetData(120, route, payload);
