@@ -235,6 +235,7 @@ namespace GalnoLor.Mobile.Helper
         {
             ActiveFiche = new eActiveFiche
             {
+                FicheID = fiche.ID,
                 Source = parameters.FicheSource,
                 TRCODE = fiche.TRCODE,
                 InputOutput = parameters.InputOutput,
