@@ -14,6 +14,8 @@ using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model.Rota;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
+using GalnoLor.Mobile.Model.lorlarixProcess.Collection;
+using GalnoLor.Mobile.SQLiteManager.Collection;
 using GalnoLor.Mobile.SQLiteManager.Currency;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Rota;
@@ -204,6 +206,22 @@ namespace GalnoLor.Tests
                 Assert.Equal(new[] { "Fatura", "Tahsilat" }, db.geti2bBluetoothDesigns("MERKEZ").Select(d => d.DesignName).OrderBy(n => n));
                 Assert.Equal(new[] { "EvrakNo", "GenelToplam" }, db.GetBluetoothDesingDetail("Fatura", "MERKEZ").Select(d => d.FieldName));
                 Assert.Null(db.GetBluetoothDesingDetail("Sipariş", "MERKEZ"));
+            }
+        }
+
+        [Fact]
+        public void OnlySavedUnsentCollectionsAreSentAndACustomerCodeChangeReachesAll()
+        {
+            using (var db = new CollectionLocalDB())
+            {
+                var sent = new eCollection() { STATUS = 1, CUSTOMER_CODE = "M-1" };
+                db.Insert(sent, out _);
+                db.Insert(new eCollection() { STATUS = 1, CUSTOMER_CODE = "M-1" }, out _);
+                sent.STATUS = 2;
+                db.Update(sent, out var updated);
+                Assert.True(updated.IsSucceeded);
+                Assert.NotEqual(sent.ID, Assert.Single(db.CollectionListWilBeSaved()).ID);
+                Assert.Equal(2, db.GetAllColForCustCodeUpdate(new eCollectionSP() { CustomerCode = "M-1" }).Count);
             }
         }
     }
