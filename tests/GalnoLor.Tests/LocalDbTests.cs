@@ -8,6 +8,7 @@ using GalnoLor.EntityMain.Common.Company;
 using GalnoLor.EntityMain.Common.Department;
 using GalnoLor.EntityMain.Common.Warehouse;
 using GalnoLor.EntityMain.Currency;
+using GalnoLor.EntityMain.Customer.CARD;
 using GalnoLor.EntityMain.Printer.Objects.Bluetooth;
 using GalnoLor.EntityMain.User;
 using GalnoLor.EntityMain.lorlarixProcess.Stock;
@@ -19,6 +20,7 @@ using GalnoLor.Mobile.SQLiteManager.Collection;
 using GalnoLor.Mobile.SQLiteManager.Currency;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Rota;
+using GalnoLor.Mobile.SQLiteManager.Visit;
 using GalnoLor.Mobile.SQLiteManager.UserMenu;
 using GalnoLor.Mobile.SQLiteManager.lorlarix;
 using SQLite;
@@ -222,6 +224,39 @@ namespace GalnoLor.Tests
                 Assert.True(updated.IsSucceeded);
                 Assert.NotEqual(sent.ID, Assert.Single(db.CollectionListWilBeSaved()).ID);
                 Assert.Equal(2, db.GetAllColForCustCodeUpdate(new eCollectionSP() { CustomerCode = "M-1" }).Count);
+            }
+        }
+
+        [Fact]
+        public void VisitStartsOpenForAKnownOrNewCustomerAndIsSentOnceCompleted()
+        {
+            var customers = Module("Customer.db3");
+            customers.CreateTable<eCustomerCardDefination>();
+            customers.Insert(new eCustomerCardDefination() { CODE = "C1", DEFINITION_ = "Müşteri", CITY = "İzmir" });
+
+            using (var db = new VisitLocalDB())
+            {
+                Assert.False(db.PrepareVisit(new Mobile.Model.Visit.eVisitSP() { CustomerCode = "YOK" }).IsSucceeded);
+                Assert.Null(db.isExistActiveVisit());
+
+                var started = db.PrepareVisit(new Mobile.Model.Visit.eVisitSP() { CustomerCode = "C1" });
+                var visit = Assert.IsType<Mobile.Model.Visit.eVisit>(started.ReturnData);
+                Assert.Equal("İzmir", visit.City);
+                Assert.Equal(visit.ID, db.isExistActiveVisit().ID);
+                Assert.True(db.PrepareVisit(new Mobile.Model.Visit.eVisitSP() { CustomerCode = "" }).IsSucceeded);
+
+                visit.Status = 1;
+                db.Update(visit, out _);
+                Assert.Equal(visit.ID, Assert.Single(db.VisitListWilBeSaved()).ID);
+                Assert.NotEqual(visit.ID, db.isExistActiveVisit().ID);
+
+                var today = new Mobile.Model.Visit.eVisitSP() { Status = 1, OnlyOwnFiches = true, SalesmanCode = "S1" };
+                Assert.Single(db.GetList(today));
+                today.SalesmanCode = "S2";
+                Assert.Empty(db.GetList(today));
+                today.Date1 = today.Date2 = DateTime.Now.Date.AddDays(1);
+                today.OnlyOwnFiches = false;
+                Assert.Empty(db.GetList(today));
             }
         }
     }
