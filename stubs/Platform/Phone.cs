@@ -37,7 +37,7 @@ namespace Platform
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             // A phone starts with no popup open.
-            Rg.Plugins.Popup.Extensions.PopupNavigation.PopAllAsync();
+            Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, a) =>
             {
                 var answer = NextAnswer();
@@ -205,7 +205,7 @@ namespace Platform
         }
 
         /// <summary>The open popups (Rg.Plugins.Popup), the top one last.</summary>
-        static IReadOnlyList<Page> Popups() => Rg.Plugins.Popup.Extensions.PopupNavigation.PopupStack;
+        static IReadOnlyList<Page> Popups() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack;
 
         /// <summary>What the user looks at: the top popup, or else the current page.</summary>
         Page Screen() => Popups().LastOrDefault() ?? CurrentPage();

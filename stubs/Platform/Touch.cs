@@ -115,7 +115,7 @@ namespace Platform
         {
             if (Popups().Count > 0)
             {
-                Rg.Plugins.Popup.Extensions.PopupNavigation.PopAsync();
+                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
                 return;
             }
             var flyout = VisiblePages().OfType<FlyoutPage>().LastOrDefault(f => f.IsPresented);
