@@ -1,7 +1,6 @@
 // Stand-in for the phone's screen and touch: the text view of what the renderers would draw, and the
 // user's taps, typing and picks on it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -40,7 +39,6 @@ namespace Platform
                 var line = Line(element);
                 if (line != null) text.AppendLine($"{element.StyleId ?? "-"} {line}");
                 if (element is ListView list) Rows(list, text);
-                else if (TypeName(element) == "GridControl") GridRows(element, text);
             }
             return text.ToString();
         }
@@ -54,14 +52,12 @@ namespace Platform
         {
             if (root == null || root is VisualElement visual && !visual.IsVisible) yield break;
             yield return root;
-            if (root is ListView || root is InputView || root is Picker || root is Button || root is Segments || TypeName(root) == "GridControl") yield break;
+            if (root is ListView || root is InputView || root is Picker || root is Button || root is Segments) yield break;
             foreach (var child in ((IElementController)root).LogicalChildren.ToList())
                 foreach (var element in Elements(child)) yield return element;
         }
 
         static string TypeName(object o) => o?.GetType().Name;
-
-        static object Prop(object o, string name) => o?.GetType().GetProperty(name)?.GetValue(o);
 
         static string Source(ImageSource source) => (source as FileImageSource)?.File ?? (source == null ? "" : "image");
 
@@ -176,17 +172,6 @@ namespace Platform
                         .Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim()));
                 default: return cell.GetType().Name;
             }
-        }
-
-        /// <summary>The report grid's columns and rows (the grid's own control, read by its property names).</summary>
-        static void GridRows(Element grid, StringBuilder text)
-        {
-            var fields = ((Prop(grid, "Columns") as IEnumerable)?.Cast<object>() ?? new object[0]).Select(c => Prop(c, "FieldName") as string).Where(f => f != null).ToList();
-            text.AppendLine("    # " + string.Join(" | ", fields));
-            var rows = ((Prop(grid, "ItemsSource") as IEnumerable)?.Cast<object>() ?? new object[0]).ToList();
-            for (int i = 0; i < rows.Count && i < MaxRows; i++)
-                text.AppendLine($"    [{i}] " + string.Join(" | ", fields.Select(f => Convert.ToString(Prop(rows[i], f), CultureInfo.CurrentCulture))));
-            if (rows.Count > MaxRows) text.AppendLine($"    ... {rows.Count - MaxRows} more rows");
         }
     }
 }
