@@ -189,20 +189,22 @@ namespace Platform
             return true;
         }
 
-        /// <summary>The page the user sees: the innermost shown page (the flyout while it is open).</summary>
-        Page CurrentPage()
+        /// <summary>The pages from the main page (or top modal page) down to the one the user sees (the flyout while it is open).</summary>
+        List<Page> ScreenPath()
         {
+            var path = new List<Page>();
             var main = App?.MainPage;
-            if (main == null) return null;
+            if (main == null) return path;
             var modal = main.Navigation.ModalStack;
-            Page page = modal.Count > 0 ? modal[modal.Count - 1] : main;
-            while (true)
+            for (Page page = modal.Count > 0 ? modal[modal.Count - 1] : main; page != null; )
             {
-                if (page is FlyoutPage flyout) page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
-                else if (page is IPageContainer<Page> container && container.CurrentPage != null) page = container.CurrentPage;
-                else return page;
+                path.Add(page);
+                page = page is FlyoutPage flyout ? (flyout.IsPresented ? flyout.Flyout : flyout.Detail) : (page as IPageContainer<Page>)?.CurrentPage;
             }
+            return path;
         }
+
+        Page CurrentPage() => ScreenPath().LastOrDefault();
 
         /// <summary>The open popups (Rg.Plugins.Popup), the top one last.</summary>
         static IReadOnlyList<Page> Popups() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack;

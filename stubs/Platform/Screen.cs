@@ -25,11 +25,11 @@ namespace Platform
             text.AppendLine($"== {Title(page)}{(popups.Count > 0 ? " (popup over " + Title(CurrentPage()) + ")" : "")}{(page.IsBusy ? " [busy]" : "")} ==");
             if (popups.Count == 0)
             {
-                foreach (var container in VisiblePages())
+                foreach (var container in ScreenPath())
                 {
                     if (container is FlyoutPage flyout && !flyout.IsPresented) text.AppendLine("- Menu (tap menu)");
                     if (container is TabbedPage tabs)
-                        text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + Title(c) + "]" : Title(c))));
+                        text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
                 }
                 foreach (var item in ToolbarItems())
                     text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {item.Text}");
@@ -45,7 +45,7 @@ namespace Platform
 
         static string Title(Page page) => page == null ? "" : string.IsNullOrEmpty(page.Title) ? page.GetType().Name : page.Title + " (" + page.GetType().Name + ")";
 
-        IEnumerable<ToolbarItem> ToolbarItems() => VisiblePages().SelectMany(p => p.ToolbarItems);
+        IEnumerable<ToolbarItem> ToolbarItems() => ScreenPath().SelectMany(p => p.ToolbarItems);
 
         /// <summary>The visible elements under root, in drawing order; lists and controls are not entered.</summary>
         static IEnumerable<Element> Elements(Element root)

@@ -37,9 +37,9 @@ namespace Platform
                 ?? elements.FirstOrDefault(e => TextOf(e)?.IndexOf(target, StringComparison.CurrentCultureIgnoreCase) >= 0);
             if (element == null)
             {
-                var tabs = VisiblePages().OfType<TabbedPage>().LastOrDefault();
+                var tabs = ScreenPath().OfType<TabbedPage>().LastOrDefault();
                 var tab = tabs?.Children.FirstOrDefault(p => Same(target, p.Title));
-                var flyout = VisiblePages().OfType<FlyoutPage>().LastOrDefault();
+                var flyout = ScreenPath().OfType<FlyoutPage>().LastOrDefault();
                 if (tab != null) tabs.CurrentPage = tab;
                 else if (flyout != null && Same(target, "menu")) flyout.IsPresented = !flyout.IsPresented;
                 else throw new ArgumentException($"nothing named or showing \"{target}\" on this screen");
@@ -118,7 +118,7 @@ namespace Platform
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
                 return;
             }
-            var flyout = VisiblePages().OfType<FlyoutPage>().LastOrDefault(f => f.IsPresented);
+            var flyout = ScreenPath().OfType<FlyoutPage>().LastOrDefault(f => f.IsPresented);
             if (flyout != null) { flyout.IsPresented = false; return; }
             var main = App?.MainPage;
             var modal = main?.Navigation.ModalStack;
