@@ -19,6 +19,8 @@ namespace PCLStorage
 
     public interface IFolder
     {
+        string Name { get; }
+        Task<IList<IFolder>> GetFoldersAsync(CancellationToken cancellationToken = default);
         Task<IFolder> CreateFolderAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default);
         Task<IFile> GetFileAsync(string name, CancellationToken cancellationToken = default);
         Task<IList<IFile>> GetFilesAsync(CancellationToken cancellationToken = default);
@@ -50,6 +52,14 @@ namespace PCLStorage
         {
             readonly string path;
             public Folder(string path) { this.path = path; }
+
+            public string Name => System.IO.Path.GetFileName(path);
+
+            public Task<IList<IFolder>> GetFoldersAsync(CancellationToken cancellationToken = default)
+            {
+                IList<IFolder> folders = Directory.GetDirectories(path).OrderBy(f => f).Select(f => (IFolder)new Folder(f)).ToList();
+                return Task.FromResult(folders);
+            }
 
             public Task<IFolder> CreateFolderAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default)
             {

@@ -2,7 +2,6 @@ using GalnoLor.EntityMain.Currency;
 using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
-using GalnoLor.Mobile.Model.Currency;
 using GalnoLor.Mobile.SQLiteManager.Currency;
 using System;
 using System.Collections.Generic;

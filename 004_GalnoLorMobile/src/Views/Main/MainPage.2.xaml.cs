@@ -1,7 +1,7 @@
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.lorlarixProcess.Collection;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.Model.Visit;
 using GalnoLor.Mobile.SQLiteManager.Collection;
 using GalnoLor.Mobile.SQLiteManager.Fiche;

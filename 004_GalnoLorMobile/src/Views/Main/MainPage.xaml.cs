@@ -7,37 +7,43 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using RenkKod = GalnoLor.Mobile.Helper.sEnum.sRenkKod;
 using Rg.Plugins.Popup.Extensions;
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.Views.Account;
 using GalnoLor.Mobile.Views.Main;
-using GalnoLor.Mobile.Views.Customer;
 using GalnoLor.Mobile.Views.Collection;
-using GalnoLor.Mobile.Views.Invoice;
-using GalnoLor.Mobile.Views.Invoice.Report;
-using GalnoLor.Mobile.Views.Order;
-using GalnoLor.Mobile.Views.Order.Report;
-using GalnoLor.Mobile.Views.UserMenu;
-using GalnoLor.Mobile.Views.BarcodeIdentity;
-using GalnoLor.Mobile.Views.CurrencyRate;
-using GalnoLor.Mobile.Views.Menu;
-using GalnoLor.Mobile.Views.Offer;
-using GalnoLor.Mobile.Views.Offer.Report;
-using GalnoLor.Mobile.Views.Stock.Report;
 using GalnoLor.Mobile.Views.Stock;
-using GalnoLor.Mobile.Views.Stock.Process;
-using GalnoLor.Mobile.Views.Waybill;
-using GalnoLor.Mobile.Views.Waybill.Report;
 using GalnoLor.Mobile.Views.Visit;
 using GalnoLor.Mobile.Views.Report.Manager;
 using GalnoLor.Mobile.SQLiteManager.UserMenu;
-using GalnoLor.Mobile.Models.Response.wResponse;
 
 namespace GalnoLor.Mobile.Views.Main
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainPage : ContentPage
     {
+        /// <summary>
+        /// The master-detail page that holds this page: its drawer and its navigation.
+        /// </summary>
+        MasterDetailPage mainPage;
+
+        public MainPage(MasterDetailPage mPage)
+        {
+            InitializeComponent();
+            mainPage = mPage;
+            Title = "Ana Sayfa";
+            setMenuLabel();
+            // At start-up the favourites open by themselves when there are any; an empty list says nothing.
+            OpenFavoriteMenu(false);
+        }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            LoadMainMenuFavoriteIcon();
+            LoadSubMenuFavoriteIcon();
+            await UntransferredFiches();
+        }
+
         /// <summary>
         /// Sets the texts of the tile labels in code rather than in the XAML.
         /// </summary>

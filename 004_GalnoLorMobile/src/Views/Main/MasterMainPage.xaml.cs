@@ -1,7 +1,3 @@
-using GalnoLor.Mobile.Models;
-using GalnoLor.Mobile.Provider;
-using GalnoLor.Mobile.Resx;
-using GalnoLor.Mobile.Service;
 using Xamarin.Forms;
 
 namespace GalnoLor.Mobile.Views.Main

@@ -7,19 +7,11 @@ using Newtonsoft.Json;
 
 using GalnoLor.EntityMain.Stock;
 
-using GalnoLor.Mobile.Model.Warehouse;
 using GalnoLor.Mobile.Views;
 
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.Controls;
 using GalnoLor.Mobile.Model;
-using GalnoLor.Mobile.Worker.Warehouse.Stock.Fiche;
-using GalnoLor.Mobile.Worker.Warehouse.CurrencyRate;
-using GalnoLor.Mobile.Worker.Warehouse.Stock.Report.Save;
-using GalnoLor.Mobile.Worker.Login;
 using GalnoLor.Mobile.Worker.Menu;
-using GalnoLor.Mobile.Worker.Other.CommonOperations;
-using GalnoLor.Mobile.Worker.Other.Process;
 
 namespace GalnoLor.Mobile.Views.Main
 {

@@ -16,7 +16,7 @@ using GalnoLor.Mobile.Worker.Visit;
 using GalnoLor.Mobile.Model.Visit;
 using Newtonsoft.Json;
 using GalnoLor.Mobile.Model.lorlarixProcess.Collection;
-using GalnoLor.Mobile.Model.lorlarixProcess.Stock;
+using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.Worker.Customer;
 
 namespace GalnoLor.Mobile.Views.Transfer
