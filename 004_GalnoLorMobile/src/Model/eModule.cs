@@ -1,10 +1,11 @@
 namespace GalnoLor.Mobile.Model
 {
-    /// <summary>
-    /// Favourite groups (UserMenu MenuNumber): 0 main menu tiles, 1 documents; reports use 2.
-    /// </summary>
     public class eModule
     {
+        /// <summary>
+        /// eUserMenu.MenuNumber of a favourite, as wFavoriteMenu numbers them: 0 main menu,
+        /// 1 sub menu items (2 are the reports).
+        /// </summary>
         public enum Main
         {
             MainMenuItems = 0,
