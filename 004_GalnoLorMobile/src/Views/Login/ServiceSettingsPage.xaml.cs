@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 
 using SF = GalnoLor.Mobile.Helper.sData;
 using GalnoLor.Mobile.Model;
+using LocalDB = GalnoLor.Mobile.Model.LocalDB;
 using GalnoLor.Mobile.Services;
 using GalnoLor.Mobile.SQLiteManager;
 
