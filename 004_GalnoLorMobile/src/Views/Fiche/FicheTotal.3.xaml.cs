@@ -5,7 +5,6 @@ using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
-using GalnoLor.Mobile.Properties;
 using GalnoLor.Mobile.Services.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.Worker.Customer;

@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 using Rg.Plugins.Popup.Extensions;
 using GalnoLor.EntityMain.Common.Project;
 using GalnoLor.EntityMain.Common.Condition;
+using GalnoLor.Mobile.Views.Report;
 
 namespace GalnoLor.Mobile.Views.Fiche
 {

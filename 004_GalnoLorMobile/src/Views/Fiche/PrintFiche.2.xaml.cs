@@ -24,7 +24,7 @@ namespace GalnoLor.Mobile.Views.Fiche
         /// FileShare, and when both flags are false the e-mail design picker is used. Every
         /// validation failure returns a Failed result with null ReturnData instead of throwing.
         /// </summary>
-        private async Task<eOperationResult<eFichePrint>> getLocalPrintData(FICHE Fiche, bool Printing, bool FileShare)
+        private async Task<eOperationResult<eFichePrint>> getLocalPrintData(FICHE Fiche, bool Printing = false, bool FileShare = false)
         {
             using (var lFfManager = new FicheLocalDB())
             {

@@ -1,24 +1,17 @@
 using GalnoLor.EntityMain.Common.Warehouse;
 using GalnoLor.EntityMain.Currency;
 using GalnoLor.EntityMain.Customer;
-using GalnoLor.EntityMain.Error;
-using GalnoLor.EntityMain.General;
-using GalnoLor.EntityMain.Queries;
 using GalnoLor.EntityMain.Stock;
 using GalnoLor.EntityMain.User;
 using GalnoLor.Mobile.CustomControls;
-using GalnoLor.Mobile.Enums;
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.Localization;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
 using GalnoLor.Mobile.Model.lorlarixProcess.ItemLine;
-using GalnoLor.Mobile.SQLiteManager.Common.Warehouse;
 using GalnoLor.Mobile.SQLiteManager.Currency;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Stock;
 using GalnoLor.Mobile.Views.Customers;
 using GalnoLor.Mobile.Views.Fiche;
-using GalnoLor.Mobile.Views.Stock.Popup;
 using GalnoLor.Mobile.Worker;
 using GalnoLor.Mobile.Worker.Fiche;
 using GalnoLor.Mobile.Worker.Stock;
@@ -542,7 +535,7 @@ namespace GalnoLor.Mobile.Views.Stock
                 {
                     await Task.Delay(50);
 
-                    await Navigation.PushPopupAsync(new popWarehouseBalance(Balance));
+                    await Navigation.PushAsync(new StockDetail.sDetailWarehouse(Balance));
                 }
 
                 await Task.Delay(50);

@@ -14,7 +14,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static GalnoLor.Mobile.Model.lorlarixProcess.ItemLine;
+using GalnoLor.Mobile.Model.lorlarixProcess.ItemLine;
 
 namespace GalnoLor.Mobile.Views.Stock
 {

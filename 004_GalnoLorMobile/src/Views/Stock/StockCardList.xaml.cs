@@ -246,7 +246,7 @@ namespace GalnoLor.Mobile.Views.Stock
                 sData.showIndicator(indicator);
                 lstStockCard.IsEnabled = false;
                 var StockCard = await sm.
-                GetCard(Code, "", sData.ActiveFiche == null ? "" : sData.ActiveFiche.CustomerCode, ForDetailView: true);
+                GetCard(Code, "", sData.ActiveFiche == null ? "" : sData.ActiveFiche.CustomerCode, isDetailPage: true);
                 if (StockCard != null)
                 {
                     await Navigation.PushAsync(new pageStockDetail(StockCard));
@@ -479,7 +479,7 @@ namespace GalnoLor.Mobile.Views.Stock
                                 {
                                     sData.showIndicator(indicator);
                                     var StockCard = await stockManager.
-                                    GetCard(CurrentCard.CODE, "", sData.ActiveFiche == null ? "" : sData.ActiveFiche.CustomerCode, ForDetailView: false);
+                                    GetCard(CurrentCard.CODE, "", sData.ActiveFiche == null ? "" : sData.ActiveFiche.CustomerCode, isDetailPage: false);
                                     if (StockCard == null)
                                     {
                                         sData.hideIndicator(indicator);
@@ -607,7 +607,7 @@ namespace GalnoLor.Mobile.Views.Stock
                                     sData.showIndicator(indicator);
                                     //Ürün satır ekleme
                                     AddItem = await stockManager.
-                                            GetCard(_CurrentCard.CODE, "", sData.ActiveFiche == null ? "" : sData.ActiveFiche.CustomerCode, ForDetailView: false);
+                                            GetCard(_CurrentCard.CODE, "", sData.ActiveFiche == null ? "" : sData.ActiveFiche.CustomerCode, isDetailPage: false);
                                     if (AddItem == null)
                                     {
                                         sData.hideIndicator(indicator);

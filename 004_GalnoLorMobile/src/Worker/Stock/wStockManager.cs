@@ -144,7 +144,7 @@ namespace GalnoLor.Mobile.Worker.Stock
         /// local lookup; the server call does not receive it. Returns null when no card is found or
         /// the call fails.
         /// </summary>
-        public async Task<eStockCard> GetCard(string ItemCode, string BarcodeCode, string CustomerCode, bool isDetailPage)
+        public async Task<eStockCard> GetCard(string ItemCode, string BarcodeCode, string CustomerCode, bool isDetailPage = false)
         {
             eStockCard Card = null;
 

@@ -20,6 +20,7 @@ namespace GalnoLor.EntityMain.Report.Order.TempFichePrint
     public class eTempFicheHeader : ePrintFicheHeader
     {
         public string Adres3 { get; set; }
+        public System.DateTime DovizTarihi { get; set; }
         public double KdvOran { get; set; }
         public double NakliYekunToplam { get; set; }
         public double NakliYekunTutar { get; set; }

@@ -982,7 +982,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                                         // The local copy is already created when this status call
                                         // runs. If the call fails, that copy stays and the page is
                                         // not opened.
-                                        eOperationResult<int> updateStatus = await service.UpdateCommonStatus(Fiche.COMMON_REFNO, (int)eFicheStatus.AktifOnBeklemede);
+                                        eOperationResult<bool> updateStatus = await service.UpdateCommonStatus(Fiche.COMMON_REFNO, (int)eFicheStatus.AktifOnBeklemede);
                                         if (!updateStatus.IsSucceeded)
                                         {
                                             lstFicheList.SelectedItem = null;
@@ -1010,7 +1010,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                             fLocal.CreateFICHE(CommonFiche, true,false,out eOperationResult<FICHE> result);
                             if (result.IsSucceeded)
                             {
-                                eOperationResult<int> updateStatus = await service.UpdateCommonStatus(Fiche.COMMON_REFNO, (int)eFicheStatus.AktifOnBeklemede);
+                                eOperationResult<bool> updateStatus = await service.UpdateCommonStatus(Fiche.COMMON_REFNO, (int)eFicheStatus.AktifOnBeklemede);
                                 if (!updateStatus.IsSucceeded)
                                 {
                                     lstFicheList.SelectedItem = null;
@@ -1215,7 +1215,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                         if (completedFiche.FicheLines != null)
                         {
                             await Task.Delay(50);
-                            await Navigation.PushPopupAsync(new Views.Fiche.popFicheDetail(completedFiche, false), true);
+                            await Navigation.PushPopupAsync(new Views.Fiche.Search.popFicheDetail(completedFiche, false), true);
                         }
                         else
                         {
@@ -1269,7 +1269,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                         if (completedFiche.FicheLines != null)
                         {
                             await Task.Delay(50);
-                            await Navigation.PushPopupAsync(new Views.Fiche.popFicheDetail(completedFiche, true), true);
+                            await Navigation.PushPopupAsync(new Views.Fiche.Search.popFicheDetail(completedFiche, true), true);
                         }
                         else
                         {

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GalnoLor.Mobile.Views.Fiche.Search
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class popFicheDetail : Rg.Plugins.Popup.Pages.PopupPage
     {
         public popFicheDetail()

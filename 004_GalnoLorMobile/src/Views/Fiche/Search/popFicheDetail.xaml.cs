@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GalnoLor.Mobile.Common;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
 using GalnoLor.Mobile.Model.lorlarixProcess.ItemLine;
 using Rg.Plugins.Popup.Extensions;
@@ -35,6 +34,15 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
 
             DetailItemLine();
             this.BindingContext = _Fiche;
+        }
+
+        /// <summary>
+        /// Lines of a stock fiche (warehouse or count fiche), shown with the same line template;
+        /// a stock fiche has no customer header.
+        /// </summary>
+        public popFicheDetail(List<GalnoLor.EntityMain.lorlarixProcess.Stock.eTempStockLine> StockLines) : this((FICHE)null)
+        {
+            lstItemList.ItemsSource = StockLines;
         }
 
         private void SegmentControl_ValueChanged(object sender, SegmentedControl.FormsPlugin.Abstractions.ValueChangedEventArgs e)

@@ -87,7 +87,7 @@ namespace GalnoLor.Mobile.Views.Stock.StockDetail
             {
                 // The short delay gives the button tap time to finish before the popup is pushed.
                 await Task.Delay(50);
-                await Navigation.PushPopupAsync(new sLastPricePopup(_Detail.Top10SalesPrice, 2));
+                await Navigation.PushPopupAsync(new CustomerLastPrice(2, _Detail.Top10SalesPrice));
             }
             else
             {
@@ -103,7 +103,7 @@ namespace GalnoLor.Mobile.Views.Stock.StockDetail
             if (_Detail.Top10PurchasePrice != null && _Detail.Top10PurchasePrice.Count > 0)
             {
                 await Task.Delay(50);
-                await Navigation.PushPopupAsync(new sLastPricePopup(_Detail.Top10PurchasePrice, 1));
+                await Navigation.PushPopupAsync(new CustomerLastPrice(1, _Detail.Top10PurchasePrice));
             }
             else
             {

@@ -1,10 +1,8 @@
 using GalnoLor.Mobile.CustomControls;
-using GalnoLor.Mobile.EntityServices.lorlarixProcess.Stock;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.GPS;
 using GalnoLor.EntityMain.lorlarixProcess.Stock;
-using mRenderer = GalnoLor.Mobile.Renderers;
 using GalnoLor.Mobile.Services.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.General;
@@ -13,7 +11,6 @@ using GalnoLor.Mobile.Worker.GPS;
 using GalnoLor.EntityMain.Common.Branch;
 using GalnoLor.EntityMain.Common.Project;
 using GalnoLor.EntityMain.Common.Warehouse;
-using GalnoLor.EntityMain.Stock.StockFiche;
 using Newtonsoft.Json;
 using Syncfusion.SfBusyIndicator.XForms;
 using System;

@@ -5,6 +5,7 @@ using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
 using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.Worker.Fiche;
+using GalnoLor.Mobile.Views.Fiche.Search;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.Generic;
