@@ -8,6 +8,9 @@ using Xunit;
 
 namespace GalnoLor.Tests
 {
+    // The grid's theme is static and reaches every live grid, so this runs apart from the other grid tests.
+    [CollectionDefinition(nameof(GridCriteriaTests), DisableParallelization = true)]
+    [Collection(nameof(GridCriteriaTests))]
     public class GridCriteriaTests : System.IDisposable
     {
         readonly Phone phone = new Phone();

@@ -11,7 +11,7 @@ namespace DevExpress.Data.Filtering {
     }
     public enum UnaryOperatorType { BitwiseNot, Plus, Minus, Not, IsNull }
     public enum GroupOperatorType { And, Or }
-    public enum FunctionOperatorType { Contains, StartsWith, EndsWith }
+    public enum FunctionOperatorType { Contains }
     public enum Aggregate { Exists, Count, Max, Min, Avg, Sum, Single }
 
     public abstract class CriteriaOperator {
@@ -35,8 +35,6 @@ namespace DevExpress.Data.Filtering {
             RightOperand = rightOperand;
             OperatorType = type;
         }
-        public BinaryOperator(string propertyName, object value, BinaryOperatorType type)
-            : this(new OperandProperty(propertyName), new OperandValue(value), type) { }
         public CriteriaOperator LeftOperand { get; set; }
         public CriteriaOperator RightOperand { get; set; }
         public BinaryOperatorType OperatorType { get; set; }
@@ -54,8 +52,6 @@ namespace DevExpress.Data.Filtering {
             OperatorType = type;
             Operands = operands.ToList();
         }
-        public GroupOperator(GroupOperatorType type, params CriteriaOperator[] operands)
-            : this(type, (IEnumerable<CriteriaOperator>)operands) { }
         public GroupOperatorType OperatorType { get; set; }
         public List<CriteriaOperator> Operands { get; }
     }

@@ -25,9 +25,6 @@ namespace DevExpress.Data.Filtering.Helpers {
                 return true;
             return Evaluate(criteria, theObject) is bool b && b;
         }
-        public object Evaluate(object theObject) {
-            return Evaluate(criteria, theObject);
-        }
         object Evaluate(CriteriaOperator op, object source) {
             switch(op) {
                 case null: return null;
@@ -47,13 +44,9 @@ namespace DevExpress.Data.Filtering.Helpers {
                     object[] args = f.Operands.Select(a => Evaluate(a, source)).ToArray();
                     if(args.Length != 2 || args[0] == null || args[1] == null)
                         return false;
+                    // Contains: the first text holds the second.
                     string text = Convert.ToString(args[0], CultureInfo.CurrentCulture), part = Convert.ToString(args[1], CultureInfo.CurrentCulture);
-                    StringComparison comparison = caseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase;
-                    switch(f.OperatorType) {
-                        case FunctionOperatorType.Contains: return text.IndexOf(part, comparison) >= 0;
-                        case FunctionOperatorType.StartsWith: return text.StartsWith(part, comparison);
-                        default: return text.EndsWith(part, comparison);
-                    }
+                    return text.IndexOf(part, caseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase) >= 0;
             }
             throw new NotSupportedException(op.GetType().Name);
         }
