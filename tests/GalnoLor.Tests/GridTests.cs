@@ -135,7 +135,7 @@ namespace GalnoLor.Tests
 
         static void Choose(GridControl grid, string item)
         {
-            ((IButtonController)Descendants(grid.Adorner).OfType<Button>().Single(b => b.Text == item)).SendClicked();
+            ((IButtonController)Descendants(grid.Adorner).OfType<Button>().Single(b => b.Text == item && b.IsVisible)).SendClicked();
         }
 
         static string Total(GridControl grid)
@@ -175,6 +175,12 @@ namespace GalnoLor.Tests
             Tap(Descendants(grid).OfType<TotalSummaryView>().Single(v => !string.IsNullOrEmpty(((Label)v.Content).Text)), 2);
             Choose(grid, "Max");
             Assert.Equal(N2(12.5), Total(grid));
+
+            Tap(Header(grid, "Kod"), 2);
+            Choose(grid, "Column Chooser");
+            Descendants(grid.Adorner).OfType<CheckEdit>().Single(c => ((GridColumn)c.BindingContext).Caption == "Cinsi").IsChecked = false;
+            Choose(grid, "OK");
+            Assert.Equal(new[] { "Bakiye", "Kod" }, grid.VisibleColumns.Select(c => c.Caption));
 
             grid.RestoreLayoutFromXml(original);
             Assert.Equal(FixedStyle.None, active.FixedStyle);
