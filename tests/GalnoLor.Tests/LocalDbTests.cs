@@ -8,15 +8,19 @@ using GalnoLor.EntityMain.Common.Company;
 using GalnoLor.EntityMain.Common.Department;
 using GalnoLor.EntityMain.Common.Warehouse;
 using GalnoLor.EntityMain.Currency;
+using GalnoLor.EntityMain.Customer.CARD;
 using GalnoLor.EntityMain.Printer.Objects.Bluetooth;
 using GalnoLor.EntityMain.User;
 using GalnoLor.EntityMain.lorlarixProcess.Stock;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model.Rota;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
+using GalnoLor.Mobile.Model.lorlarixProcess.Collection;
+using GalnoLor.Mobile.SQLiteManager.Collection;
 using GalnoLor.Mobile.SQLiteManager.Currency;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.SQLiteManager.Rota;
+using GalnoLor.Mobile.SQLiteManager.Visit;
 using GalnoLor.Mobile.SQLiteManager.UserMenu;
 using GalnoLor.Mobile.SQLiteManager.lorlarix;
 using SQLite;
@@ -204,6 +208,55 @@ namespace GalnoLor.Tests
                 Assert.Equal(new[] { "Fatura", "Tahsilat" }, db.geti2bBluetoothDesigns("MERKEZ").Select(d => d.DesignName).OrderBy(n => n));
                 Assert.Equal(new[] { "EvrakNo", "GenelToplam" }, db.GetBluetoothDesingDetail("Fatura", "MERKEZ").Select(d => d.FieldName));
                 Assert.Null(db.GetBluetoothDesingDetail("Sipariş", "MERKEZ"));
+            }
+        }
+
+        [Fact]
+        public void OnlySavedUnsentCollectionsAreSentAndACustomerCodeChangeReachesAll()
+        {
+            using (var db = new CollectionLocalDB())
+            {
+                var sent = new eCollection() { STATUS = 1, CUSTOMER_CODE = "M-1" };
+                db.Insert(sent, out _);
+                db.Insert(new eCollection() { STATUS = 1, CUSTOMER_CODE = "M-1" }, out _);
+                sent.STATUS = 2;
+                db.Update(sent, out var updated);
+                Assert.True(updated.IsSucceeded);
+                Assert.NotEqual(sent.ID, Assert.Single(db.CollectionListWilBeSaved()).ID);
+                Assert.Equal(2, db.GetAllColForCustCodeUpdate(new eCollectionSP() { CustomerCode = "M-1" }).Count);
+            }
+        }
+
+        [Fact]
+        public void VisitStartsOpenForAKnownOrNewCustomerAndIsSentOnceCompleted()
+        {
+            var customers = Module("Customer.db3");
+            customers.CreateTable<eCustomerCardDefination>();
+            customers.Insert(new eCustomerCardDefination() { CODE = "C1", DEFINITION_ = "Müşteri", CITY = "İzmir" });
+
+            using (var db = new VisitLocalDB())
+            {
+                Assert.False(db.PrepareVisit(new Mobile.Model.Visit.eVisitSP() { CustomerCode = "YOK" }).IsSucceeded);
+                Assert.Null(db.isExistActiveVisit());
+
+                var started = db.PrepareVisit(new Mobile.Model.Visit.eVisitSP() { CustomerCode = "C1" });
+                var visit = Assert.IsType<Mobile.Model.Visit.eVisit>(started.ReturnData);
+                Assert.Equal("İzmir", visit.City);
+                Assert.Equal(visit.ID, db.isExistActiveVisit().ID);
+                Assert.True(db.PrepareVisit(new Mobile.Model.Visit.eVisitSP() { CustomerCode = "" }).IsSucceeded);
+
+                visit.Status = 1;
+                db.Update(visit, out _);
+                Assert.Equal(visit.ID, Assert.Single(db.VisitListWilBeSaved()).ID);
+                Assert.NotEqual(visit.ID, db.isExistActiveVisit().ID);
+
+                var today = new Mobile.Model.Visit.eVisitSP() { Status = 1, OnlyOwnFiches = true, SalesmanCode = "S1" };
+                Assert.Single(db.GetList(today));
+                today.SalesmanCode = "S2";
+                Assert.Empty(db.GetList(today));
+                today.Date1 = today.Date2 = DateTime.Now.Date.AddDays(1);
+                today.OnlyOwnFiches = false;
+                Assert.Empty(db.GetList(today));
             }
         }
     }
