@@ -171,6 +171,9 @@ namespace GalnoLor.Tests
             grid.RowTap += (s, e) => tapped = grid.GetRow(e.RowHandle).DataObject;
             Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).ElementAt(1));
             Assert.Same(grid.ItemsSource is IList<eStockBalanceLines> list ? list[1] : null, tapped);
+            Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).First(), 2);
+            Choose(grid, "Sort Descending");
+            Assert.Equal(new[] { N2(12.5), "S2", "Armut" }, ShownRows(grid)[0]);
 
             Tap(Descendants(grid).OfType<TotalSummaryView>().Single(v => !string.IsNullOrEmpty(((Label)v.Content).Text)), 2);
             Choose(grid, "Max");
