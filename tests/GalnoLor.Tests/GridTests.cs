@@ -205,9 +205,11 @@ namespace GalnoLor.Tests
 
             Tap(Header(grid, "Cinsi"), 2);
             Choose(grid, "Group By This Column");
-            Assert.Equal(new[] { "\u25BC Armut (1)", "S2", "\u25BC Ayva (1)", "S4", "\u25BC Elma (2)", "S1", "S3" }, Codes(grid));
+            Assert.Equal(new[] { "\u25BC Cinsi: Armut (1)", "S2", "\u25BC Cinsi: Ayva (1)", "S4", "\u25BC Cinsi: Elma (2)", "S1", "S3" }, Codes(grid));
             grid.ExecuteCommand(null, GridCommandId.GroupsCollapseAll);
-            Assert.Equal(new[] { "\u25B6 Armut (1)", "\u25B6 Ayva (1)", "\u25B6 Elma (2)" }, Codes(grid));
+            Assert.Equal(new[] { "\u25B6 Cinsi: Armut (1)", "\u25B6 Cinsi: Ayva (1)", "\u25B6 Cinsi: Elma (2)" }, Codes(grid));
+            Tap(Descendants(grid).OfType<GroupRowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible).OrderBy(r => r.Y).Last());
+            Assert.Equal(new[] { "\u25B6 Cinsi: Armut (1)", "\u25B6 Cinsi: Ayva (1)", "\u25BC Cinsi: Elma (2)", "S1", "S3" }, Codes(grid));
             Tap(Header(grid, "Kod"), 2);
             Choose(grid, "Ungroup");
             Assert.Equal(4, Codes(grid).Length);

@@ -220,6 +220,10 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 			this.isCollapsed = isCollapsed;
 			UpdateLayout();
 		}
+		protected override void OnParentSet() {
+			base.OnParentSet();
+			UpdateLayout();
+		}
 		protected override Size GetCellSize(int cellIndex) {
 			return new Size(Math.Max(RowContentProvider.RowWidth, Width), RowContentProvider.GetRowHeight(0));
 		}
@@ -239,7 +243,10 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 			IGroupInfo group = controller.GetGroup(RowHandle);
 			if(group == null)
 				return;
-			string text = (isCollapsed ? "\u25B6 " : "\u25BC ") + Convert.ToString(group.GroupValue) + " (" + group.RowCount + ")";
+			GridControl grid = FindGrid(this);
+			GridColumn column = grid == null || controller.GroupBy == null ? null : grid.Columns[controller.GroupBy.FieldName];
+			string text = (isCollapsed ? "\u25B6 " : "\u25BC ") + (column == null ? string.Empty : column.ActualCaption + ": ")
+				+ DisplayTextHelper.Instance.GetDisplayText(column == null ? null : column.DisplayFormat, group.GroupValue) + " (" + group.RowCount + ")";
 			GroupedGridDataSource grouped = controller.GroupedDataSource;
 			if(grouped != null)
 				foreach(KeyValuePair<GridColumnSummary, object> summary in grouped.GetGroupSummaryValues(controller, RowHandle))
