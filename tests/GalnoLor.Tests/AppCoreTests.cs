@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -10,14 +12,105 @@ using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.LocalDB;
 using GalnoLor.Mobile.Services;
+using GalnoLor.EntityMain.Common.Licence;
+using GalnoLor.EntityMain.CreateSQLITE;
+using GalnoLor.EntityMain.Stock;
+using GalnoLor.Mobile.Helper.TransferManager;
+using GalnoLor.Mobile.SQLiteManager;
+using GalnoLor.Mobile.Worker.User;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Xamarin.Forms;
 using Xunit;
 
 namespace GalnoLor.Tests
 {
+    [Collection("sData")]
     public class AppCoreTests
     {
+        /// <summary>The platform side: files under a temporary data folder, toasts kept in a list.</summary>
+        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
+        {
+            public static readonly string Data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GalnoLorAppCoreTests");
+            public readonly List<string> Toasts = new List<string>();
+            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
+            {
+                Directory.CreateDirectory(System.IO.Path.Combine(Data, path));
+                return new SQLite.SQLiteConnection(System.IO.Path.Combine(Data, path, dbName));
+            }
+            public Task<bool> DeleteFiles(string folder)
+            {
+                foreach (var f in Directory.GetFiles(System.IO.Path.Combine(Data, folder))) File.Delete(f);
+                return Task.FromResult(true);
+            }
+            public Task<bool> CopyFiles(string source, string destination)
+            {
+                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.Combine(Data, destination)));
+                File.Copy(System.IO.Path.Combine(Data, source), System.IO.Path.Combine(Data, destination), true);
+                return Task.FromResult(true);
+            }
+            public void LongAlert(string message) { Toasts.Add(message); }
+            public void ShortAlert(string message) { Toasts.Add(message); }
+        }
+
+        readonly PlatformSide device = new PlatformSide();
+
+        public AppCoreTests()
+        {
+            try { Assert.NotNull(Xamarin.Forms.Device.PlatformServices); }
+            catch (InvalidOperationException) { Xamarin.Forms.Device.PlatformServices = System.Reflection.DispatchProxy.Create<Xamarin.Forms.Internals.IPlatformServices, LocalDbTests.AssemblyList>(); }
+            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
+            DependencyService.RegisterSingleton<IDBFiles>(device);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
+        }
+
+        [Fact]
+        public async Task SignInThenCompanyDatabasesComeFromTheServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string serverData = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GalnoLorAppCoreServer" + Guid.NewGuid().ToString("N"));
+            var app = GalnoLor.Server.ServerApp.Start(url, serverData);
+            try
+            {
+                using (var login = new LoginManager())
+                {
+                    login.Delete();
+                    login.Insert(Settings("Lan", url, null, null, null));
+                    sData.LocalDb = login.Get();
+                    Assert.Equal(url, sData.LocalDb.LocalAdress);
+                    Assert.Equal(login.Hash("lorlarix1"), new LoginManager().Hash("lorlarix1"));
+                }
+                Assert.True(await sData.isServerConnected());
+
+                using (var users = new wUserManager())
+                {
+                    Assert.Null(await users.CheckUser(null, new UserSP { UserName = "demo", Password = "x", IsFromLoginScreen = true }));
+                    Assert.NotEmpty(device.Toasts);
+                    Assert.False((await users.CheckLicence(new eDeviceLicence { DeviceIdentifier = "X" })).IsSucceeded);
+
+                    eUser user = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
+                    Assert.Equal("demo", user.SysUser.Code);
+                    sData.ActiveUser = user;
+                    sData.Company = user.UserDetail.Company;
+                }
+
+                using (var transfer = new TransferFile())
+                {
+                    var result = await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Stock" }, User = sData.ActiveUser }, 60d);
+                    Assert.True(result.IsSucceeded, result.Message);
+                }
+                var stock = DependencyService.Get<ISqLiteConnection>().GetSqLiteConnection(sData.CompanyDBPath(), "Stock.db3");
+                Assert.NotEmpty(stock.Table<eStockCardForList>().ToList());
+                stock.Close();
+            }
+            finally
+            {
+                await app.StopAsync();
+            }
+        }
         /// <summary>A one-request HTTP server on a free loopback port that answers with the given reply.</summary>
         sealed class OneShotServer : IDisposable
         {
