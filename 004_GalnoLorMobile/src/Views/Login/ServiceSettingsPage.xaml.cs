@@ -10,6 +10,7 @@ using SF = GalnoLor.Mobile.Helper.sData;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Services;
 using GalnoLor.Mobile.SQLiteManager;
+using LocalDB = GalnoLor.Mobile.Model.LocalDB;
 
 namespace GalnoLor.Mobile.Views.Login
 {
