@@ -4,6 +4,7 @@ using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.Currency;
 using GalnoLor.Mobile.SQLiteManager.Currency;
+using eCurrencyRate = GalnoLor.EntityMain.Currency.eCurrencyRate;
 using System;
 using System.Collections.Generic;
 using System.Linq;
