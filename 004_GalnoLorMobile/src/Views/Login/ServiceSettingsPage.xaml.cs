@@ -11,6 +11,7 @@ using GalnoLor.Mobile.Model;
 using LocalDB = GalnoLor.Mobile.Model.LocalDB;
 using GalnoLor.Mobile.Services;
 using GalnoLor.Mobile.SQLiteManager;
+using LocalDB = GalnoLor.Mobile.Model.LocalDB;
 
 namespace GalnoLor.Mobile.Views.Login
 {
