@@ -11,7 +11,6 @@ using GalnoLor.Mobile.Model;
 using LocalDB = GalnoLor.Mobile.Model.LocalDB;
 using GalnoLor.Mobile.Services;
 using GalnoLor.Mobile.SQLiteManager;
-using LocalDB = GalnoLor.Mobile.Model.LocalDB;
 
 namespace GalnoLor.Mobile.Views.Login
 {
