@@ -14,8 +14,6 @@ namespace Platform
 {
     public partial class Phone : IDisposable
     {
-        public static Phone Current { get; private set; }
-
         public MainLoop Loop { get; }
         public Application App { get; private set; }
 
@@ -58,7 +56,6 @@ namespace Platform
                 Log($"[prompt] {a.Title}: {a.Message} -> {result}");
                 Loop.Post(_ => a.SetResult(result), null);
             });
-            Current = this;
         }
 
         /// <summary>Creates the app as the platform project's activity does, shows its page and starts it.</summary>
@@ -217,7 +214,6 @@ namespace Platform
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
-            if (Current == this) Current = null;
             if (SynchronizationContext.Current == Loop) SynchronizationContext.SetSynchronizationContext(before);
         }
     }
