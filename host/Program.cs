@@ -29,7 +29,7 @@ namespace GalnoLor.Host
                 string line;
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 {
-                    Console.WriteLine("> " + line);
+                    if (Console.IsInputRedirected) Console.WriteLine("> " + line);
                     Console.Write(phone.Run(line));
                 }
             }

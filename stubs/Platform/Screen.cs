@@ -121,7 +121,6 @@ namespace Platform
                 case Label label: return label.FormattedText?.ToString() ?? label.Text;
                 case Button button: return button.Text;
                 case ToolbarItem item: return item.Text;
-                case Page page: return page.Title;
                 case Image image: return Source(image.Source);
                 case ImageButton imageButton: return Source(imageButton.Source);
                 default: return null;
