@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using GalnoLor.EntityMain.CreateSQLITE;
+using GalnoLor.EntityMain.User;
+using GalnoLor.Mobile.Helper;
+using GalnoLor.Mobile.Helper.TransferManager;
+using GalnoLor.Mobile.Model;
+using GalnoLor.Mobile.Model.LocalDB;
+using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
+using GalnoLor.Mobile.Model.lorlarixProcess.ItemLine;
+using GalnoLor.Mobile.Services.Fiche;
+using GalnoLor.Mobile.SQLiteManager;
+using GalnoLor.Mobile.SQLiteManager.Fiche;
+using GalnoLor.Mobile.Worker.User;
+using Xamarin.Forms;
+using Xunit;
+
+namespace GalnoLor.Tests
+{
+    /// <summary>
+    /// A customer fiche as the fiche pages drive it: draft from the downloaded customer card,
+    /// lines and totals in the local fiche database, saved, then sent to the server stand-in.
+    /// </summary>
+    [Collection("sData")]
+    public class FicheTests
+    {
+        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
+        {
+            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorFicheTests" + Guid.NewGuid().ToString("N"));
+            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
+            {
+                Directory.CreateDirectory(Path.Combine(Data, path));
+                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
+            }
+            public Task<bool> DeleteFiles(string folder)
+            {
+                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
+                return Task.FromResult(true);
+            }
+            public Task<bool> CopyFiles(string source, string destination)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
+                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
+                return Task.FromResult(true);
+            }
+            public void LongAlert(string message) { }
+            public void ShortAlert(string message) { }
+        }
+
+        readonly PlatformSide device = new PlatformSide();
+
+        public FicheTests()
+        {
+            try { Assert.NotNull(Device.PlatformServices); }
+            catch (InvalidOperationException) { Device.PlatformServices = System.Reflection.DispatchProxy.Create<Xamarin.Forms.Internals.IPlatformServices, LocalDbTests.AssemblyList>(); }
+            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
+            DependencyService.RegisterSingleton<IDBFiles>(device);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
+        }
+
+        static eTempItemLine Line(eTempFiche fiche, string code, double amount, double price, double vat, double itemDiscount = 0) =>
+            new eTempItemLine { FICHE_ID = fiche.ID, SOURCE_ = fiche.SOURCE, STOCK_CODE = code, STOCK_NAME = code, IO_CODE = "C", AMOUNT = amount, PRICE = price, CURRENCY_PRICE = price, VATRATE = vat, ITEM_DISC_TOTAL = itemDiscount, CEVRIM = 1 };
+
+        [Fact]
+        public async Task SalesInvoiceIsTotalledSavedAndSentToTheServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
+            try
+            {
+                sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url, UsageType = (int)UsageType.Hybrid };
+                using (var users = new wUserManager())
+                    sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
+                sData.Company = sData.ActiveUser.UserDetail.Company;
+                sData.ActiveUser.GeneralSettings.VatBeforeDiscount = false;
+                using (var transfer = new TransferFile())
+                    Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Customer" }, User = sData.ActiveUser }, 60d)).IsSucceeded);
+
+                var parameters = new eTempFicheParameters { FicheSource = 1, TRCODE = sData.ActiveUser.AuthorizationDetail.SalesInvoiceType, InputOutput = "C", CustomerCode = "120.01.002" };
+                using (var db = new FicheLocalDB())
+                {
+                    eTempFiche fiche = db.PrepareTempFiche(parameters, out var prepared);
+                    Assert.True(prepared.IsSucceeded, prepared.Message);
+                    fiche.VAT_STATUS = "H";
+                    db.InsertFiche(fiche, out var inserted);
+                    Assert.True(inserted.IsSucceeded);
+                    sData.SetActiveFiche(fiche, parameters);
+
+                    db.AddOrUpdateItemLine(Line(fiche, "ST003", 2, 320, 20), false, false, false, false, out var added);
+                    Assert.True(added.IsSucceeded);
+                    db.AddOrUpdateItemLine(Line(fiche, "ST001", 10, 50, 10, itemDiscount: 50), false, false, false, false, out added);
+                    Assert.Equal(new[] { 1, 2 }, db.GetLineList(fiche.ID).Select(l => l.LINE_NUMBER));
+
+                    // 10% general discount: 640 → 576 (VAT 20% → 115.20); (500 - 50) → 405 (VAT 10% → 40.50).
+                    fiche = db.GetFicheLocalDB(1, fiche.ID);
+                    fiche.GENDISC1RATE = 10;
+                    db.UpdateFiche(fiche, out _);
+                    db.CalculateGeneralDiscountAndFicheTotal(fiche, out var totalled);
+                    Assert.True(totalled.IsSucceeded);
+                    fiche = db.GetFicheLocalDB(1, fiche.ID);
+                    Assert.Equal(981, fiche.SUBTOTAL, 2);
+                    Assert.Equal(155.70, fiche.VAT_TOTAL, 2);
+                    Assert.Equal(1136.70, fiche.GENERAL_TOTAL, 2);
+                    Assert.Equal(50, fiche.LINE_DISCOUNTS, 2);
+                    Assert.Equal(1140, fiche.BRUT_TOTAL, 2);
+
+                    db.SaveFiche(fiche, out var saved);
+                    Assert.True(saved.IsSucceeded);
+                    FICHE toSend = db.FicheListWilBeSaved(1).Single();
+                    Assert.Equal(2, toSend.FicheLines.Count);
+
+                    using (var service = new FicheService())
+                    {
+                        var sent = await service.SaveFiche(toSend);
+                        Assert.True(sent.IsSucceeded, sent.Message);
+                        var list = await service.FicheList(new eTempFicheParameters { FicheSource = 1, CustomerCode = "120.01.002", BeginDate = DateTime.Today.ToString("yyyy-MM-dd"), EndDate = DateTime.Today.ToString("yyyy-MM-dd") });
+                        Assert.True(list.IsSucceeded, list.Message);
+                        Assert.Contains(Newtonsoft.Json.JsonConvert.DeserializeObject<List<eTempFiche>>(list.ReturnData.ToString()), f => Math.Abs(f.GENERAL_TOTAL - 1136.70) < 0.01);
+                    }
+                }
+            }
+            finally
+            {
+                sData.ActiveFiche = null;
+                await server.StopAsync();
+            }
+        }
+    }
+}
