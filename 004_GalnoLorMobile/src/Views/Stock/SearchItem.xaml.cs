@@ -51,16 +51,16 @@ namespace GalnoLor.Mobile.Views.Stock
                 switch (sData.ActiveUser.AuthorizationDetail.StockSearchType)
                 {
                     case (int)eStockSearchType.SearchByCode:
-                        SegStkCardControl.SelectedSegment = 1;
+                        SegStkCardControl.SelectedSegment = 0;
                         break;
                     case (int)eStockSearchType.SearchByBarcode:
-                        SegStkCardControl.SelectedSegment = 2;
+                        SegStkCardControl.SelectedSegment = 1;
                         break;
                     case (int)eStockSearchType.SearchByCamera:
-                        SegStkCardControl.SelectedSegment = 3;
+                        SegStkCardControl.SelectedSegment = 2;
                         break;
                     case (int)eStockSearchType.SearchByGroup:
-                        SegStkCardControl.SelectedSegment = 0;
+                        SegStkCardControl.SelectedSegment = 3;
                         break;
 
                     default:
