@@ -7,6 +7,7 @@ using DevExpress.Mobile.Core;
 using DevExpress.Mobile.DataGrid;
 using DevExpress.Mobile.DataGrid.Commands;
 using DevExpress.Mobile.DataGrid.Internal;
+using DevExpress.Mobile.DataGrid.Localization;
 using DevExpress.Mobile.DataGrid.Theme;
 using GalnoLor.Mobile.Model.Report.Stock.Balance;
 using Platform;
@@ -89,6 +90,7 @@ namespace GalnoLor.Tests
         // for marked numbers, then the rows.
         static GridControl ReportGrid(IList<eStockBalanceLines> lines)
         {
+            GridLocalizer.SetResource("GalnoLor.Mobile.Localization.GridLocalizationRes", typeof(ReportAttribute).Assembly);
             ThemeManager.ThemeName = "Light";
             ThemeManager.Theme.HeaderCustomizer.BackgroundColor = Color.FromRgb(41, 70, 138);
             ThemeManager.Theme.TotalSummaryCustomizer.Font = new ThemeFontAttributes("Tahoma", ThemeFontAttributes.FontSizeFromNamedSize(NamedSize.Default), FontAttributes.None, Color.White);

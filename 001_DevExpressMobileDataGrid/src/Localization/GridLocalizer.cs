@@ -34,7 +34,8 @@ namespace DevExpress.Mobile.DataGrid.Localization {
 		FilterExpression_Function_Contains, FilterExpression_Function_StartsWith, FilterExpression_Function_EndsWith
 	}
 	/// <summary>
-	/// The grid's strings: from the resource set by SetResource when it has them, else English.
+	/// The grid's strings: from the resource set by SetResource when it has them, else English; the
+	/// active localizer of the grid's strings unless another is made active.
 	/// </summary>
 	public class GridLocalizer : XtraLocalizer<GridStringId> {
 		static readonly Dictionary<GridStringId, string> english = new Dictionary<GridStringId, string> {
@@ -92,8 +93,12 @@ namespace DevExpress.Mobile.DataGrid.Localization {
 		public static void SetResource(string baseName, Assembly assembly) {
 			resource = new ResourceManager(baseName, assembly);
 		}
+		static GridLocalizer() {
+			if(Active == null)
+				Active = instance;
+		}
 		public static string GetString(GridStringId id) {
-			return instance.GetLocalizedString(id);
+			return Active.GetLocalizedString(id);
 		}
 		public override string GetLocalizedString(GridStringId id) {
 			if(resource != null) {
