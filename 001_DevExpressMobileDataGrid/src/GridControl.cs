@@ -72,6 +72,7 @@ namespace DevExpress.Mobile.DataGrid {
 			dataController.DataChanged += OnDataChanged;
 			columns.CollectionChanged += OnColumnsCollectionChanged;
 			TotalSummaries.CollectionChanged += OnTotalSummariesChanged;
+			GroupSummaries.CollectionChanged += (s, e) => RefreshRows();
 			totalSummaryProvider.SetTotalSummariesCollection(TotalSummaries);
 			root.RowDefinitions.Add(new RowDefinition { Height = columnHeadersHeight });
 			root.RowDefinitions.Add(new RowDefinition { Height = 0 });
