@@ -22,7 +22,7 @@ namespace DevExpress.Mobile.DataGrid {
 	/// panel, over a data controller that filters, sorts and groups the ItemsSource rows. The columns'
 	/// sort, group, pin, width and auto-filter state drive it; its own commands change that state.
 	/// </summary>
-	public class GridControl : ContentView, IHorizontalScrollingData, ISelectedRowHandleProvider, IThemeChangingHandler {
+	public class GridControl : ContentView, IHorizontalScrollingData, ISelectedRowHandleProvider, IThemeChangingHandler, IRowContentProviderDelegate {
 		public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create("ItemsSource", typeof(object), typeof(GridControl), null,
 			propertyChanged: (b, o, n) => ((GridControl)b).OnItemsSourceChanged(n));
 		readonly GridDataController dataController = new GridDataController();
@@ -60,6 +60,7 @@ namespace DevExpress.Mobile.DataGrid {
 			scrollView = new ExtendedScrollView { Orientation = ScrollOrientation.Both, Content = rowsLayout, Delegate = virtualizer };
 			autoFilterRow = new RowContainer(autoFilterProvider, -1, this);
 			totalSummaryPanel = new TotalSummaryContainer(totalSummaryProvider);
+			((IRowContentProvider)autoFilterProvider).RegisterDelegate(this);
 			commandFactory = new GridCommandFactoryService(this);
 			filter = new GridFilter(this);
 			gestureHandler = new GridGestureHandler(this);
@@ -248,8 +249,31 @@ namespace DevExpress.Mobile.DataGrid {
 			View view = index >= 0 && index < headerPanel.Children.Count ? headerPanel.Children[index] : null;
 			return new GridHitInfo(headerPanel, Point.Zero, -1, new GridCellInfo(index, view, column, view == null ? Rectangle.Zero : view.Bounds), null, GridElementType.Header);
 		}
+		void IRowContentProviderDelegate.ContentInvalidated(bool hardDropCaches, bool softDropCaches) {
+			autoFilterRow.Recreate();
+		}
+		void IRowContentProviderDelegate.ContentArranged() {
+			((IVirtualizerAccess)autoFilterRow).UpdateLayout();
+		}
+		void IRowContentProviderDelegate.ContentUpdated() {
+			((IVirtualizerAccess)autoFilterRow).UpdateLayout();
+		}
+		/// <summary>
+		/// A double tap on a total-summary cell opens the summary menu of its column.
+		/// </summary>
+		internal void OnTotalSummaryCellTapped(View cell) {
+			GridHitInfo hitInfo = ((IHitTestAccess)totalSummaryPanel).HitTest(new Point(cell.X + cell.Width / 2, 1));
+			gestureHandler.HandleGesture(Gesture.LongTap, new GridGestureData { HitInfo = hitInfo });
+		}
 		void OnTotalSummariesChanged(object sender, NotifyCollectionChangedEventArgs e) {
+			if(e.NewItems != null)
+				foreach(GridColumnSummary summary in e.NewItems)
+					summary.PropertyChanged += OnTotalSummaryChanged;
 			totalSummaryProvider.SetTotalSummariesCollection(TotalSummaries);
+		}
+		void OnTotalSummaryChanged(object sender, PropertyChangedEventArgs e) {
+			if(e.PropertyName != "SummaryValue")
+				((IRowContentProviderDelegate)totalSummaryPanel).ContentUpdated();
 		}
 		void OnDataChanged(object sender, GridDataControllerDataChangedEventArgs e) {
 			((IRowContentProviderDelegate)totalSummaryPanel).ContentUpdated();
@@ -301,10 +325,12 @@ namespace DevExpress.Mobile.DataGrid {
 			if(RowTap != null)
 				RowTap(this, new RowTapEventArgs(rowHandle, columns[fieldName]));
 		}
-		internal void OnRowContainerTapped(VirtualRowContainer row) {
-			CommandRowIndex = row.RowHandle;
-			ExecuteCommand(dataController.IsGroupRow(row.RowHandle) ? null : CommandColumn, GridCommandId.DataRowSelect,
-				new GridHitInfo(row, Point.Zero, row.RowHandle, row.GetCellInfoByPosition(0), row, row is GroupRowContainer ? GridElementType.GroupRow : GridElementType.Data));
+		/// <summary>
+		/// A tap (or, for the row menu, a double tap) on a row, at its first cell.
+		/// </summary>
+		internal void OnRowContainerTapped(VirtualRowContainer row, bool menu) {
+			GridHitInfo hitInfo = new GridHitInfo(row, Point.Zero, row.RowHandle, row.GetCellInfoByPosition(0), row, row is GroupRowContainer ? GridElementType.GroupRow : GridElementType.Data);
+			gestureHandler.HandleGesture(menu ? Gesture.LongTap : Gesture.SingleTap, new GridGestureData { HitInfo = hitInfo });
 		}
 		public void OpenEditor(CellIndex index) {
 			if(IsReadOnly || !AllowEditRows)
@@ -454,7 +480,7 @@ namespace DevExpress.Mobile.DataGrid {
 		#endregion
 	}
 
-	public class GridGestureData : GestureData {
+	public class GridGestureData : TapGestureData {
 		public GridHitInfo HitInfo { get; set; }
 	}
 	/// <summary>
