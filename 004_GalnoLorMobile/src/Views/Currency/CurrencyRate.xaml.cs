@@ -3,7 +3,6 @@ using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.SQLiteManager.Currency;
-using eCurrencyRate = GalnoLor.EntityMain.Currency.eCurrencyRate;
 using System;
 using System.Collections.Generic;
 using System.Linq;
