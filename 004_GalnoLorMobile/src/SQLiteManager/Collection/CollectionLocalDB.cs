@@ -72,6 +72,21 @@ namespace GalnoLor.Mobile.SQLiteManager.Collection
         }
 
         /// <summary>
+        /// The collections of one status (1 waiting to be sent, 2 sent), newest first.
+        /// </summary>
+        public List<eCollection> GetList(int Status)
+        {
+            try
+            {
+                lock (locker)
+                {
+                    return _sqLiteConnection.Table<eCollection>().Where(c => c.STATUS == Status).OrderByDescending(c => c.ID).ToList();
+                }
+            }
+            catch (Exception) { return null; }
+        }
+
+        /// <summary>
         /// Every collection of the customer, whatever its status.
         /// </summary>
         public List<eCollection> GetAllColForCustCodeUpdate(eCollectionSP Parameters)

@@ -1,22 +1,11 @@
-using GalnoLor.EntityMain.Cash.CashAccountTransaction;
 using GalnoLor.EntityMain.Cash.CashCard;
 using GalnoLor.EntityMain.Collection;
-using GalnoLor.EntityMain.Collection.CollectionDefination;
 using GalnoLor.EntityMain.Customer.CARD;
-using GalnoLor.EntityMain.Offer;
-using GalnoLor.EntityMain.Offer.OfferDefination;
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.Reports;
-using GalnoLor.Mobile.Reports.RPrinterServer;
 using GalnoLor.Mobile.SQLiteManager.Currency;
-using GalnoLor.Mobile.SQLiteManager.CustomerManager;
-using GalnoLor.Mobile.SQLiteManager.Offer;
 using GalnoLor.Mobile.Worker;
 using GalnoLor.Mobile.Worker.Cash;
-using GalnoLor.Mobile.Worker.CollectionUseCases;
-using GalnoLor.Mobile.Worker.Common;
 using GalnoLor.Mobile.Worker.Customer;
-using GalnoLor.Mobile.Worker.Offer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +16,6 @@ using GalnoLor.Mobile.Worker.Bank;
 using GalnoLor.EntityMain.Common.Contract;
 using GalnoLor.EntityMain.Common.Project;
 using GalnoLor.EntityMain.Currency;
-using GalnoLor.EntityMain.Bank.BankAccountTransaction;
 using GalnoLor.EntityMain.Bank.BankCard;
 
 namespace GalnoLor.Mobile.Views.Collection

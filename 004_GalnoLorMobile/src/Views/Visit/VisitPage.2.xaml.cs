@@ -1,5 +1,4 @@
 using GalnoLor.EntityMain;
-using GalnoLor.Mobile.Services.Interfaces;
 using Plugin.Messaging;
 using Syncfusion.SfBusyIndicator.XForms;
 using System;
@@ -9,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GalnoLor.Mobile.Views.Visit
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VisitPage : CustomControls.mCntPage
     {
         private StackLayout stackManin;
@@ -30,18 +28,6 @@ namespace GalnoLor.Mobile.Views.Visit
         private Button btnGetGPS;
         private Button btnSaveVisit;
         private SfBusyIndicator indicator;
-
-        public VisitPage()
-        {
-            InitializeComponent();
-            // The view model is set after the controls are built, so their bindings resolve
-            // against it; the three click handlers cast BindingContext back to VisitPageVM and
-            // would throw if it were replaced with another type.
-            this.BindingContext = new ViewModels.VisitPageVM(Navigation);
-            // Must run after InitializeComponent, because it fills pickers that are created there.
-            LoadFile();
-
-        }
 
         void InitializeComponent()
         {
@@ -225,50 +211,6 @@ namespace GalnoLor.Mobile.Views.Visit
         Picker CreatePicker(string title)
         {
             return new Picker { Title = title, Style = FindStyle("stlPickerMicro") };
-        }
-
-        void LoadFile()
-        {
-            if (App.AppSetting.CompanyCode == "BRM")
-            {
-                // Each company code gets its own subset of customer types, matched on DesireCode.
-                PickerCustomerType.ItemsSource = App.CustomerTypes.Where(w => w.DesireCode == ".004" || w.DesireCode == ".005").ToList();
-            }
-            else if (App.AppSetting.CompanyCode== "ES")
-            {
-                PickerCustomerType.ItemsSource = App.CustomerTypes.Where(w => w.DesireCode == ".001" || w.DesireCode == ".002" 
-                || w.DesireCode == ".003" || w.DesireCode == ".016" || w.DesireCode == ".017" || w.DesireCode == ".018").ToList();
-
-            }
-            else if (App.AppSetting.CompanyCode != "FOM")
-            {
-                PickerCustomerType.ItemsSource = App.CustomerTypes.Where(w => w.DesireCode == ".001" || w.DesireCode == ".002" || w.DesireCode == ".003").ToList();
-
-            }
-            else
-            {
-                // FOM sees only the ".005" type.
-                PickerCustomerType.ItemsSource = App.CustomerTypes.Where(w => w.DesireCode == ".005").ToList();
-            }
-            // ToList takes a snapshot, so later changes to App.VisitTypes or App.Departments do
-            // not reach the pickers.
-            PickerVisitType.ItemsSource = App.VisitTypes.ToList();
-            PickerDepartment.ItemsSource = App.Departments.ToList();
-        }
-
-        void frmAttacment_Tapped(System.Object sender, System.EventArgs e)
-        {
-            ((ViewModels.VisitPageVM)this.BindingContext).OpenDocument.Execute(null);
-        }
-
-        void btnSaveVisit_Clicked(System.Object sender, System.EventArgs e)
-        {
-            ((ViewModels.VisitPageVM)this.BindingContext).Save.Execute(null);
-        }
-
-        void btnGetGPS_Clicked(System.Object sender, System.EventArgs e)
-        {
-            ((ViewModels.VisitPageVM)this.BindingContext).GetGPSCommand.Execute(null);
         }
     }
 

@@ -13,8 +13,6 @@ using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using GalnoLor.Mobile.Context.Local;
-using GalnoLor.EntityMain.Job;
 using System.Linq.Expressions;
 namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
 {

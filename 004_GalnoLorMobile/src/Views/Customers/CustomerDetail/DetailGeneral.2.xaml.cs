@@ -1,25 +1,18 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GalnoLor.EntityMain;
-using GalnoLor.Mobile.Common.Library;
-using GalnoLor.Mobile.Views.Master;
-using GalnoLor.Mobile.ViewModels.Customers;
-using GalnoLor.Mobile.Common;
 using Rg.Plugins.Popup.Services;
 
 namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DetailGeneral : CustomControls.mCntPage
     {
+        StackLayout stackCustomerBalance;
+        Label lblBakiye, lblEfatura;
 
         public DetailGeneral()
         {
             InitializeComponent();
-
-            // This must follow InitializeComponent, which sets a fixed title that this line
-            // replaces with the localized one.
-            Title = ResourceLanguage.Current.General;
         }
 
         private void InitializeComponent()

@@ -1,11 +1,7 @@
 using GalnoLor.EntityMain.Customer.CARD;
-using GalnoLor.Mobile.Classes;
 using GalnoLor.Mobile.CustomControls;
-using GalnoLor.Mobile.Filters;
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.LanguageManager;
 using GalnoLor.Mobile.Model;
-using GalnoLor.Mobile.ViewModels.Requests;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
