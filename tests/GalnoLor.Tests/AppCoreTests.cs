@@ -25,6 +25,23 @@ using Xunit;
 
 namespace GalnoLor.Tests
 {
+    /// <summary>
+    /// The tests that share sData run one after another, after the phone stand-in has given
+    /// DependencyService the platform services it needs.
+    /// </summary>
+    [CollectionDefinition("sData")]
+    public class SDataCollection : ICollectionFixture<SDataCollection.PhoneServices>
+    {
+        public class PhoneServices
+        {
+            public PhoneServices()
+            {
+                try { Assert.NotNull(Xamarin.Forms.Device.PlatformServices); }
+                catch (InvalidOperationException) { new Platform.Phone().Dispose(); }
+            }
+        }
+    }
+
     [Collection("sData")]
     public class AppCoreTests
     {
@@ -57,15 +74,13 @@ namespace GalnoLor.Tests
 
         public AppCoreTests()
         {
-            try { Assert.NotNull(Xamarin.Forms.Device.PlatformServices); }
-            catch (InvalidOperationException) { Xamarin.Forms.Device.PlatformServices = System.Reflection.DispatchProxy.Create<Xamarin.Forms.Internals.IPlatformServices, LocalDbTests.AssemblyList>(); }
             DependencyService.RegisterSingleton<ISqLiteConnection>(device);
             DependencyService.RegisterSingleton<IDBFiles>(device);
             DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
         }
 
         [Fact]
-        public async Task SignInThenCompanyDatabasesComeFromTheServer()
+        public async Task SignInThenCompanyDatabasesReportFilesAndTheInvoiceRegistryComeFromTheServer()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -105,6 +120,22 @@ namespace GalnoLor.Tests
                 var stock = DependencyService.Get<ISqLiteConnection>().GetSqLiteConnection(sData.CompanyDBPath(), "Stock.db3");
                 Assert.NotEmpty(stock.Table<eStockCardForList>().ToList());
                 stock.Close();
+
+                string share = System.IO.Path.Combine(PlatformSide.Data, "Share");
+                var indicator = new Syncfusion.SfBusyIndicator.XForms.SfBusyIndicator();
+                using (var download = new GalnoLor.Mobile.Helper.ShareDialog.DownloadFile())
+                {
+                    var report = new GalnoLor.EntityMain.Report.eReportParameter { ReportName = "StokBakiye", FileType = "PDF", Date1 = DateTime.Today, Date2 = DateTime.Today };
+                    Assert.True(await download.DownloadFilesForReport(indicator, report, share));
+                    Assert.StartsWith("%PDF", File.ReadAllText(System.IO.Path.Combine(share, "StokBakiye.pdf")));
+                }
+                using (var registry = new eInvoiceServices())
+                {
+                    var found = await registry.GetData(10, "123 456 7890".Replace(" ", ""));
+                    Assert.True(found.OperationResult.IsSucceeded);
+                    Assert.Equal("POSTBOX", found.EInvoiceUser.Aliases[0].AliasType);
+                    Assert.False((await registry.GetData(10, "1")).OperationResult.IsSucceeded);
+                }
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using GalnoLor.Mobile.Model.eInvoice;
 using Newtonsoft.Json;
@@ -22,12 +23,13 @@ namespace GalnoLor.Mobile.Services
             if (string.IsNullOrWhiteSpace(address)) return null;
             try
             {
-                HttpClient client = GetClient();
-                client.Timeout = TimeSpan.FromSeconds(TimeoutSeconds);
                 var content = new StringContent(JsonConvert.SerializeObject(new { TaxNumber = TaxNumber }), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await client.PostAsync(Combine(address, "eInvoice/GetUser"), content);
-                if (!response.IsSuccessStatusCode) return null;
-                return JsonConvert.DeserializeObject<eMainInvoice>(await response.Content.ReadAsStringAsync());
+                using (var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(TimeoutSeconds)))
+                {
+                    HttpResponseMessage response = await GetClient().PostAsync(Combine(address, "eInvoice/GetUser"), content, timeout.Token);
+                    if (!response.IsSuccessStatusCode) return null;
+                    return JsonConvert.DeserializeObject<eMainInvoice>(await response.Content.ReadAsStringAsync());
+                }
             }
             catch (Exception) { return null; }
         }
