@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GalnoLor.EntityMain.Common.Branch;
 using GalnoLor.EntityMain.Common.Company;
 using GalnoLor.EntityMain.Common.Department;
@@ -31,7 +30,8 @@ namespace GalnoLor.Tests
 {
     /// <summary>
     /// The local databases over sqlite-net files in a temporary folder; each test works in a
-    /// company folder of its own.
+    /// company folder of its own (the phone stand-in of the "sData" collection gives DependencyService
+    /// its platform).
     /// </summary>
     [Collection("sData")]
     public class LocalDbTests
@@ -53,27 +53,10 @@ namespace GalnoLor.Tests
             public void ShortAlert(string message) { }
         }
 
-        /// <summary>
-        /// Only what DependencyService asks of the platform, for when no phone stand-in runs yet.
-        /// </summary>
-        public class AssemblyList : DispatchProxy
-        {
-            protected override object Invoke(MethodInfo method, object[] args)
-            {
-                return method.Name == "GetAssemblies" ? AppDomain.CurrentDomain.GetAssemblies() : null;
-            }
-        }
-
-        static LocalDbTests()
-        {
-            try { Assert.NotNull(Device.PlatformServices); }
-            catch (InvalidOperationException) { Device.PlatformServices = DispatchProxy.Create<Xamarin.Forms.Internals.IPlatformServices, AssemblyList>(); }
-            DependencyService.RegisterSingleton<ISqLiteConnection>(new FileConnection());
-            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(new Messages());
-        }
-
         public LocalDbTests()
         {
+            DependencyService.RegisterSingleton<ISqLiteConnection>(new FileConnection());
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(new Messages());
             sData.Company = new eCompanyInfo() { ID = 1, CompanyDatabase = Guid.NewGuid().ToString("N") };
             sData.ActiveUser = new eUser()
             {
