@@ -33,6 +33,7 @@ namespace Platform
             SynchronizationContext.SetSynchronizationContext(Loop);
             Device.PlatformServices = new PlatformServices(Loop, Log);
             Device.SetIdiom(TargetIdiom.Phone);
+            Device.Info = new PhoneInfo();
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             // A phone starts with no popup open.
             Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
@@ -160,7 +161,6 @@ namespace Platform
             updating = true;
             try
             {
-                foreach (var popup in Popups()) popup.IsPlatformEnabled = true;
                 var now = VisiblePages();
                 // As a renderer does, a push finishes only once the new page has appeared.
                 foreach (var navigation in now.OfType<NavigationPage>().Where(hooked.Add))
@@ -174,9 +174,38 @@ namespace Platform
                     page.IsPlatformEnabled = true;
                     page.SendAppearing();
                 }
-                return gone.Count + come.Count > 0;
+                bool changed = gone.Count + come.Count > 0;
+                if (now.Count > 0) Lay(now[0], changed);
+                foreach (var popup in Popups()) Lay(popup, changed);
+                return changed;
             }
             finally { updating = false; }
+        }
+
+        /// <summary>The phone's screen, in device-independent units.</summary>
+        public static readonly Rectangle Display = new Rectangle(Point.Zero, new PhoneInfo().ScaledScreenSize);
+
+        /// <summary>As the renderers do: every element of a shown page has its renderer, and the page fills the screen.</summary>
+        void Lay(Page page, bool changed)
+        {
+            try
+            {
+                foreach (var element in Descendants(page))
+                {
+                    if (element is VisualElement visual) visual.IsPlatformEnabled = true;
+                    if (element is IFlyoutPageController flyout) flyout.FlyoutBounds = flyout.DetailBounds = Display;
+                }
+                if (page.Bounds != Display) page.Layout(Display);
+                else if (changed) page.ForceLayout();
+            }
+            catch (Exception e) { Log("[error] layout: " + e.Message); }
+        }
+
+        static IEnumerable<Element> Descendants(Element element)
+        {
+            yield return element;
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                foreach (var descendant in Descendants(child)) yield return descendant;
         }
 
         async System.Threading.Tasks.Task<bool> Shown()

@@ -1,5 +1,5 @@
 // Stand-in for the phone's Forms platform (what Forms.Init sets up on Android): the platform services,
-// the system resources, and a ticker for animations, all driven by the main loop.
+// the system resources, the screen, and a ticker for animations, all driven by the main loop.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -61,6 +61,15 @@ namespace Platform
     public class SystemResourcesProvider : ISystemResourcesProvider
     {
         public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+    }
+
+    /// <summary>A portrait phone screen of 360x640 units at three pixels a unit.</summary>
+    public class PhoneInfo : DeviceInfo
+    {
+        public PhoneInfo() { CurrentOrientation = DeviceOrientation.Portrait; }
+        public override Size PixelScreenSize => new Size(1080, 1920);
+        public override Size ScaledScreenSize => new Size(360, 640);
+        public override double ScalingFactor => 3;
     }
 
     class LoopTicker : Ticker
