@@ -7,6 +7,7 @@ using DevExpress.Mobile.Core;
 using DevExpress.Mobile.DataGrid;
 using DevExpress.Mobile.DataGrid.Commands;
 using DevExpress.Mobile.DataGrid.Internal;
+using DevExpress.Mobile.DataGrid.Localization;
 using DevExpress.Mobile.DataGrid.Theme;
 using GalnoLor.Mobile.Model.Report.Stock.Balance;
 using Platform;
@@ -89,6 +90,7 @@ namespace GalnoLor.Tests
         // for marked numbers, then the rows.
         static GridControl ReportGrid(IList<eStockBalanceLines> lines)
         {
+            GridLocalizer.SetResource("GalnoLor.Mobile.Localization.GridLocalizationRes", typeof(ReportAttribute).Assembly);
             ThemeManager.ThemeName = "Light";
             ThemeManager.Theme.HeaderCustomizer.BackgroundColor = Color.FromRgb(41, 70, 138);
             ThemeManager.Theme.TotalSummaryCustomizer.Font = new ThemeFontAttributes("Tahoma", ThemeFontAttributes.FontSizeFromNamedSize(NamedSize.Default), FontAttributes.None, Color.White);
@@ -135,7 +137,7 @@ namespace GalnoLor.Tests
 
         static void Choose(GridControl grid, string item)
         {
-            ((IButtonController)Descendants(grid.Adorner).OfType<Button>().Single(b => b.Text == item)).SendClicked();
+            ((IButtonController)Descendants(grid.Adorner).OfType<Button>().Single(b => b.Text == item && b.IsVisible)).SendClicked();
         }
 
         static string Total(GridControl grid)
@@ -171,10 +173,19 @@ namespace GalnoLor.Tests
             grid.RowTap += (s, e) => tapped = grid.GetRow(e.RowHandle).DataObject;
             Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).ElementAt(1));
             Assert.Same(grid.ItemsSource is IList<eStockBalanceLines> list ? list[1] : null, tapped);
+            Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).First(), 2);
+            Choose(grid, "Sort Descending");
+            Assert.Equal(new[] { N2(12.5), "S2", "Armut" }, ShownRows(grid)[0]);
 
             Tap(Descendants(grid).OfType<TotalSummaryView>().Single(v => !string.IsNullOrEmpty(((Label)v.Content).Text)), 2);
             Choose(grid, "Max");
             Assert.Equal(N2(12.5), Total(grid));
+
+            Tap(Header(grid, "Kod"), 2);
+            Choose(grid, "Column Chooser");
+            Descendants(grid.Adorner).OfType<CheckEdit>().Single(c => ((GridColumn)c.BindingContext).Caption == "Cinsi").IsChecked = false;
+            Choose(grid, "OK");
+            Assert.Equal(new[] { "Bakiye", "Kod" }, grid.VisibleColumns.Select(c => c.Caption));
 
             grid.RestoreLayoutFromXml(original);
             Assert.Equal(FixedStyle.None, active.FixedStyle);
@@ -196,9 +207,11 @@ namespace GalnoLor.Tests
 
             Tap(Header(grid, "Cinsi"), 2);
             Choose(grid, "Group By This Column");
-            Assert.Equal(new[] { "\u25BC Armut (1)", "S2", "\u25BC Ayva (1)", "S4", "\u25BC Elma (2)", "S1", "S3" }, Codes(grid));
+            Assert.Equal(new[] { "\u25BC Cinsi: Armut (1)", "S2", "\u25BC Cinsi: Ayva (1)", "S4", "\u25BC Cinsi: Elma (2)", "S1", "S3" }, Codes(grid));
             grid.ExecuteCommand(null, GridCommandId.GroupsCollapseAll);
-            Assert.Equal(new[] { "\u25B6 Armut (1)", "\u25B6 Ayva (1)", "\u25B6 Elma (2)" }, Codes(grid));
+            Assert.Equal(new[] { "\u25B6 Cinsi: Armut (1)", "\u25B6 Cinsi: Ayva (1)", "\u25B6 Cinsi: Elma (2)" }, Codes(grid));
+            Tap(Descendants(grid).OfType<GroupRowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible).OrderBy(r => r.Y).Last());
+            Assert.Equal(new[] { "\u25B6 Cinsi: Armut (1)", "\u25B6 Cinsi: Ayva (1)", "\u25BC Cinsi: Elma (2)", "S1", "S3" }, Codes(grid));
             Tap(Header(grid, "Kod"), 2);
             Choose(grid, "Ungroup");
             Assert.Equal(4, Codes(grid).Length);
