@@ -34,10 +34,15 @@ namespace Platform
                 foreach (var item in ToolbarItems())
                     text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {item.Text}");
             }
+            var covered = new HashSet<Element>();
             foreach (var element in Elements(page))
             {
+                if (covered.Contains(element)) continue;
                 var line = Line(element);
                 if (line != null) text.AppendLine($"{element.StyleId ?? "-"} {line}");
+                // What a tappable container shows is on its own line.
+                if (line != null && line.StartsWith("Tap"))
+                    covered.UnionWith(Elements(element).Where(e => (e is Label || e is Image) && !Tappable(e)));
                 if (element is ListView list) Rows(list, text);
             }
             return text.ToString();
@@ -57,7 +62,6 @@ namespace Platform
                 foreach (var element in Elements(child)) yield return element;
         }
 
-        static string TypeName(object o) => o?.GetType().Name;
 
         static string Source(ImageSource source) => (source as FileImageSource)?.File ?? (source == null ? "" : "image");
 
@@ -102,10 +106,10 @@ namespace Platform
                     break;
                 case Image image: if (!Tappable(image)) return null; kind = "Image"; value = Source(image.Source); break;
                 default:
-                    if (TypeName(e) == "GridControl") { kind = "Grid"; break; }
+                    if (e is DevExpress.Mobile.DataGrid.GridControl) { kind = "Grid"; break; }
                     if (!Tappable(e)) return null;
                     kind = "Tap";
-                    value = string.Join(" ", Elements(e).Skip(1).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
+                    value = string.Join(" | ", Elements(e).Skip(1).Where(d => d is Label || d is Image).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
                     break;
             }
             if (Tappable(e) && kind != "Tap") value += " (tap)";

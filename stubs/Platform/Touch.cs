@@ -82,6 +82,11 @@ namespace Platform
 
         void Row(string name, int n)
         {
+            if (Reachable().FirstOrDefault(e => e.StyleId == name) is DevExpress.Mobile.DataGrid.GridControl grid)
+            {
+                grid.TapIntoRowToSelect(n, grid.Columns[0].FieldName);
+                return;
+            }
             var list = Find<ListView>(name);
             int row = 0;
             foreach (var (group, cell) in Cells(list))
