@@ -1,5 +1,4 @@
-// Stand-in for the phone's screen and touch: the text view of what the renderers would draw, and the
-// user's taps, typing and picks on it.
+// Stand-in for the phone's screen: the text view of what the renderers would draw, element by element.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
