@@ -56,8 +56,6 @@ namespace GalnoLor.Tests
 
         public FicheTests()
         {
-            try { Assert.NotNull(Device.PlatformServices); }
-            catch (InvalidOperationException) { Device.PlatformServices = System.Reflection.DispatchProxy.Create<Xamarin.Forms.Internals.IPlatformServices, LocalDbTests.AssemblyList>(); }
             DependencyService.RegisterSingleton<ISqLiteConnection>(device);
             DependencyService.RegisterSingleton<IDBFiles>(device);
             DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
