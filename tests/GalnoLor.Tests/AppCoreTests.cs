@@ -25,23 +25,6 @@ using Xunit;
 
 namespace GalnoLor.Tests
 {
-    /// <summary>
-    /// The tests that share sData run one after another, after the phone stand-in has given
-    /// DependencyService the platform services it needs.
-    /// </summary>
-    [CollectionDefinition("sData")]
-    public class SDataCollection : ICollectionFixture<SDataCollection.PhoneServices>
-    {
-        public class PhoneServices
-        {
-            public PhoneServices()
-            {
-                try { Assert.NotNull(Xamarin.Forms.Device.PlatformServices); }
-                catch (InvalidOperationException) { new Platform.Phone().Dispose(); }
-            }
-        }
-    }
-
     [Collection("sData")]
     public class AppCoreTests
     {
@@ -74,6 +57,9 @@ namespace GalnoLor.Tests
 
         public AppCoreTests()
         {
+            // DependencyService needs the phone's platform services once; the phone stand-in gives them.
+            try { Assert.NotNull(Xamarin.Forms.Device.PlatformServices); }
+            catch (InvalidOperationException) { new Platform.Phone().Dispose(); }
             DependencyService.RegisterSingleton<ISqLiteConnection>(device);
             DependencyService.RegisterSingleton<IDBFiles>(device);
             DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
