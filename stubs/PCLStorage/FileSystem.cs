@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace PCLStorage
 {
-    public enum CreationCollisionOption { OpenIfExists }
+    public enum CreationCollisionOption { OpenIfExists, ReplaceExisting }
 
     public interface IFile
     {
@@ -24,6 +24,7 @@ namespace PCLStorage
         Task<IFolder> CreateFolderAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default);
         Task<IFile> GetFileAsync(string name, CancellationToken cancellationToken = default);
         Task<IList<IFile>> GetFilesAsync(CancellationToken cancellationToken = default);
+        Task<IFile> CreateFileAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default);
     }
 
     public interface IFileSystem
@@ -36,6 +37,11 @@ namespace PCLStorage
         public static Task<string> ReadAllTextAsync(this IFile file)
         {
             return File.ReadAllTextAsync(file.Path);
+        }
+
+        public static Task WriteAllTextAsync(this IFile file, string contents)
+        {
+            return File.WriteAllTextAsync(file.Path, contents);
         }
     }
 
@@ -78,6 +84,14 @@ namespace PCLStorage
             {
                 IList<IFile> files = Directory.GetFiles(path).OrderBy(f => f).Select(f => (IFile)new FileItem(f)).ToList();
                 return Task.FromResult(files);
+            }
+
+            public Task<IFile> CreateFileAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default)
+            {
+                var file = System.IO.Path.Combine(path, desiredName);
+                if (option == CreationCollisionOption.ReplaceExisting || !File.Exists(file))
+                    File.WriteAllText(file, "");
+                return Task.FromResult<IFile>(new FileItem(file));
             }
         }
 

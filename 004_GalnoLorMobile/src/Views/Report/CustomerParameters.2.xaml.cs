@@ -2,7 +2,6 @@ using GalnoLor.EntityMain.Common.Specodes;
 using GalnoLor.EntityMain.Report;
 using GalnoLor.Mobile.CustomControls;
 using GalnoLor.Mobile.Helper;
-using GalnoLor.Mobile.Web;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Threading.Tasks;

@@ -1,7 +1,4 @@
 using System;
-using GalnoLor.EntityMain.Entity;
-using GalnoLor.Mobile.DataAccessLayer.EntityRepository;
-using GalnoLor.Mobile.Helpers;
 using SegmentedControl.FormsPlugin.Abstractions;
 using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;    
@@ -150,7 +147,7 @@ namespace GalnoLor.Mobile.Views.Report
             var rootLayout = new RelativeLayout();
             RelativeLayout.SetWidthConstraint(contentView, Constraint.RelativeToParent(parent => parent.Width));
             RelativeLayout.SetHeightConstraint(contentView, Constraint.RelativeToParent(parent => parent.Height));
-            rootLayout.Children.Add(contentView);
+            ((System.Collections.Generic.ICollection<View>)rootLayout.Children).Add(contentView);
 
             // Action buttons
             imgShowReport = new Image { Source = "ShowReport.png", VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center };
@@ -169,7 +166,7 @@ namespace GalnoLor.Mobile.Views.Report
             RelativeLayout.SetXConstraint(indicator, Constraint.RelativeToParent(parent => parent.Width * 0.38 - 25));
             RelativeLayout.SetYConstraint(indicator, Constraint.RelativeToParent(parent => parent.Height * 0.38 - 25));
             indicator.Style = FindStyle("stlIndicator");
-            rootLayout.Children.Add(indicator);
+            ((System.Collections.Generic.ICollection<View>)rootLayout.Children).Add(indicator);
 
             Content = rootLayout;
         }
@@ -247,7 +244,7 @@ namespace GalnoLor.Mobile.Views.Report
             // The constant 75 keeps each button a fixed height above the bottom, whatever the
             // screen size.
             RelativeLayout.SetYConstraint(view, Constraint.RelativeToParent(parent => parent.Height - 75));
-            layout.Children.Add(view);
+            ((System.Collections.Generic.ICollection<View>)layout.Children).Add(view);
         }
     }
 }

@@ -150,7 +150,7 @@ namespace GalnoLor.Mobile.Views.Report
                                     // with Borc > 0 asks for TRCODE 1, and a zero or negative Borc
                                     // asks for 2.
                                     p.TRCODE = customerExtre.Borc > 0 ? 1 : 2;
-                                    eTempFiche tFiche = await wf.GetFicheFromService(p);
+                                    FICHE tFiche = await wf.GetFicheFromService(p);
                                     if (tFiche == null)
                                     {
                                         // The short pause comes before hiding the indicator and
@@ -191,7 +191,7 @@ namespace GalnoLor.Mobile.Views.Report
                                     p.DorlevelRecRefNo = customerExtreWithStock.RefNo;
                                     p.DorlevelDocumentNumber = customerExtreWithStock.EvrakNo;
                                     p.TRCODE = customerExtreWithStock.Borc > 0 ? 1 : 2;
-                                    eTempFiche tFiche = await wf.GetFicheFromService(p);
+                                    FICHE tFiche = await wf.GetFicheFromService(p);
                                     if (tFiche == null)
                                     {
                                         await Task.Delay(50);
@@ -228,7 +228,7 @@ namespace GalnoLor.Mobile.Views.Report
                                     p.DorlevelRecRefNo = customerDailyTransaction.RefNo;
                                     p.DorlevelDocumentNumber = customerDailyTransaction.EvrakNo;
                                     p.TRCODE = customerDailyTransaction.Borc > 0 ? 1 : 2;
-                                    eTempFiche tFiche = await wf.GetFicheFromService(p);
+                                    FICHE tFiche = await wf.GetFicheFromService(p);
                                     if (tFiche == null)
                                     {
                                         await Task.Delay(50);
@@ -268,7 +268,7 @@ namespace GalnoLor.Mobile.Views.Report
                                 p.DorlevelRecRefNo = tSiparis.DORLEVEL_REC_REFNO;
                                 p.DorlevelDocumentNumber = tSiparis.DOCUMENT_NUMBER;
                                 p.TRCODE = tSiparis.TRCODE;
-                                eTempFiche tFiche = await wf.GetFicheFromService(p);
+                                FICHE tFiche = await wf.GetFicheFromService(p);
                                 if (tFiche == null)
                                 {
                                     await Task.Delay(50);
@@ -302,7 +302,7 @@ namespace GalnoLor.Mobile.Views.Report
                                 p.DorlevelRecRefNo = tFatura.DORLEVEL_REC_REFNO;
                                 p.DorlevelDocumentNumber = tFatura.DOCUMENT_NUMBER;
                                 p.TRCODE = tFatura.TRCODE;
-                                eTempFiche tFiche = await wf.GetFicheFromService(p);
+                                FICHE tFiche = await wf.GetFicheFromService(p);
                                 if (tFiche == null)
                                 {
                                     await Task.Delay(50);
@@ -336,7 +336,7 @@ namespace GalnoLor.Mobile.Views.Report
                                 p.DorlevelRecRefNo = tIrsaliye.DORLEVEL_REC_REFNO;
                                 p.DorlevelDocumentNumber = tIrsaliye.DOCUMENT_NUMBER;
                                 p.TRCODE = tIrsaliye.TRCODE;
-                                eTempFiche tFiche = await wf.GetFicheFromService(p);
+                                FICHE tFiche = await wf.GetFicheFromService(p);
                                 if (tFiche == null)
                                 {
                                     await Task.Delay(50);

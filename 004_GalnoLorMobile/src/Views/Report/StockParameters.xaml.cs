@@ -7,7 +7,6 @@ using GalnoLor.EntityMain.User;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Helper.ShareDialog;
 using GalnoLor.Mobile.Model.Report.Stock.Balance;
-using GalnoLor.Mobile.Model.Report.Stock.BalanceExt;
 using GalnoLor.Mobile.Model.Report.Stock.Cost;
 using GalnoLor.Mobile.Model.Report.Stock.StockInWarehouse;
 using GalnoLor.Mobile.Model.Report.Stock.TOPSALE_BUY;

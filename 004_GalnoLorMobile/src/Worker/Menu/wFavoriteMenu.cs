@@ -1290,9 +1290,9 @@ namespace GalnoLor.Mobile.Worker.Menu
                                     wController.SalesOrderReport_OnClick(null, navigation);
                                     break;
                                 }
-                            case "PurchOrderReport_OnClick":
+                            case "AlisSiparisListesi":
                                 {
-                                    wController.TopStocksBuy_OnClick(null, navigation);
+                                    wController.PurchOrderReport_OnClick(null, navigation);
                                     break;
                                 }
                             case "BekleyenSatisSiparisler":

@@ -1,5 +1,16 @@
 using System;
+using System.Collections.Generic;
 
+using GalnoLor.EntityMain.Report;
+using GalnoLor.EntityMain.Report.Bank;
+using GalnoLor.EntityMain.Report.Cash;
+using GalnoLor.Mobile.Helper;
+using GalnoLor.Mobile.Model;
+using GalnoLor.Mobile.Model.Report.Customer.CheckBond;
+using GalnoLor.Mobile.Model.Report.Manager;
+using GalnoLor.Mobile.Views.Report.Reports;
+using GalnoLor.Mobile.Worker.Reports;
+using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -16,6 +27,81 @@ namespace GalnoLor.Mobile.Views.Report.Manager
         /// changing it restyles all three together.
         /// </summary>
         private static readonly Color HeaderColor = Color.FromHex("#800000");
+
+        StackLayout stackDateGroup, stackMain, stackCashProcess, stackBankProcess, stackCheckProcess, stackBondProcess, stackInvoiceProcess, stackOrderProcess;
+        global::SegmentedControl.FormsPlugin.Abstractions.SegmentedControl SegDateControl;
+        DatePicker dtBeginDate, dtEndDate;
+        SfBusyIndicator indicator;
+
+        public ManagerReport()
+        {
+            InitializeComponent();
+            Title = "Yönetici Raporu";
+            SegDateControl.ValueChanged += SegDateControl_ValueChanged;
+            dtBeginDate.Date = DateTime.Today;
+            dtEndDate.Date = DateTime.Today;
+            GetReport();
+        }
+
+        private void SegDateControl_ValueChanged(object sender, EventArgs e)
+        {
+            string date1 = "", date2 = "";
+            sData.GetDateStringForReport(SegDateControl.SelectedSegment, out date1, out date2);
+            dtBeginDate.Date = sData.DateTimeFromScreen(date1); dtEndDate.Date = sData.DateTimeFromScreen(date2);
+        }
+
+        private void dtBeginDate_DateSelected(object sender, DateChangedEventArgs e) { GetReport(); }
+
+        private void dtEndDate_DateSelected(object sender, DateChangedEventArgs e) { GetReport(); }
+
+        /// <summary>
+        /// The figures of the date range from the server (Report/ManagerMainReport) become the page's BindingContext.
+        /// </summary>
+        private async void GetReport()
+        {
+            sData.showIndicator(indicator);
+            using (wReports wrp = new wReports())
+            {
+                eOperationResult<eManagerMainReport> result = await wrp.ManagerMainReport(Parameters(""));
+                if (result.IsSucceeded && result.ReturnData != null)
+                    BindingContext = JsonConvert.DeserializeObject<eManagerMainReport>(result.ReturnData.ToString());
+                else
+                    sData.ShortMessage(result.Message);
+            }
+            sData.hideIndicator(indicator);
+        }
+
+        private eReportParameter Parameters(string ReportName)
+        {
+            eReportParameter p = new eReportParameter();
+            p.ReportName = ReportName;
+            p.Date1 = dtBeginDate.Date.Date;
+            p.Date2 = dtEndDate.Date.Date;
+            p.IsEMailVisible = false;
+            return p;
+        }
+
+        private async void TapCash_Tapped(object sender, EventArgs e) { await Navigation.PushAsync(new ReportPage(Parameters("CashLineDetail"), new eCashLine())); }
+
+        private async void TapBank_Tapped(object sender, EventArgs e) { await Navigation.PushAsync(new ReportPage(Parameters("BankLineDetail"), new eBankLine())); }
+
+        private async void TapCheck_Tapped(object sender, EventArgs e)
+        {
+            eReportParameter p = Parameters("CheckDetail");
+            p.GeneralCode = "1";
+            await Navigation.PushAsync(new ReportPage(p, new eCCheckBondLines()));
+        }
+
+        private async void TapBond_Tapped(object sender, EventArgs e)
+        {
+            eReportParameter p = Parameters("BondDetail");
+            p.GeneralCode = "2";
+            await Navigation.PushAsync(new ReportPage(p, new eCCheckBondLines()));
+        }
+
+        private async void TapInvoice_Tapped(object sender, EventArgs e) { await Navigation.PushAsync(new InvoiceReports(null)); }
+
+        private async void TapOrder_Tapped(object sender, EventArgs e) { await Navigation.PushAsync(new OrdersReports(null)); }
 
         private void InitializeComponent()
         {
@@ -118,13 +204,13 @@ namespace GalnoLor.Mobile.Views.Report.Manager
             pageStack.Children.Add(bodyStack);
 
             contentView.Content = pageStack;
-            rootLayout.Children.Add(contentView);
+            ((ICollection<View>)rootLayout.Children).Add(contentView);
 
             var busyIndicator = new SfBusyIndicator();
             RelativeLayout.SetXConstraint(busyIndicator, Constraint.RelativeToParent(parent => parent.Width * 0.38 - 25));
             RelativeLayout.SetYConstraint(busyIndicator, Constraint.RelativeToParent(parent => parent.Height * 0.38 - 25));
             busyIndicator.Style = FindStyle("stlIndicator");
-            rootLayout.Children.Add(busyIndicator);
+            ((ICollection<View>)rootLayout.Children).Add(busyIndicator);
 
             stackDateGroup = dateGroup;
             SegDateControl = segmentControl;

@@ -1,12 +1,10 @@
 using GalnoLor.EntityMain.Customer.CARD;
 using GalnoLor.Mobile.CustomControls;
-using GalnoLor.Mobile.Models.Menu;
 using GalnoLor.Mobile.Worker.Menu;
 using GalnoLor.Mobile.Worker.Reports;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using GalnoLor.Mobile.Helpers;
 
 namespace GalnoLor.Mobile.Views.Report.Reports
 {

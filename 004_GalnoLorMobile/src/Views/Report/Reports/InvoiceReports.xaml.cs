@@ -2,8 +2,6 @@ using Acr.UserDialogs;
 using System;
 using GalnoLor.EntityMain.Report;
 using GalnoLor.Mobile.CustomControls;
-using GalnoLor.Mobile.ExceptionHandling;
-using GalnoLor.Mobile.Worker.Common;
 using GalnoLor.Mobile.Worker.Menu;
 using GalnoLor.Mobile.Worker.Reports;
 using GalnoLor.Mobile.Worker.User;
