@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using GalnoLor.Mobile;
+using GalnoLor.Mobile.Helper;
+using GalnoLor.Mobile.Helper.TransferManager;
+using Platform;
+using Xamarin.Forms;
+using Xunit;
+
+namespace GalnoLor.Tests
+{
+    /// <summary>
+    /// The app's start on the phone stand-in: the login page, its server settings, sign-in and the
+    /// main page, against the server stand-in on a free loopback port.
+    /// </summary>
+    [Collection("sData")]
+    public class StartPathTests
+    {
+        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
+        {
+            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorStartPathTests" + Guid.NewGuid().ToString("N"));
+            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
+            {
+                Directory.CreateDirectory(Path.Combine(Data, path));
+                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
+            }
+            public Task<bool> DeleteFiles(string folder)
+            {
+                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
+                return Task.FromResult(true);
+            }
+            public Task<bool> CopyFiles(string source, string destination)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
+                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
+                return Task.FromResult(true);
+            }
+            public void LongAlert(string message) { }
+            public void ShortAlert(string message) { }
+        }
+
+        [Fact]
+        public void TheServerAddressSavedOnTheLoginPageTakesTheDemoUserToTheMainTiles()
+        {
+            var device = new PlatformSide();
+            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
+            DependencyService.RegisterSingleton<IDBFiles>(device);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
+            try
+            {
+                using (var phone = new Phone())
+                {
+                    Assert.Contains("== LoginPage ==", phone.Start(() => new App()));
+                    phone.Run("answer Sunucu Ayarları");
+                    phone.Run("tap Settings.png");
+                    phone.Run("type txtWan3Address " + url + "/");
+                    phone.Run("tap btnSave");
+                    // Back on the login page, the remembered demo user signs in through that address.
+                    string main = phone.Run("back");
+                    Assert.Contains("== Ana Sayfa (MainPage) ==", main);
+                    Assert.Contains("CARİ HESAP", main);
+                    Assert.Contains("SATIŞ\nFATURASI", phone.Run("tap FATURA"));
+                }
+            }
+            finally
+            {
+                server.StopAsync().GetAwaiter().GetResult();
+                Directory.Delete(device.Data, true);
+            }
+        }
+    }
+}
