@@ -38,12 +38,14 @@ namespace GalnoLor.Tests
                 File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
                 return Task.FromResult(true);
             }
-            public void LongAlert(string message) { }
-            public void ShortAlert(string message) { }
+            public Phone Phone;
+            public void LongAlert(string message) => Phone?.Log("[toast] " + message);
+            public void ShortAlert(string message) => Phone?.Log("[toast] " + message);
         }
 
-        [Fact]
-        public void TheServerAddressSavedOnTheLoginPageTakesTheDemoUserToTheMainTiles()
+        /// <summary>Starts the app and the server stand-in, saves the server's address on the login page and goes back to it,
+        /// where the remembered demo user signs in; the job gets the phone and the page signed in to.</summary>
+        static void Run(Action<Phone, string> job)
         {
             var device = new PlatformSide();
             DependencyService.RegisterSingleton<ISqLiteConnection>(device);
@@ -56,18 +58,14 @@ namespace GalnoLor.Tests
             var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
             try
             {
-                using (var phone = new Phone())
+                using (var phone = device.Phone = new Phone())
                 {
                     Assert.Contains("== LoginPage ==", phone.Start(() => new App()));
                     phone.Run("answer Sunucu Ayarları");
                     phone.Run("tap Settings.png");
                     phone.Run("type txtWan3Address " + url + "/");
                     phone.Run("tap btnSave");
-                    // Back on the login page, the remembered demo user signs in through that address.
-                    string main = phone.Run("back");
-                    Assert.Contains("== Ana Sayfa (MainPage) ==", main);
-                    Assert.Contains("CARİ HESAP", main);
-                    Assert.Contains("SATIŞ\nFATURASI", phone.Run("tap FATURA"));
+                    job(phone, phone.Run("back"));
                 }
             }
             finally
@@ -75,6 +73,32 @@ namespace GalnoLor.Tests
                 server.StopAsync().GetAwaiter().GetResult();
                 Directory.Delete(device.Data, true);
             }
+        }
+
+        [Fact]
+        public void TheServerAddressSavedOnTheLoginPageTakesTheDemoUserToTheMainTiles()
+        {
+            Run((phone, main) =>
+            {
+                Assert.Contains("== Ana Sayfa (MainPage) ==", main);
+                Assert.Contains("CARİ HESAP", main);
+                Assert.Contains("SATIŞ\nFATURASI", phone.Run("tap FATURA"));
+            });
+        }
+
+        [Fact]
+        public void AStarredTileOpensFromTheFavourites()
+        {
+            Run((phone, main) =>
+            {
+                Assert.Contains("Favori listesi boş.", phone.Run("tap FAVORİLER"));
+                // The first star is the manager tile's.
+                Assert.Contains("Image userMenu1.png", phone.Run("tap userMenu0.png"));
+                string favourites = phone.Run("tap FAVORİLER");
+                Assert.Contains("UserMenu (popup over", favourites);
+                Assert.Contains("YÖNETİCİ", favourites);
+                Assert.Contains("(ManagerReport) ==", phone.Run("tap YÖNETİCİ"));
+            });
         }
     }
 }
