@@ -66,10 +66,15 @@ namespace GalnoLor.Server
             Reports["BondSummary"] = p => CheckBondSummary(p, 2);
             Reports["ManagerMainReport"] = p =>
             {
-                var inv = Lines(p, true).Select(x => x.h).Distinct().ToList();
+                // Firm-issued cheques and bonds are not in the data, so their totals stay 0.
                 var coll = store.Data.Collections.Where(c => Store.In(Store.Day(c.DATE), p.Date1, p.Date2)).ToList();
-                return Ok(new { SalesTotal = inv.Sum(h => h.GENERAL_TOTAL), SalesCount = inv.Count, CollectionTotal = coll.Sum(c => c.TOTAL), CollectionCount = coll.Count,
-                    CustomerBalance = store.Data.Customers.Sum(c => store.Balance(c.CODE)), CashBalance = store.Data.CashCards.Sum(c => CashBalance(c.CODE)) });
+                var heads = store.Invoices.Select(f => f.FicheHeader).Where(h => Store.In(Store.Day(h.DATE), p.Date1, p.Date2)).ToList();
+                var orders = store.Data.Fiches.Select(f => f.FicheHeader).Where(h => h.SOURCE == 3 && Store.In(Store.Day(h.DATE), p.Date1, p.Date2)).ToList();
+                double cashIn = coll.Where(c => c.SOURCE == 38).Sum(c => c.TOTAL), cashOut = coll.Where(c => c.SOURCE == 40).Sum(c => c.TOTAL), bankIn = coll.Where(c => c.SOURCE == 39).Sum(c => c.TOTAL);
+                return Ok(new { CashInputTotal = cashIn, CashOutputTotal = cashOut, CashBalance = cashIn - cashOut, BankInputTotal = bankIn, BankOutputTotal = 0.0, BankBalance = bankIn,
+                    CheckInputTotal = CheckBond(p, 1).Sum(c => (double)c.Tutar), BondInputTotal = CheckBond(p, 2).Sum(c => (double)c.Tutar),
+                    InvoiceOutputTotal = heads.Where(Store.IsSales).Sum(h => h.GENERAL_TOTAL), InvoiceInputTotal = heads.Where(h => !Store.IsSales(h)).Sum(h => h.GENERAL_TOTAL),
+                    OrderOutputTotal = orders.Where(Store.IsSales).Sum(h => h.GENERAL_TOTAL), OrderInputTotal = orders.Where(h => !Store.IsSales(h)).Sum(h => h.GENERAL_TOTAL) });
             };
             foreach (var name in Reports.Keys.ToList()) r["Report/" + name] = b => Report(name, b);
             r["Report/GetDailySummary"] = b =>
