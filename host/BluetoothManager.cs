@@ -69,12 +69,3 @@ namespace GalnoLor.Host
         }
     }
 }
-
-namespace GalnoLor.Host
-{
-    public static partial class Program
-    {
-        static partial void RegisterBluetooth(string data, Phone phone) =>
-            Xamarin.Forms.DependencyService.RegisterSingleton<IBluetoothManager>(new BluetoothManager(data, phone));
-    }
-}
