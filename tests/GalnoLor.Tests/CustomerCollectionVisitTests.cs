@@ -13,27 +13,159 @@ using GalnoLor.Mobile.Helper.TransferManager;
 using GalnoLor.Mobile.Model;
 using GalnoLor.Mobile.Model.LocalDB;
 using GalnoLor.Mobile.Model.lorlarixProcess.Collection;
-using GalnoLor.Mobile.Model.Visit;
 using GalnoLor.Mobile.Services.Fiche;
-using GalnoLor.Mobile.Services.Visit;
 using GalnoLor.Mobile.SQLiteManager;
 using GalnoLor.Mobile.SQLiteManager.Collection;
 using GalnoLor.Mobile.SQLiteManager.Customer;
-using GalnoLor.Mobile.SQLiteManager.Visit;
 using GalnoLor.Mobile.Worker.Customer;
 using GalnoLor.Mobile.Worker.User;
-using GalnoLor.Mobile.Worker.Visit;
+using GalnoLor.Mobile;
+using Platform;
 using Xamarin.Forms;
 using Xunit;
 
 namespace GalnoLor.Tests
 {
     /// <summary>
-    /// Collections, new customers and visits as their pages drive them: kept in the local
-    /// databases, then sent to the server stand-in.
+    /// The collection, customer and visit jobs as the user runs them on the phone stand-in, from
+    /// the main tiles, against the server stand-in.
     /// </summary>
     [Collection("sData")]
-    public class CustomerCollectionVisitTests : IAsyncLifetime
+    public class CustomerCollectionVisitTests
+    {
+        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
+        {
+            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorCustomerPages" + Guid.NewGuid().ToString("N"));
+            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
+            {
+                Directory.CreateDirectory(Path.Combine(Data, path));
+                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
+            }
+            public Task<bool> DeleteFiles(string folder)
+            {
+                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
+                return Task.FromResult(true);
+            }
+            public Task<bool> CopyFiles(string source, string destination)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
+                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
+                return Task.FromResult(true);
+            }
+            public Phone Phone;
+            public void LongAlert(string message) => Phone?.Log("[toast] " + message);
+            public void ShortAlert(string message) => Phone?.Log("[toast] " + message);
+        }
+
+        /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
+        static void Run(Action<Phone> job)
+        {
+            var device = new PlatformSide();
+            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
+            DependencyService.RegisterSingleton<IDBFiles>(device);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
+            try
+            {
+                using (var phone = device.Phone = new Phone())
+                {
+                    phone.Start(() => new App());
+                    phone.Run("answer Sunucu Ayarları");
+                    phone.Run("tap Settings.png");
+                    phone.Run("type txtWan3Address " + url + "/");
+                    phone.Run("tap btnSave");
+                    Assert.Contains("(MainPage) ==", phone.Run("back"));
+                    job(phone);
+                }
+            }
+            finally
+            {
+                server.StopAsync().GetAwaiter().GetResult();
+                Directory.Delete(device.Data, true);
+            }
+        }
+
+        /// <summary>The demo user picks customers by barcode: the camera page reads the code.</summary>
+        static string Pick(Phone phone, string code)
+        {
+            phone.Run("tap imgCamera");
+            return phone.Run("scan " + code);
+        }
+
+        [Fact]
+        public void CashCollectionIsSavedSentPrintedAndListed()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap TAHSİLAT/TEDİYE");
+                phone.Run("tap YENİ TAHSİLAT/TEDİYE");
+                Pick(phone, "120.01.002");
+                Assert.Contains("(CollectionMain) ==", phone.Run("row lstCustomerCard 0"));
+                Assert.Contains("txtCardCode Entry \"K01\"", phone.Run("tap NAKİT TAHSİLAT"));
+                phone.Run("type txtTotal 150");
+                phone.Run("pick PickerProject 0");
+                string saved = phone.Run("tap imgSaveCollection");
+                Assert.Contains("Tahsilat transfer işlemi başarıyla tamamlandı.", saved);
+                Assert.Contains("(PrintCollection) ==", saved);
+                phone.Run("back");
+                phone.Run("back");
+                string list = phone.Run("tap TAHSİLAT/TEDİYE LİSTESİ");
+                Assert.Contains("Deniz Bakkaliye | 2", list);
+                Assert.Contains("150.00", list);
+                Assert.Contains("(PrintCollection) ==", phone.Run("row lstCollectionList 0"));
+            });
+        }
+
+        [Fact]
+        public void CustomerDetailOpensItsTabsAndANewCustomerIsSaved()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap CARİ HESAP");
+                Pick(phone, "120.01.002");
+                phone.Run("answer Detaylı Bilgi");
+                Assert.Contains("[Grafik] | İşlemler | Genel | İletişim | Risk", phone.Run("row lstCustomerCard 0"));
+                Assert.Contains("TOPLAM RİSKİ", phone.Run("tap Risk"));
+                phone.Run("back");
+                phone.Run("tap btnNewCustomer");
+                Assert.Contains("Cari ünvan boş bırakılamaz.", phone.Run("tap imgSaveCustomer"));
+                phone.Run("type txtCustomerName YENİ BAKKAL");
+                string saved = phone.Run("tap imgSaveCustomer");
+                Assert.Contains("kodu ile cari kart kaydedildi.", saved);
+                Assert.Contains("(CustomerCardList) ==", saved);
+            });
+        }
+
+        [Fact]
+        public void VisitIsCompletedSentAndShownInThePastVisits()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap ZİYARET");
+                phone.Run("tap MEVCUT");
+                Pick(phone, "120.01.002");
+                Assert.Contains("(VisitPage) ==", phone.Run("row lstCustomerCard 0"));
+                phone.Run("answer Kaydet");
+                phone.Run("tap Ziyareti Tamamla");
+                phone.Run("tap ZİYARET");
+                Assert.Contains("Deniz Bakkaliye", phone.Run("tap GEÇMİŞ"));
+                phone.Run("answer İncele");
+                string detail = phone.Run("row lstVisitList 0");
+                Assert.Contains("popVisitDetail (popup over", detail);
+                Assert.Contains("120.01.002", detail);
+            });
+        }
+    }
+
+    /// <summary>
+    /// A customer made while offline and sent later, with a collection made for it meanwhile.
+    /// </summary>
+    [Collection("sData")]
+    public class CustomerTransferTests : IAsyncLifetime
     {
         class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
         {
@@ -91,29 +223,6 @@ namespace GalnoLor.Tests
             DATE = DateTime.Now.Date.ToString(sData.DateStringFormatForDatabase()), SALESMAN_CODE = sData.ActiveUser.UserDetail.Salesman.CODE,
         };
 
-        /// <summary>The collections CollectionList(1) and CollectionList(2) show, as the save and send steps move them.</summary>
-        [Fact]
-        public async Task CollectionIsSavedListedAsUntransferredThenSentAndListedAsCompleted()
-        {
-            using (var db = new CollectionLocalDB())
-            {
-                db.Insert(Cash("120.01.002", 250), out var inserted);
-                Assert.True(inserted.IsSucceeded, inserted.Message);
-                eCollection waiting = Assert.Single(db.GetList(1));
-                Assert.Empty(db.GetList(2));
-
-                using (var service = new FicheService())
-                {
-                    var sent = await service.SaveCollection(waiting);
-                    Assert.True(sent.IsSucceeded, sent.Message);
-                }
-                waiting.STATUS = 2;
-                db.Update(waiting, out _);
-                Assert.Empty(db.GetList(1));
-                Assert.Equal(250, Assert.Single(db.GetList(2)).TOTAL);
-            }
-        }
-
         /// <summary>
         /// A customer made while offline keeps a local "M-" code; when the server answers, it is
         /// sent and dropped from the device, its waiting collection is pointed at the code the
@@ -145,34 +254,6 @@ namespace GalnoLor.Tests
                 Assert.False(string.IsNullOrWhiteSpace(waiting.CUSTOMER_CODE));
                 var sent = await service.SaveCollection(waiting);
                 Assert.True(sent.IsSucceeded, sent.Message);
-            }
-        }
-
-        /// <summary>A visit started for a customer, completed, sent, then found in the server's visit list.</summary>
-        [Fact]
-        public async Task VisitIsStartedCompletedAndSent()
-        {
-            using (var db = new VisitLocalDB())
-            {
-                Assert.False(db.PrepareVisit(new eVisitSP { CustomerCode = "YOK-001" }).IsSucceeded);
-                var started = db.PrepareVisit(new eVisitSP { CustomerCode = "120.01.002", Status = 0 });
-                Assert.True(started.IsSucceeded, started.Message);
-                eVisit visit = db.isExistActiveVisit();
-                Assert.Equal("120.01.002", visit.CustomerCode);
-                Assert.False(string.IsNullOrWhiteSpace(visit.CustomerName));
-
-                visit.Notes = "Sipariş görüşüldü";
-                visit.Status = 1;
-                db.Update(visit, out _);
-                Assert.Null(db.isExistActiveVisit());
-                eVisit waiting = Assert.Single(db.VisitListWilBeSaved());
-                using (var service = new VisitService())
-                    Assert.True((await service.SaveVisit(waiting)).IsSucceeded);
-            }
-            using (var visits = new wVisitManager())
-            {
-                var list = await visits.VisitList(new eVisitSP { Date1 = DateTime.Now.Date, Date2 = DateTime.Now.Date, Status = 2, CompanyID = sData.Company.ID });
-                Assert.Equal("Sipariş görüşüldü", Assert.Single(list).Notes);
             }
         }
     }
