@@ -31,7 +31,7 @@ namespace Platform
                         text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
                 }
                 foreach (var item in ToolbarItems())
-                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {item.Text}");
+                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {TextOf(item)}");
             }
             var covered = new HashSet<Element>();
             foreach (var element in Elements(page))
@@ -123,7 +123,7 @@ namespace Platform
             {
                 case Label label: return label.FormattedText?.ToString() ?? label.Text;
                 case Button button: return button.Text;
-                case ToolbarItem item: return item.Text;
+                case ToolbarItem item: return string.IsNullOrEmpty(item.Text) ? Source(item.IconImageSource) : item.Text;
                 case Image image: return Source(image.Source);
                 case ImageButton imageButton: return Source(imageButton.Source);
                 default: return null;

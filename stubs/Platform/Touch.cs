@@ -32,18 +32,16 @@ namespace Platform
         void Tap(string target)
         {
             var elements = Reachable().ToList();
-            var element = elements.FirstOrDefault(e => e.StyleId == target)
-                ?? elements.FirstOrDefault(e => Same(target, TextOf(e)))
-                ?? elements.FirstOrDefault(e => TextOf(e)?.IndexOf(target, StringComparison.CurrentCultureIgnoreCase) >= 0);
+            var element = elements.FirstOrDefault(e => e.StyleId == target) ?? elements.FirstOrDefault(e => Same(target, TextOf(e)));
             if (element == null)
             {
                 var tabs = ScreenPath().OfType<TabbedPage>().LastOrDefault();
                 var tab = tabs?.Children.FirstOrDefault(p => Same(target, p.Title));
                 var flyout = ScreenPath().OfType<FlyoutPage>().LastOrDefault();
-                if (tab != null) tabs.CurrentPage = tab;
-                else if (flyout != null && Same(target, "menu")) flyout.IsPresented = !flyout.IsPresented;
-                else throw new ArgumentException($"nothing named or showing \"{target}\" on this screen");
-                return;
+                if (tab != null) { tabs.CurrentPage = tab; return; }
+                if (flyout != null && Same(target, "menu")) { flyout.IsPresented = !flyout.IsPresented; return; }
+                element = elements.FirstOrDefault(e => TextOf(e)?.IndexOf(target, StringComparison.CurrentCultureIgnoreCase) >= 0)
+                    ?? throw new ArgumentException($"nothing named or showing \"{target}\" on this screen");
             }
             if (element is VisualElement visual && !visual.IsEnabled) { Log($"[tap] {target} is disabled"); return; }
             switch (element)
