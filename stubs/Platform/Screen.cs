@@ -108,7 +108,7 @@ namespace Platform
                     if (e is DevExpress.Mobile.DataGrid.GridControl) { kind = "Grid"; break; }
                     if (!Tappable(e)) return null;
                     kind = "Tap";
-                    value = string.Join(" | ", Elements(e).Skip(1).Where(d => d is Label || d is Image).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
+                    value = string.Join(" | ", Elements(e).Skip(1).Where(d => (d is Label || d is Image) && !Tappable(d)).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
                     break;
             }
             if (Tappable(e) && kind != "Tap") value += " (tap)";
