@@ -35,6 +35,8 @@ namespace GalnoLor.Host
         public static Phone Start(string data, out string shown)
         {
             Directory.CreateDirectory(data);
+            // The device stand-ins (device id, local storage) keep their files in the same data folder.
+            Environment.SetEnvironmentVariable("GALNOLOR_DATA", data);
             var phone = new Phone();
             DependencyService.RegisterSingleton<Mobile.Helper.ISqLiteConnection>(new SqLiteConnection(data));
             var share = new Share(data, phone);

@@ -29,6 +29,8 @@ namespace Platform
 
         public Phone()
         {
+            // The phone's locale: the app is written for Turkish phones.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("tr-TR");
             Loop = new MainLoop { Crashed = e => Log("[error] " + e), Turned = () => UpdatePages() };
             SynchronizationContext.SetSynchronizationContext(Loop);
             Device.PlatformServices = new PlatformServices(Loop, Log);
