@@ -31,7 +31,7 @@ namespace Platform
                         text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
                 }
                 foreach (var item in ToolbarItems())
-                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {item.Text}");
+                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {TextOf(item)}");
             }
             var covered = new HashSet<Element>();
             foreach (var element in Elements(page))
@@ -108,7 +108,7 @@ namespace Platform
                     if (e is DevExpress.Mobile.DataGrid.GridControl) { kind = "Grid"; break; }
                     if (!Tappable(e)) return null;
                     kind = "Tap";
-                    value = string.Join(" | ", Elements(e).Skip(1).Where(d => d is Label || d is Image).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
+                    value = string.Join(" | ", Elements(e).Skip(1).Where(d => (d is Label || d is Image) && !Tappable(d)).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
                     break;
             }
             if (Tappable(e) && kind != "Tap") value += " (tap)";
@@ -123,7 +123,7 @@ namespace Platform
             {
                 case Label label: return label.FormattedText?.ToString() ?? label.Text;
                 case Button button: return button.Text;
-                case ToolbarItem item: return item.Text;
+                case ToolbarItem item: return string.IsNullOrEmpty(item.Text) ? Source(item.IconImageSource) : item.Text;
                 case Image image: return Source(image.Source);
                 case ImageButton imageButton: return Source(imageButton.Source);
                 default: return null;
