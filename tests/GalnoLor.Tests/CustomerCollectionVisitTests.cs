@@ -115,7 +115,7 @@ namespace GalnoLor.Tests
                 phone.Run("back");
                 string list = phone.Run("tap TAHSİLAT/TEDİYE LİSTESİ");
                 Assert.Contains("Deniz Bakkaliye | 2", list);
-                Assert.Contains("150.00", list);
+                Assert.Contains("150,00", list);
                 Assert.Contains("(PrintCollection) ==", phone.Run("row lstCollectionList 0"));
             });
         }
