@@ -1,5 +1,4 @@
 using DevExpress.Mobile.Core;
-using DevExpress.Mobile.Core.Command;
 using DevExpress.Mobile.DataGrid.Commands;
 using DevExpress.Mobile.DataGrid.Localization;
 

@@ -1,5 +1,4 @@
 using DevExpress.Data;
-using DevExpress.Mobile.Core.Native;
 using System;
 using Xamarin.Forms;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Xamarin.Forms;
 using DevExpress.Mobile.DataGrid.Theme;
-using DevExpress.Mobile.DataGrid.Menu;
 using DevExpress.Mobile.DataGrid.Localization;
 
 namespace DevExpress.Mobile.DataGrid.Internal {

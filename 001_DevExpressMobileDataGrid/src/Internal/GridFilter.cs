@@ -124,5 +124,3 @@ namespace DevExpress.Mobile.Core.ConditionalFormatting.Printing {
 		public ColumnImplementer Column { get; private set; }
 	}
 }
-namespace DevExpress.Mobile.DataGrid.Export { }
-namespace DevExpress.Mobile.DataGrid.Menu { }

@@ -111,5 +111,3 @@ namespace DevExpress.Mobile.Core.Services {
 		bool HandleGesture(Gesture gesture, GestureData data);
 	}
 }
-namespace DevExpress.Mobile.Core.Command { }
-namespace DevExpress.Mobile.Core.Native { }

@@ -1,6 +1,5 @@
 using DevExpress.Mobile.Core.ConditionalFormatting;
 using DevExpress.Mobile.DataGrid;
-using DevExpress.Mobile.DataGrid.Export;
 using Xamarin.Forms; 
 using DevExpress.XtraExport.Helpers;
 using DevExpress.XtraExport.Xl;

@@ -1,4 +1,3 @@
-using DevExpress.Mobile.DataGrid.Export;
 using Xamarin.Forms; 
 using DevExpress.Utils;
 using DevExpress.XtraExport.Helpers;

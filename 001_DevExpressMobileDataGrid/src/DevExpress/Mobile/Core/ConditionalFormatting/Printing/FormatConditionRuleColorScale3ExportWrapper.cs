@@ -1,4 +1,3 @@
-    using DevExpress.Mobile.DataGrid.Export;
     using Xamarin.Forms; 
     using DevExpress.XtraExport.Helpers;
     using DevExpress.XtraExport.Xl;

@@ -1,5 +1,4 @@
 using DevExpress.Mobile.DataGrid;
-using DevExpress.Mobile.DataGrid.Export;
 using Xamarin.Forms; 
 using DevExpress.XtraExport.Helpers;
 using DevExpress.XtraExport.Xl;
