@@ -1,7 +1,8 @@
 namespace GalnoLor.EntityMain.StockCard
 {
     /// <summary>
-    /// Collection sources paid in cash: 38 customer collection, 40 cash payment.
+    /// Transaction types of a collection source: 38 customer collection, 40 sales return invoice,
+    /// 41 open-account sales return invoice.
     /// </summary>
     public enum enTransactionType
     {

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GalnoLor.EntityMain;
+using GalnoLor.Mobile.Common.Library;
 using Rg.Plugins.Popup.Services;
 
 namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
@@ -13,6 +14,10 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
         public DetailGeneral()
         {
             InitializeComponent();
+
+            // This must follow InitializeComponent, which sets a fixed title that this line
+            // replaces with the localized one.
+            Title = ResourceLanguage.Current.General;
         }
 
         private void InitializeComponent()
