@@ -20,6 +20,10 @@ namespace GalnoLor.Mobile.CustomControls
             get { return _isEditable; }
             set { _isEditable = value; }
         }
+
+        public bool FormatValueWithDecimal { get; set; }
+
+        public int MinDigitLenght { get; set; }
     
     }
 }
