@@ -32,6 +32,9 @@ namespace GalnoLor.EntityMain.Report.Bank
         private Double _OUTPUT;
         
 
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Banka Kodu", Width = 100)]
+        
+
         public String BANKCODE
         {
             get
@@ -43,6 +46,7 @@ namespace GalnoLor.EntityMain.Report.Bank
                 _BANKCODE = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Banka Adı", Width = 150)]
         public String BANKNAME
         {
             get
@@ -54,6 +58,7 @@ namespace GalnoLor.EntityMain.Report.Bank
                 _BANKNAME = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Tarih", FixedStyle = DevExpress.Mobile.DataGrid.FixedStyle.Left, DisplayFormat = "dd-MM-yyyy")]
         public DateTime DATE_
         {
             get
@@ -65,6 +70,7 @@ namespace GalnoLor.EntityMain.Report.Bank
                 _DATE = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "İşlem", Width = 120)]
         public String PROCESSTYPE
         {
             get
@@ -76,6 +82,7 @@ namespace GalnoLor.EntityMain.Report.Bank
                 _PROCESSTYPE = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Fiş No", Width = 100)]
         public String FICHENO
         {
             get
@@ -87,6 +94,7 @@ namespace GalnoLor.EntityMain.Report.Bank
                 _FICHENO = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Giriş", DisplayFormat = "{0:N2}", IsTotalSummary = true, SummaryType = DevExpress.Mobile.DataGrid.SummaryType.Sum)]
         public Double INPUT
         {
             get
@@ -98,6 +106,7 @@ namespace GalnoLor.EntityMain.Report.Bank
                 _INPUT = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Çıkış", DisplayFormat = "{0:N2}", IsTotalSummary = true, SummaryType = DevExpress.Mobile.DataGrid.SummaryType.Sum)]
         public Double OUTPUT
         {
             get
@@ -109,6 +118,8 @@ namespace GalnoLor.EntityMain.Report.Bank
                 _OUTPUT = value;
             }
         }
+
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Açıklama", Width = 200)]
 
         public String LINE_EXP { get; set; }
     }

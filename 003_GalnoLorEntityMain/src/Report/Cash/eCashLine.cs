@@ -34,6 +34,9 @@ namespace GalnoLor.EntityMain.Report.Cash
         private Double _OUTPUT;
         
 
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Kasa Kodu", Width = 100)]
+        
+
         public String CASHCODE
         {
             get
@@ -45,6 +48,7 @@ namespace GalnoLor.EntityMain.Report.Cash
                 _CASHCODE = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Kasa Adı", Width = 150)]
         public String CASHNAME
         {
             get
@@ -56,6 +60,7 @@ namespace GalnoLor.EntityMain.Report.Cash
                 _CASHNAME = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Tarih", FixedStyle = DevExpress.Mobile.DataGrid.FixedStyle.Left, DisplayFormat = "dd-MM-yyyy")]
         public DateTime DATE_
         {
             get
@@ -67,6 +72,7 @@ namespace GalnoLor.EntityMain.Report.Cash
                 _DATE = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "İşlem", Width = 120)]
         public String PROCESSTYPE
         {
             get
@@ -78,6 +84,7 @@ namespace GalnoLor.EntityMain.Report.Cash
                 _PROCESSTYPE = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Fiş No", Width = 100)]
         public String FICHENO
         {
             get
@@ -89,6 +96,7 @@ namespace GalnoLor.EntityMain.Report.Cash
                 _FICHENO = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Açıklama", Width = 200)]
         public String GEN_EXPLAIN
         {
             get
@@ -100,6 +108,7 @@ namespace GalnoLor.EntityMain.Report.Cash
                 _GEN_EXPLAIN = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Giriş", DisplayFormat = "{0:N2}", IsTotalSummary = true, SummaryType = DevExpress.Mobile.DataGrid.SummaryType.Sum)]
         public Double INPUT
         {
             get
@@ -111,6 +120,7 @@ namespace GalnoLor.EntityMain.Report.Cash
                 _INPUT = value;
             }
         }
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Çıkış", DisplayFormat = "{0:N2}", IsTotalSummary = true, SummaryType = DevExpress.Mobile.DataGrid.SummaryType.Sum)]
         public Double OUTPUT
         {
             get
@@ -126,6 +136,7 @@ namespace GalnoLor.EntityMain.Report.Cash
         /// <summary>
         /// Auto-property, but still set to empty in the constructor like the rest.
         /// </summary>
+        [DevExpress.Mobile.DataGrid.Report(Caption = "Satır Açıklaması", Width = 200)]
         public String LINE_EXP { get; set; }
     }
 }
