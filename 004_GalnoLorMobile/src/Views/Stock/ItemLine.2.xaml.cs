@@ -526,7 +526,7 @@ namespace GalnoLor.Mobile.Views.Stock
             {
                 await Task.Delay(50);
 
-                // The indicator is hidden again after the popup call returns, including when there
+                // The indicator is hidden again after the page push returns, including when there
                 // is no balance to show.
                 sData.showIndicator(indicator);
 
