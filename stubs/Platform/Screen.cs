@@ -1,5 +1,4 @@
-// Stand-in for the phone's screen and touch: the text view of what the renderers would draw, and the
-// user's taps, typing and picks on it.
+// Stand-in for the phone's screen: the text view of what the renderers would draw, element by element.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,12 +31,17 @@ namespace Platform
                         text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
                 }
                 foreach (var item in ToolbarItems())
-                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {item.Text}");
+                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {TextOf(item)}");
             }
+            var covered = new HashSet<Element>();
             foreach (var element in Elements(page))
             {
+                if (covered.Contains(element)) continue;
                 var line = Line(element);
                 if (line != null) text.AppendLine($"{element.StyleId ?? "-"} {line}");
+                // What a tappable container shows is on its own line.
+                if (line != null && line.StartsWith("Tap"))
+                    covered.UnionWith(Elements(element).Where(e => (e is Label || e is Image) && !Tappable(e)));
                 if (element is ListView list) Rows(list, text);
             }
             return text.ToString();
@@ -57,7 +61,6 @@ namespace Platform
                 foreach (var element in Elements(child)) yield return element;
         }
 
-        static string TypeName(object o) => o?.GetType().Name;
 
         static string Source(ImageSource source) => (source as FileImageSource)?.File ?? (source == null ? "" : "image");
 
@@ -102,10 +105,10 @@ namespace Platform
                     break;
                 case Image image: if (!Tappable(image)) return null; kind = "Image"; value = Source(image.Source); break;
                 default:
-                    if (TypeName(e) == "GridControl") { kind = "Grid"; break; }
+                    if (e is DevExpress.Mobile.DataGrid.GridControl) { kind = "Grid"; break; }
                     if (!Tappable(e)) return null;
                     kind = "Tap";
-                    value = string.Join(" ", Elements(e).Skip(1).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
+                    value = string.Join(" | ", Elements(e).Skip(1).Where(d => (d is Label || d is Image) && !Tappable(d)).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
                     break;
             }
             if (Tappable(e) && kind != "Tap") value += " (tap)";
@@ -120,7 +123,7 @@ namespace Platform
             {
                 case Label label: return label.FormattedText?.ToString() ?? label.Text;
                 case Button button: return button.Text;
-                case ToolbarItem item: return item.Text;
+                case ToolbarItem item: return string.IsNullOrEmpty(item.Text) ? Source(item.IconImageSource) : item.Text;
                 case Image image: return Source(image.Source);
                 case ImageButton imageButton: return Source(imageButton.Source);
                 default: return null;

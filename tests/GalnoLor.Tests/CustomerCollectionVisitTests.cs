@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using GalnoLor.EntityMain.Customer.CARD;
+using GalnoLor.EntityMain.CreateSQLITE;
+using GalnoLor.EntityMain.User;
+using GalnoLor.Mobile.Helper;
+using GalnoLor.Mobile.Helper.TransferManager;
+using GalnoLor.Mobile.Model;
+using GalnoLor.Mobile.Model.LocalDB;
+using GalnoLor.Mobile.Model.lorlarixProcess.Collection;
+using GalnoLor.Mobile.Services.Fiche;
+using GalnoLor.Mobile.SQLiteManager;
+using GalnoLor.Mobile.SQLiteManager.Collection;
+using GalnoLor.Mobile.SQLiteManager.Customer;
+using GalnoLor.Mobile.Worker.Customer;
+using GalnoLor.Mobile.Worker.User;
+using GalnoLor.Mobile;
+using Platform;
+using Xamarin.Forms;
+using Xunit;
+
+namespace GalnoLor.Tests
+{
+    /// <summary>
+    /// The collection, customer and visit jobs as the user runs them on the phone stand-in, from
+    /// the main tiles, against the server stand-in.
+    /// </summary>
+    [Collection("sData")]
+    public class CustomerCollectionVisitTests
+    {
+        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
+        {
+            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorCustomerPages" + Guid.NewGuid().ToString("N"));
+            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
+            {
+                Directory.CreateDirectory(Path.Combine(Data, path));
+                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
+            }
+            public Task<bool> DeleteFiles(string folder)
+            {
+                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
+                return Task.FromResult(true);
+            }
+            public Task<bool> CopyFiles(string source, string destination)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
+                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
+                return Task.FromResult(true);
+            }
+            public Phone Phone;
+            public void LongAlert(string message) => Phone?.Log("[toast] " + message);
+            public void ShortAlert(string message) => Phone?.Log("[toast] " + message);
+        }
+
+        /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
+        static void Run(Action<Phone> job)
+        {
+            var device = new PlatformSide();
+            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
+            DependencyService.RegisterSingleton<IDBFiles>(device);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
+            try
+            {
+                using (var phone = device.Phone = new Phone())
+                {
+                    phone.Start(() => new App());
+                    phone.Run("answer Sunucu Ayarları");
+                    phone.Run("tap Settings.png");
+                    phone.Run("type txtWan3Address " + url + "/");
+                    phone.Run("tap btnSave");
+                    Assert.Contains("(MainPage) ==", phone.Run("back"));
+                    job(phone);
+                }
+            }
+            finally
+            {
+                server.StopAsync().GetAwaiter().GetResult();
+                Directory.Delete(device.Data, true);
+            }
+        }
+
+        /// <summary>The demo user picks customers by barcode: the camera page reads the code.</summary>
+        static string Pick(Phone phone, string code)
+        {
+            phone.Run("tap imgCamera");
+            return phone.Run("scan " + code);
+        }
+
+        [Fact]
+        public void CashCollectionIsSavedSentPrintedAndListed()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap TAHSİLAT/TEDİYE");
+                phone.Run("tap YENİ TAHSİLAT/TEDİYE");
+                Pick(phone, "120.01.002");
+                Assert.Contains("(CollectionMain) ==", phone.Run("row lstCustomerCard 0"));
+                Assert.Contains("txtCardCode Entry \"K01\"", phone.Run("tap NAKİT TAHSİLAT"));
+                phone.Run("type txtTotal 150");
+                phone.Run("pick PickerProject 0");
+                string saved = phone.Run("tap imgSaveCollection");
+                Assert.Contains("Tahsilat transfer işlemi başarıyla tamamlandı.", saved);
+                Assert.Contains("(PrintCollection) ==", saved);
+                phone.Run("back");
+                phone.Run("back");
+                string list = phone.Run("tap TAHSİLAT/TEDİYE LİSTESİ");
+                Assert.Contains("Deniz Bakkaliye | 2", list);
+                Assert.Contains("150,00", list);
+                Assert.Contains("(PrintCollection) ==", phone.Run("row lstCollectionList 0"));
+            });
+        }
+
+        [Fact]
+        public void CustomerDetailOpensItsTabsAndANewCustomerIsSaved()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap CARİ HESAP");
+                Pick(phone, "120.01.002");
+                phone.Run("answer Detaylı Bilgi");
+                Assert.Contains("[Grafik] | İşlemler | Genel | İletişim | Risk", phone.Run("row lstCustomerCard 0"));
+                Assert.Contains("TOPLAM RİSKİ", phone.Run("tap Risk"));
+                phone.Run("back");
+                phone.Run("tap btnNewCustomer");
+                Assert.Contains("Cari ünvan boş bırakılamaz.", phone.Run("tap imgSaveCustomer"));
+                phone.Run("type txtCustomerName YENİ BAKKAL");
+                string saved = phone.Run("tap imgSaveCustomer");
+                Assert.Contains("kodu ile cari kart kaydedildi.", saved);
+                Assert.Contains("(CustomerCardList) ==", saved);
+            });
+        }
+
+        [Fact]
+        public void VisitIsCompletedSentAndShownInThePastVisits()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap ZİYARET");
+                phone.Run("tap MEVCUT");
+                Pick(phone, "120.01.002");
+                Assert.Contains("(VisitPage) ==", phone.Run("row lstCustomerCard 0"));
+                phone.Run("answer Kaydet");
+                phone.Run("tap Ziyareti Tamamla");
+                phone.Run("tap ZİYARET");
+                Assert.Contains("Deniz Bakkaliye", phone.Run("tap GEÇMİŞ"));
+                phone.Run("answer İncele");
+                string detail = phone.Run("row lstVisitList 0");
+                Assert.Contains("popVisitDetail (popup over", detail);
+                Assert.Contains("120.01.002", detail);
+            });
+        }
+    }
+
+    /// <summary>
+    /// A customer made while offline and sent later, with a collection made for it meanwhile.
+    /// </summary>
+    [Collection("sData")]
+    public class CustomerTransferTests : IAsyncLifetime
+    {
+        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
+        {
+            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorCustomerTests" + Guid.NewGuid().ToString("N"));
+            public readonly List<string> Toasts = new List<string>();
+            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
+            {
+                Directory.CreateDirectory(Path.Combine(Data, path));
+                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
+            }
+            public Task<bool> DeleteFiles(string folder)
+            {
+                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
+                return Task.FromResult(true);
+            }
+            public Task<bool> CopyFiles(string source, string destination)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
+                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
+                return Task.FromResult(true);
+            }
+            public void LongAlert(string message) { Toasts.Add(message); }
+            public void ShortAlert(string message) { Toasts.Add(message); }
+        }
+
+        readonly PlatformSide device = new PlatformSide();
+        Microsoft.AspNetCore.Builder.WebApplication server;
+
+        /// <summary>Server stand-in up, signed in as demo (hybrid), customer database downloaded.</summary>
+        public async Task InitializeAsync()
+        {
+            try { Assert.NotNull(Device.PlatformServices); }
+            catch (InvalidOperationException) { new Platform.Phone().Dispose(); }
+            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
+            DependencyService.RegisterSingleton<IDBFiles>(device);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
+            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url, UsageType = (int)UsageType.Hybrid };
+            using (var users = new wUserManager())
+                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
+            sData.Company = sData.ActiveUser.UserDetail.Company;
+            using (var transfer = new TransferFile())
+                Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Customer" }, User = sData.ActiveUser }, 60d)).IsSucceeded);
+        }
+
+        public async Task DisposeAsync() { await server.StopAsync(); }
+
+        static eCollection Cash(string customerCode, double total) => new eCollection
+        {
+            CUSTOMER_CODE = customerCode, CUSTOMER_NAME = customerCode, SOURCE = 38, TOTAL = total, STATUS = 1,
+            DATE = DateTime.Now.Date.ToString(sData.DateStringFormatForDatabase()), SALESMAN_CODE = sData.ActiveUser.UserDetail.Salesman.CODE,
+        };
+
+        /// <summary>
+        /// A customer made while offline keeps a local "M-" code; when the server answers, it is
+        /// sent and dropped from the device, its waiting collection is pointed at the code the
+        /// server gave, and the server then takes that collection.
+        /// </summary>
+        [Fact]
+        public async Task NewCustomerMadeOfflineIsSentAndItsCollectionFollowsItsNewCode()
+        {
+            var card = new eCustomerCard { CardDefination = new eCustomerCardDefination { DEFINITION_ = "YENİ MÜŞTERİ A.Ş.", CITY = "İSTANBUL", ROOT_USERCODE = "demo" } };
+            sData.LocalDb.UsageType = (int)UsageType.Local;
+            using (var customers = new wCustomerManager())
+                Assert.True((await customers.saveCustomerCard(card)).IsSucceeded);
+            string localCode;
+            using (var local = new CustomerCard())
+                localCode = Assert.Single(local.GetAllCustomer()).CardDefination.CODE;
+            Assert.StartsWith("M-", localCode);
+            using (var db = new CollectionLocalDB())
+                db.Insert(Cash(localCode, 100), out _);
+
+            sData.LocalDb.UsageType = (int)UsageType.Hybrid;
+            using (var customers = new wCustomerManager())
+                Assert.True((await customers.transferCustomerCard()).IsSucceeded);
+            using (var local = new CustomerCard())
+                Assert.Empty(local.GetAllCustomer());
+            using (var db = new CollectionLocalDB())
+            using (var service = new FicheService())
+            {
+                eCollection waiting = Assert.Single(db.GetList(1));
+                Assert.False(string.IsNullOrWhiteSpace(waiting.CUSTOMER_CODE));
+                var sent = await service.SaveCollection(waiting);
+                Assert.True(sent.IsSucceeded, sent.Message);
+            }
+        }
+    }
+}
