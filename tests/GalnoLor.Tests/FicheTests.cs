@@ -56,13 +56,12 @@ namespace GalnoLor.Tests
 
         public FicheTests()
         {
+            try { Assert.NotNull(Device.PlatformServices); }
+            catch (InvalidOperationException) { new Platform.Phone().Dispose(); }
             DependencyService.RegisterSingleton<ISqLiteConnection>(device);
             DependencyService.RegisterSingleton<IDBFiles>(device);
             DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
         }
-
-        static eTempItemLine Line(eTempFiche fiche, string code, double amount, double price, double vat, double itemDiscount = 0) =>
-            new eTempItemLine { FICHE_ID = fiche.ID, SOURCE_ = fiche.SOURCE, STOCK_CODE = code, STOCK_NAME = code, IO_CODE = "C", AMOUNT = amount, PRICE = price, CURRENCY_PRICE = price, VATRATE = vat, ITEM_DISC_TOTAL = itemDiscount, CEVRIM = 1 };
 
         [Fact]
         public async Task SalesInvoiceIsTotalledSavedAndSentToTheServer()
@@ -92,9 +91,23 @@ namespace GalnoLor.Tests
                     Assert.True(inserted.IsSucceeded);
                     sData.SetActiveFiche(fiche, parameters);
 
-                    db.AddOrUpdateItemLine(Line(fiche, "ST003", 2, 320, 20), false, false, false, false, out var added);
-                    Assert.True(added.IsSucceeded);
-                    db.AddOrUpdateItemLine(Line(fiche, "ST001", 10, 50, 10, itemDiscount: 50), false, false, false, false, out added);
+                    // Lines as ItemLine adds them: the card from the server, the line prepared and priced by the fiche worker.
+                    foreach (var (code, amount, price, disc) in new[] { ("ST003", 2d, 320d, 0d), ("ST001", 10d, 50d, 10d) })
+                    {
+                        GalnoLor.EntityMain.Stock.eStockCard card;
+                        using (var stock = new GalnoLor.Mobile.Worker.Stock.wStockManager())
+                            card = await stock.GetCard(code, "", parameters.CustomerCode);
+                        using (var worker = new GalnoLor.Mobile.Worker.Fiche.wFicheManager())
+                        {
+                            eTempItemLine line = worker.PrepareTempLine(card, amount, out var ready);
+                            Assert.True(ready.IsSucceeded, ready.Message);
+                            line.PRICE = price; line.VATRATE = code == "ST003" ? 20 : 10; line.DISC1_RATE = disc;
+                            var priced = worker.PrepareTempLineForSave(line, false, card);
+                            Assert.True(priced.IsSucceeded, priced.Message);
+                            db.AddOrUpdateItemLine((eTempItemLine)priced.ReturnData, false, false, false, false, out var added);
+                            Assert.True(added.IsSucceeded);
+                        }
+                    }
                     Assert.Equal(new[] { 1, 2 }, db.GetLineList(fiche.ID).Select(l => l.LINE_NUMBER));
 
                     // 10% general discount: 640 → 576 (VAT 20% → 115.20); (500 - 50) → 405 (VAT 10% → 40.50).
