@@ -28,32 +28,8 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class AppCoreTests
     {
-        /// <summary>The platform side: files under a temporary data folder, toasts kept in a list.</summary>
-        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
-        {
-            public static readonly string Data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GalnoLorAppCoreTests");
-            public readonly List<string> Toasts = new List<string>();
-            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
-            {
-                Directory.CreateDirectory(System.IO.Path.Combine(Data, path));
-                return new SQLite.SQLiteConnection(System.IO.Path.Combine(Data, path, dbName));
-            }
-            public Task<bool> DeleteFiles(string folder)
-            {
-                foreach (var f in Directory.GetFiles(System.IO.Path.Combine(Data, folder))) File.Delete(f);
-                return Task.FromResult(true);
-            }
-            public Task<bool> CopyFiles(string source, string destination)
-            {
-                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.Combine(Data, destination)));
-                File.Copy(System.IO.Path.Combine(Data, source), System.IO.Path.Combine(Data, destination), true);
-                return Task.FromResult(true);
-            }
-            public void LongAlert(string message) { Toasts.Add(message); }
-            public void ShortAlert(string message) { Toasts.Add(message); }
-        }
 
-        readonly PlatformSide device = new PlatformSide();
+        readonly TestDevice device = new TestDevice();
 
         public AppCoreTests()
         {
@@ -107,7 +83,7 @@ namespace GalnoLor.Tests
                 Assert.NotEmpty(stock.Table<eStockCardForList>().ToList());
                 stock.Close();
 
-                string share = System.IO.Path.Combine(PlatformSide.Data, "Share");
+                string share = System.IO.Path.Combine(device.Data, "Share");
                 var indicator = new Syncfusion.SfBusyIndicator.XForms.SfBusyIndicator();
                 using (var download = new GalnoLor.Mobile.Helper.ShareDialog.DownloadFile())
                 {

@@ -33,34 +33,12 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class CustomerCollectionVisitTests
     {
-        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
-        {
-            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorCustomerPages" + Guid.NewGuid().ToString("N"));
-            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
-            {
-                Directory.CreateDirectory(Path.Combine(Data, path));
-                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
-            }
-            public Task<bool> DeleteFiles(string folder)
-            {
-                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
-                return Task.FromResult(true);
-            }
-            public Task<bool> CopyFiles(string source, string destination)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
-                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
-                return Task.FromResult(true);
-            }
-            public Phone Phone;
-            public void LongAlert(string message) => Phone?.Log("[toast] " + message);
-            public void ShortAlert(string message) => Phone?.Log("[toast] " + message);
-        }
+
 
         /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
         static void Run(Action<Phone> job)
         {
-            var device = new PlatformSide();
+            var device = new TestDevice();
             DependencyService.RegisterSingleton<ISqLiteConnection>(device);
             DependencyService.RegisterSingleton<IDBFiles>(device);
             DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
@@ -167,31 +145,9 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class CustomerTransferTests : IAsyncLifetime
     {
-        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
-        {
-            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorCustomerTests" + Guid.NewGuid().ToString("N"));
-            public readonly List<string> Toasts = new List<string>();
-            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
-            {
-                Directory.CreateDirectory(Path.Combine(Data, path));
-                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
-            }
-            public Task<bool> DeleteFiles(string folder)
-            {
-                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
-                return Task.FromResult(true);
-            }
-            public Task<bool> CopyFiles(string source, string destination)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
-                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
-                return Task.FromResult(true);
-            }
-            public void LongAlert(string message) { Toasts.Add(message); }
-            public void ShortAlert(string message) { Toasts.Add(message); }
-        }
 
-        readonly PlatformSide device = new PlatformSide();
+
+        readonly TestDevice device = new TestDevice();
         Microsoft.AspNetCore.Builder.WebApplication server;
 
         /// <summary>Server stand-in up, signed in as demo (hybrid), customer database downloaded.</summary>

@@ -29,30 +29,9 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class FicheTests
     {
-        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
-        {
-            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorFicheTests" + Guid.NewGuid().ToString("N"));
-            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
-            {
-                Directory.CreateDirectory(Path.Combine(Data, path));
-                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
-            }
-            public Task<bool> DeleteFiles(string folder)
-            {
-                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
-                return Task.FromResult(true);
-            }
-            public Task<bool> CopyFiles(string source, string destination)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
-                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
-                return Task.FromResult(true);
-            }
-            public void LongAlert(string message) { }
-            public void ShortAlert(string message) { }
-        }
 
-        readonly PlatformSide device = new PlatformSide();
+
+        readonly TestDevice device = new TestDevice();
 
         public FicheTests()
         {

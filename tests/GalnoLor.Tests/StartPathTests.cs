@@ -19,35 +19,13 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class StartPathTests
     {
-        class PlatformSide : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
-        {
-            public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorStartPathTests" + Guid.NewGuid().ToString("N"));
-            public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
-            {
-                Directory.CreateDirectory(Path.Combine(Data, path));
-                return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
-            }
-            public Task<bool> DeleteFiles(string folder)
-            {
-                foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
-                return Task.FromResult(true);
-            }
-            public Task<bool> CopyFiles(string source, string destination)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
-                File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
-                return Task.FromResult(true);
-            }
-            public Phone Phone;
-            public void LongAlert(string message) => Phone?.Log("[toast] " + message);
-            public void ShortAlert(string message) => Phone?.Log("[toast] " + message);
-        }
+
 
         /// <summary>Starts the app and the server stand-in, saves the server's address on the login page and goes back to it,
         /// where the remembered demo user signs in; the job gets the phone and the page signed in to.</summary>
         static void Run(Action<Phone, string> job)
         {
-            var device = new PlatformSide();
+            var device = new TestDevice();
             DependencyService.RegisterSingleton<ISqLiteConnection>(device);
             DependencyService.RegisterSingleton<IDBFiles>(device);
             DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
