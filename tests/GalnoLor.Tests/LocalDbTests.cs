@@ -36,27 +36,11 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class LocalDbTests
     {
-        class FileConnection : ISqLiteConnection
-        {
-            public static readonly string Root = Path.Combine(Path.GetTempPath(), "GalnoLorLocalDbTests");
-            public SQLiteConnection GetSqLiteConnection(string path, string dbName)
-            {
-                string folder = Path.Combine(Root, path);
-                Directory.CreateDirectory(folder);
-                return new SQLiteConnection(Path.Combine(folder, dbName));
-            }
-        }
-
-        class Messages : lorlarix.Helper.IMessage
-        {
-            public void LongAlert(string message) { }
-            public void ShortAlert(string message) { }
-        }
-
         public LocalDbTests()
         {
-            DependencyService.RegisterSingleton<ISqLiteConnection>(new FileConnection());
-            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(new Messages());
+            var device = new TestDevice();
+            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
             sData.Company = new eCompanyInfo() { ID = 1, CompanyDatabase = Guid.NewGuid().ToString("N") };
             sData.ActiveUser = new eUser()
             {

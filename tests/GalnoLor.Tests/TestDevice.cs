@@ -9,7 +9,7 @@ using Platform;
 namespace GalnoLor.Tests
 {
     /// <summary>
-    /// The platform side the tests give the app: its files under a temporary data folder of its own,
+    /// The platform side the tests give the app: the host's files under a temporary data folder of its own,
     /// toasts kept in a list and, where a phone runs, written to the phone's log.
     /// </summary>
     class TestDevice : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
@@ -18,22 +18,10 @@ namespace GalnoLor.Tests
         public readonly List<string> Toasts = new List<string>();
         public Phone Phone;
 
-        public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName)
-        {
-            Directory.CreateDirectory(Path.Combine(Data, path));
-            return new SQLite.SQLiteConnection(Path.Combine(Data, path, dbName));
-        }
-        public Task<bool> DeleteFiles(string folder)
-        {
-            foreach (var f in Directory.GetFiles(Path.Combine(Data, folder))) File.Delete(f);
-            return Task.FromResult(true);
-        }
-        public Task<bool> CopyFiles(string source, string destination)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, destination)));
-            File.Copy(Path.Combine(Data, source), Path.Combine(Data, destination), true);
-            return Task.FromResult(true);
-        }
+        // The files go through the host's own platform side, as in the program.
+        public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName) => new GalnoLor.Host.SqLiteConnection(Data).GetSqLiteConnection(path, dbName);
+        public Task<bool> DeleteFiles(string folder) => new GalnoLor.Host.DBFiles(Data).DeleteFiles(folder);
+        public Task<bool> CopyFiles(string source, string destination) => new GalnoLor.Host.DBFiles(Data).CopyFiles(source, destination);
         public void LongAlert(string message) => Toast(message);
         public void ShortAlert(string message) => Toast(message);
         void Toast(string message)
