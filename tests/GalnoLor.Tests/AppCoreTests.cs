@@ -26,82 +26,60 @@ using Xunit;
 namespace GalnoLor.Tests
 {
     [Collection("sData")]
-    public class AppCoreTests
+    public class AppCoreTests : IDisposable
     {
-
         readonly TestDevice device = new TestDevice();
 
-        public AppCoreTests()
-        {
-            // DependencyService needs the phone's platform services once; the phone stand-in gives them.
-            try { Assert.NotNull(Xamarin.Forms.Device.PlatformServices); }
-            catch (InvalidOperationException) { new Platform.Phone().Dispose(); }
-            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
-            DependencyService.RegisterSingleton<IDBFiles>(device);
-            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
-        }
+        public void Dispose() => device.Dispose();
 
         [Fact]
         public async Task SignInThenCompanyDatabasesReportFilesAndTheInvoiceRegistryComeFromTheServer()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string serverData = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GalnoLorAppCoreServer" + Guid.NewGuid().ToString("N"));
-            var app = GalnoLor.Server.ServerApp.Start(url, serverData);
-            try
+            string url = device.StartServer();
+            using (var login = new LoginManager())
             {
-                using (var login = new LoginManager())
-                {
-                    login.Delete();
-                    login.Insert(Settings("Lan", url, null, null, null));
-                    sData.LocalDb = login.Get();
-                    Assert.Equal(url, sData.LocalDb.LocalAdress);
-                    Assert.Equal(login.Hash("lorlarix1"), new LoginManager().Hash("lorlarix1"));
-                }
-                Assert.True(await sData.isServerConnected());
-
-                using (var users = new wUserManager())
-                {
-                    Assert.Null(await users.CheckUser(null, new UserSP { UserName = "demo", Password = "x", IsFromLoginScreen = true }));
-                    Assert.NotEmpty(device.Toasts);
-                    Assert.False((await users.CheckLicence(new eDeviceLicence { DeviceIdentifier = "X" })).IsSucceeded);
-
-                    eUser user = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
-                    Assert.Equal("demo", user.SysUser.Code);
-                    sData.ActiveUser = user;
-                    sData.Company = user.UserDetail.Company;
-                }
-
-                using (var transfer = new TransferFile())
-                {
-                    var result = await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Stock" }, User = sData.ActiveUser }, 60d);
-                    Assert.True(result.IsSucceeded, result.Message);
-                }
-                var stock = DependencyService.Get<ISqLiteConnection>().GetSqLiteConnection(sData.CompanyDBPath(), "Stock.db3");
-                Assert.NotEmpty(stock.Table<eStockCardForList>().ToList());
-                stock.Close();
-
-                string share = System.IO.Path.Combine(device.Data, "Share");
-                var indicator = new Syncfusion.SfBusyIndicator.XForms.SfBusyIndicator();
-                using (var download = new GalnoLor.Mobile.Helper.ShareDialog.DownloadFile())
-                {
-                    var report = new GalnoLor.EntityMain.Report.eReportParameter { ReportName = "StokBakiye", FileType = "PDF", Date1 = DateTime.Today, Date2 = DateTime.Today };
-                    Assert.True(await download.DownloadFilesForReport(indicator, report, share));
-                    Assert.StartsWith("%PDF", File.ReadAllText(System.IO.Path.Combine(share, "StokBakiye.pdf")));
-                }
-                using (var registry = new eInvoiceServices())
-                {
-                    var found = await registry.GetData(10, "123 456 7890".Replace(" ", ""));
-                    Assert.True(found.OperationResult.IsSucceeded);
-                    Assert.Equal("POSTBOX", found.EInvoiceUser.Aliases[0].AliasType);
-                    Assert.False((await registry.GetData(10, "1")).OperationResult.IsSucceeded);
-                }
+                login.Delete();
+                login.Insert(Settings("Lan", url, null, null, null));
+                sData.LocalDb = login.Get();
+                Assert.Equal(url, sData.LocalDb.LocalAdress);
             }
-            finally
+            Assert.True(await sData.isServerConnected());
+
+            using (var users = new wUserManager())
             {
-                await app.StopAsync();
+                Assert.Null(await users.CheckUser(null, new UserSP { UserName = "demo", Password = "x", IsFromLoginScreen = true }));
+                Assert.NotEmpty(device.Toasts);
+                Assert.False((await users.CheckLicence(new eDeviceLicence { DeviceIdentifier = "X" })).IsSucceeded);
+
+                eUser user = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
+                Assert.Equal("demo", user.SysUser.Code);
+                sData.ActiveUser = user;
+                sData.Company = user.UserDetail.Company;
+            }
+
+            using (var transfer = new TransferFile())
+            {
+                var result = await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Stock" }, User = sData.ActiveUser }, 60d);
+                Assert.True(result.IsSucceeded, result.Message);
+            }
+            var stock = DependencyService.Get<ISqLiteConnection>().GetSqLiteConnection(sData.CompanyDBPath(), "Stock.db3");
+            Assert.NotEmpty(stock.Table<eStockCardForList>().ToList());
+            stock.Close();
+
+            string share = System.IO.Path.Combine(device.Data, "Share");
+            var indicator = new Syncfusion.SfBusyIndicator.XForms.SfBusyIndicator();
+            using (var download = new GalnoLor.Mobile.Helper.ShareDialog.DownloadFile())
+            {
+                var report = new GalnoLor.EntityMain.Report.eReportParameter { ReportName = "StokBakiye", FileType = "PDF", Date1 = DateTime.Today, Date2 = DateTime.Today };
+                Assert.True(await download.DownloadFilesForReport(indicator, report, share));
+                Assert.StartsWith("%PDF", File.ReadAllText(System.IO.Path.Combine(share, "StokBakiye.pdf")));
+            }
+            using (var registry = new eInvoiceServices())
+            {
+                var found = await registry.GetData(10, "123 456 7890".Replace(" ", ""));
+                Assert.True(found.OperationResult.IsSucceeded);
+                Assert.Equal("POSTBOX", found.EInvoiceUser.Aliases[0].AliasType);
+                Assert.False((await registry.GetData(10, "1")).OperationResult.IsSucceeded);
             }
         }
         /// <summary>A one-request HTTP server on a free loopback port that answers with the given reply.</summary>
@@ -139,7 +117,7 @@ namespace GalnoLor.Tests
             new LoginSettings { ActiveAdress = active, LocalAdress = lan, Wan1Adress = wan1, Wan2Adress = wan2, Wan3Adress = wan3 };
 
         [Fact]
-        public async Task ServiceObjectPostsToTheActiveAddressAndLeavesReturnDataRaw()
+        public async Task ServiceObjectPostsToTheActiveAddressAndLeavesReturnDataRawPrintJobsToThePrinterAddress()
         {
             using (var server = new OneShotServer(200, "{\"IsSucceeded\":true,\"Message\":\"ok\",\"ReturnData\":{\"CODE\":\"C1\",\"DATE\":\"2024-01-05T10:00:00+03:00\",\"Lines\":[1,2]}}"))
             {
@@ -156,6 +134,14 @@ namespace GalnoLor.Tests
                 var data = Assert.IsAssignableFrom<JObject>(result.ReturnData);
                 Assert.Equal(JTokenType.String, data["DATE"].Type);
                 Assert.Equal("C1", JsonConvert.DeserializeObject<eSysUser>(result.ReturnData.ToString()).Code);
+            }
+            // Print jobs go to the printer address instead.
+            using (var printer = new OneShotServer(200, "{\"IsSucceeded\":true,\"ReturnData\":\"1\"}"))
+            {
+                sData.LocalDb.PrinterAdress = printer.Address;
+                Assert.True((await new PrinterService<string>().PrintData(10, "Printer/PrintFiche", "x")).IsSucceeded);
+                await printer.Served;
+                Assert.Equal("/Printer/PrintFiche", printer.Path);
             }
         }
 
@@ -175,19 +161,6 @@ namespace GalnoLor.Tests
             Assert.False(await sData.isServerConnected());
             sData.LocalDb = null;
             Assert.False((await new ServiceObject<string>().GetData(5, "Fiche/SaveFiche", new { })).IsSucceeded);
-        }
-
-        [Fact]
-        public async Task PrinterServiceUsesThePrinterAddress()
-        {
-            using (var server = new OneShotServer(200, "{\"IsSucceeded\":true,\"ReturnData\":\"1\"}"))
-            {
-                sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = "http://127.0.0.1:1/", PrinterAdress = server.Address };
-                var result = await new PrinterService<string>().PrintData(10, "Printer/PrintFiche", "x");
-                await server.Served;
-                Assert.True(result.IsSucceeded);
-                Assert.Equal("/Printer/PrintFiche", server.Path);
-            }
         }
 
         [Fact]

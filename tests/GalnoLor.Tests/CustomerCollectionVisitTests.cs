@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using GalnoLor.EntityMain.Customer.CARD;
 using GalnoLor.EntityMain.CreateSQLITE;
@@ -33,37 +31,20 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class CustomerCollectionVisitTests
     {
-
-
         /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
         static void Run(Action<Phone> job)
         {
-            var device = new TestDevice();
-            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
-            DependencyService.RegisterSingleton<IDBFiles>(device);
-            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
-            try
+            using (var device = new TestDevice())
+            using (var phone = device.Phone = new Phone())
             {
-                using (var phone = device.Phone = new Phone())
-                {
-                    phone.Start(() => new App());
-                    phone.Run("answer Sunucu Ayarları");
-                    phone.Run("tap Settings.png");
-                    phone.Run("type txtWan3Address " + url + "/");
-                    phone.Run("tap btnSave");
-                    Assert.Contains("(MainPage) ==", phone.Run("back"));
-                    job(phone);
-                }
-            }
-            finally
-            {
-                server.StopAsync().GetAwaiter().GetResult();
-                Directory.Delete(device.Data, true);
+                string url = device.StartServer();
+                phone.Start(() => new App());
+                phone.Run("answer Sunucu Ayarları");
+                phone.Run("tap Settings.png");
+                phone.Run("type txtWan3Address " + url + "/");
+                phone.Run("tap btnSave");
+                Assert.Contains("(MainPage) ==", phone.Run("back"));
+                job(phone);
             }
         }
 
@@ -145,24 +126,12 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class CustomerTransferTests : IAsyncLifetime
     {
-
-
         readonly TestDevice device = new TestDevice();
-        Microsoft.AspNetCore.Builder.WebApplication server;
 
         /// <summary>Server stand-in up, signed in as demo (hybrid), customer database downloaded.</summary>
         public async Task InitializeAsync()
         {
-            try { Assert.NotNull(Device.PlatformServices); }
-            catch (InvalidOperationException) { new Platform.Phone().Dispose(); }
-            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
-            DependencyService.RegisterSingleton<IDBFiles>(device);
-            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
+            string url = device.StartServer();
             sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url, UsageType = (int)UsageType.Hybrid };
             using (var users = new wUserManager())
                 sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
@@ -171,7 +140,7 @@ namespace GalnoLor.Tests
                 Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Customer" }, User = sData.ActiveUser }, 60d)).IsSucceeded);
         }
 
-        public async Task DisposeAsync() { await server.StopAsync(); }
+        public Task DisposeAsync() { device.Dispose(); return Task.CompletedTask; }
 
         static eCollection Cash(string customerCode, double total) => new eCollection
         {

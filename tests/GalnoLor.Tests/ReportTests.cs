@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using DevExpress.Mobile.DataGrid;
 using DevExpress.Mobile.DataGrid.Internal;
@@ -25,55 +23,36 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class ReportTests
     {
-        class Toasts : lorlarix.Helper.IMessage
-        {
-            public readonly List<string> Shown = new List<string>();
-            public void LongAlert(string message) { Shown.Add(message); }
-            public void ShortAlert(string message) { Shown.Add(message); }
-        }
-
         [Fact]
         public async Task StockBalanceReportShowsTheServersRowsAndTheirTotal()
         {
-            var toasts = new Toasts();
-            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(toasts);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(Path.GetTempPath(), "GalnoLorReportTests" + Guid.NewGuid().ToString("N")));
-            try
-            {
-                sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url };
-                using (var users = new wUserManager())
-                    sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
-                sData.Company = sData.ActiveUser.UserDetail.Company;
+            using var device = new TestDevice();
+            string url = device.StartServer();
+            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url };
+            using (var users = new wUserManager())
+                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
+            sData.Company = sData.ActiveUser.UserDetail.Company;
 
-                using (var phone = new Phone())
-                {
-                    var app = new Application();
-                    app.Resources["stlIndicator"] = new Style(typeof(SfBusyIndicator));
-                    app.Resources["stlPickerMicro"] = new Style(typeof(Picker));
-                    var page = new ReportPage(new eReportParameter { ReportName = "StokBakiye", Date1 = DateTime.Today, Date2 = DateTime.Today }, new eStockBalanceLines());
-                    app.MainPage = new NavigationPage(page);
-                    phone.Start(() => app);
-
-                    var grid = page.FindByName<GridControl>("reportGrid");
-                    Assert.Equal(new[] { "Kod", "Cinsi", "Bakiye" }, grid.VisibleColumns.Select(c => c.ActualCaption));
-                    Assert.Equal(4, grid.RowCount);
-                    var first = (eStockBalanceLines)grid.GetRow(0).DataObject;
-                    Assert.Equal("ST001", first.StokKodu);
-                    Assert.Equal(520, first.Bakiye);
-                    // The phone's text view of the page: the rows' cell texts and the balance total.
-                    string view = phone.Run("show");
-                    Assert.Contains("ST004 | Zeytinyağı 1 L (ithal) | " + 30.0.ToString("N2"), view);
-                    Assert.Contains(" " + 875.0.ToString("N2"), view);
-                    Assert.Empty(toasts.Shown);
-                }
-            }
-            finally
+            using (var phone = new Phone())
             {
-                await server.StopAsync();
+                var app = new Application();
+                app.Resources["stlIndicator"] = new Style(typeof(SfBusyIndicator));
+                app.Resources["stlPickerMicro"] = new Style(typeof(Picker));
+                var page = new ReportPage(new eReportParameter { ReportName = "StokBakiye", Date1 = DateTime.Today, Date2 = DateTime.Today }, new eStockBalanceLines());
+                app.MainPage = new NavigationPage(page);
+                phone.Start(() => app);
+
+                var grid = page.FindByName<GridControl>("reportGrid");
+                Assert.Equal(new[] { "Kod", "Cinsi", "Bakiye" }, grid.VisibleColumns.Select(c => c.ActualCaption));
+                Assert.Equal(4, grid.RowCount);
+                var first = (eStockBalanceLines)grid.GetRow(0).DataObject;
+                Assert.Equal("ST001", first.StokKodu);
+                Assert.Equal(520, first.Bakiye);
+                // The phone's text view of the page: the rows' cell texts and the balance total.
+                string view = phone.Run("show");
+                Assert.Contains("ST004 | Zeytinyağı 1 L (ithal) | " + 30.0.ToString("N2"), view);
+                Assert.Contains(" " + 875.0.ToString("N2"), view);
+                Assert.Empty(device.Toasts);
             }
         }
     }

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using GalnoLor.Mobile;
 using GalnoLor.Mobile.Helper;
@@ -19,37 +17,20 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class StartPathTests
     {
-
-
         /// <summary>Starts the app and the server stand-in, saves the server's address on the login page and goes back to it,
         /// where the remembered demo user signs in; the job gets the phone and the page signed in to.</summary>
         static void Run(Action<Phone, string> job)
         {
-            var device = new TestDevice();
-            DependencyService.RegisterSingleton<ISqLiteConnection>(device);
-            DependencyService.RegisterSingleton<IDBFiles>(device);
-            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(device);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(device.Data, "server"));
-            try
+            using (var device = new TestDevice())
+            using (var phone = device.Phone = new Phone())
             {
-                using (var phone = device.Phone = new Phone())
-                {
-                    Assert.Contains("== LoginPage ==", phone.Start(() => new App()));
-                    phone.Run("answer Sunucu Ayarları");
-                    phone.Run("tap Settings.png");
-                    phone.Run("type txtWan3Address " + url + "/");
-                    phone.Run("tap btnSave");
-                    job(phone, phone.Run("back"));
-                }
-            }
-            finally
-            {
-                server.StopAsync().GetAwaiter().GetResult();
-                Directory.Delete(device.Data, true);
+                string url = device.StartServer();
+                Assert.Contains("== LoginPage ==", phone.Start(() => new App()));
+                phone.Run("answer Sunucu Ayarları");
+                phone.Run("tap Settings.png");
+                phone.Run("type txtWan3Address " + url + "/");
+                phone.Run("tap btnSave");
+                job(phone, phone.Run("back"));
             }
         }
 

@@ -1,22 +1,57 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Helper.TransferManager;
 using Platform;
+using Xamarin.Forms;
 
 namespace GalnoLor.Tests
 {
     /// <summary>
     /// The platform side the tests give the app: the host's files under a temporary data folder of its own,
-    /// toasts kept in a list and, where a phone runs, written to the phone's log.
+    /// toasts kept in a list and, where a phone runs, written to the phone's log; and the server stand-in,
+    /// started in-process on a free loopback port, with its data in the same folder.
     /// </summary>
-    class TestDevice : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage
+    class TestDevice : ISqLiteConnection, IDBFiles, lorlarix.Helper.IMessage, IDisposable
     {
         public readonly string Data = Path.Combine(Path.GetTempPath(), "GalnoLorTests" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Toasts = new List<string>();
         public Phone Phone;
+        Microsoft.AspNetCore.Builder.WebApplication server;
+
+        /// <summary>The device's data folder, as the host gives it (device id, local storage), and its platform side registered.</summary>
+        public TestDevice()
+        {
+            Directory.CreateDirectory(Data);
+            Environment.SetEnvironmentVariable("GALNOLOR_DATA", Data);
+            // DependencyService needs the phone's platform services once; the phone stand-in gives them.
+            try { _ = Device.PlatformServices; }
+            catch (InvalidOperationException) { new Phone().Dispose(); }
+            DependencyService.RegisterSingleton<ISqLiteConnection>(this);
+            DependencyService.RegisterSingleton<IDBFiles>(this);
+            DependencyService.RegisterSingleton<lorlarix.Helper.IMessage>(this);
+        }
+
+        /// <summary>Starts the server stand-in on a free loopback port; its address.</summary>
+        public string StartServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(Data, "server"));
+            return url;
+        }
+
+        public void Dispose()
+        {
+            server?.StopAsync().GetAwaiter().GetResult();
+            try { Directory.Delete(Data, true); } catch (IOException) { }
+        }
 
         // The files go through the host's own platform side, as in the program.
         public SQLite.SQLiteConnection GetSqLiteConnection(string path, string dbName) => new GalnoLor.Host.SqLiteConnection(Data).GetSqLiteConnection(path, dbName);
