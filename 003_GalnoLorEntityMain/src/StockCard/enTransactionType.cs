@@ -1,13 +1,13 @@
 namespace GalnoLor.EntityMain.StockCard
 {
     /// <summary>
-    /// Transaction types of a collection source: 38 customer collection, 40 sales return invoice,
-    /// 41 open-account sales return invoice.
+    /// Collection sources that take a cash card (CollectionDetail's "KASA KODU"): 38 cash
+    /// collection, 39 credit-card collection, 40 cash payment; popCashBankCard names them so.
     /// </summary>
     public enum enTransactionType
     {
         MusteriTahsilat = 38,
-        SatisIadeFaturasi = 40,
-        AcikHesapSatisIadeFaturasi = 41
+        SatisIadeFaturasi = 39,
+        AcikHesapSatisIadeFaturasi = 40
     }
 }

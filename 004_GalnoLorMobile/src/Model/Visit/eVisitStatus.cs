@@ -1,10 +1,10 @@
 namespace GalnoLor.Mobile.Model.Visit
 {
     /// <summary>
-    /// eVisit.Status: 0 draft, 1 saved, 2 sent.
+    /// eVisit.Status: 0 open, 1 completed and not yet sent (kept on the phone), 2 sent.
     /// </summary>
     public enum eVisitStatus
     {
-        Taslak = 0
+        Taslak = 1
     }
 }

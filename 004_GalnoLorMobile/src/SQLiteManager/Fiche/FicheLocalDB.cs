@@ -144,7 +144,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
                                         TempFiche.CURRENCY_ORDERNO = CurCode.ORDERNUMBER;
                                         TempFiche.CURRENCY_CURR = 1;
 
-                                        double curRate = Currency.GetCurrencyRate(DateTime.Now.Date, TempFiche.CURRENCY_ORDERNO);
+                                        double curRate = Currency.GetCurrencyRate(DateTime.Now.Date, CurCode.CURNUMBER);
 
                                         if (curRate > 0)
                                         {
@@ -489,8 +489,8 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
         }
 
         /// <summary>
-        /// Refuses to save a document without lines. Otherwise it marks the header STATUS 2 and
-        /// writes a new customer balance.
+        /// Refuses to save a document without lines. Otherwise it marks the header STATUS 2 and,
+        /// for an invoice, writes the customer's new balance.
         /// </summary>
         public void SaveFiche(eTempFiche s, out eOperationResult<eTempFiche> Result)
         {
@@ -515,11 +515,12 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
 
                         if (activeCustomer != null)
                         {
-                            // For orders (source 3), a "C" direction adds GENERAL_TOTAL to the
-                            // balance and any other direction subtracts it. For example, a balance
-                            // of 500 with a total of 120 becomes 620 or 380. The direction is read
-                            // from sData.ActiveFiche, not from the header passed in.
-                            if (s.SOURCE == 3)
+                            // Only invoices (source 1) move the balance, as the print page reads it:
+                            // a "C" direction adds GENERAL_TOTAL and any other direction subtracts
+                            // it. For example, a balance of 500 with a total of 120 becomes 620 or
+                            // 380. The direction is read from sData.ActiveFiche, not from the
+                            // header passed in.
+                            if (s.SOURCE == 1)
                             {
                                 if (sData.ActiveFiche.InputOutput == "C")
                                 {
@@ -529,8 +530,8 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
                                 {
                                     balance = activeCustomer.BALANCE - s.GENERAL_TOTAL;
                                 }
+                                CLocal.UpdateCustomerCardBalance(s.CUSTOMERCODE, balance);
                             }
-                            CLocal.UpdateCustomerCardBalance(s.CUSTOMERCODE, balance);
                         }
                     }
 
@@ -891,8 +892,8 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
         }
 
         /// <summary>
-        /// Returns the quantity of an item already on the active document in the third unit: AMOUNT
-        /// × UNIT3_MULTIPLE summed over matching lines. For example, 2 × 12 plus 1 × 12 gives 36.
+        /// Returns the quantity of an item already on the active document in the main unit, as the
+        /// balances are: AMOUNT summed over matching lines. For example, 2 plus 1 gives 3.
         /// It returns 0 when there are no matching lines or on error.
         /// </summary>
         public double totalAmountInList(string ItemCode)
@@ -907,7 +908,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
                 }
                 if (Lines != null && Lines.Count > 0)
                 {
-                    return Lines.Sum(s => s.AMOUNT * s.UNIT3_MULTIPLE);
+                    return Lines.Sum(s => s.AMOUNT);
                 }
                 else
                 {

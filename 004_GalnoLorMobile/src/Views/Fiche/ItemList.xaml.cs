@@ -191,8 +191,8 @@ namespace GalnoLor.Mobile.Views.Fiche
                 if (getList != null)
                 {
                     list = getList.ToList();
-                    // The total includes tax: with GENERAL_TOTAL 100 and VATAMNT 18, it shows 118.
-                    total = list.Sum(g => g.GENERAL_TOTAL) + list.Sum(g => g.VATAMNT);
+                    // The total includes tax: GENERAL_TOTAL already holds VATMATRAH + VATAMNT.
+                    total = list.Sum(g => g.GENERAL_TOTAL);
                     Amount = list.Sum(g => g.AMOUNT);
                     lstSelectedItems.BindingContext = list;
                     // The quantity is formatted with N0, so fractional amounts are rounded here,

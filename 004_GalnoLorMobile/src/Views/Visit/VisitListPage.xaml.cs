@@ -265,9 +265,9 @@ namespace GalnoLor.Mobile.Views.Visit
                     {
                         for (int i = 0; i < _VisitList.Count; i++)
                         {
-                            // StartDate is rewritten with the database date string format before
-                            // binding.
-                            _VisitList[i].StartDate = sData.DateStringForDatabase(_VisitList[i].StartDate);
+                            // StartDate, a database date, is rewritten in the screen date format
+                            // before binding.
+                            _VisitList[i].StartDate = sData.DateStringFromDatabase(_VisitList[i].StartDate);
 
                             // A visit with no customer code is labelled as a new customer. The
                             // list is reloaded on each call, so the prefix is added once per load.

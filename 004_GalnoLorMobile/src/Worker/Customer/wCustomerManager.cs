@@ -352,10 +352,8 @@ namespace GalnoLor.Mobile.Worker.Customer
                                         // Each uploaded card is stamped with the signed-in user's
                                         // code before it is sent.
                                         customerCard.CardDefination.ROOT_USERCODE = GalnoLor.Mobile.Helper.sData.ActiveUser.SysUser.Code;
-                                        // The save goes through saveCustomerCard, so it follows
-                                        // UsageType. In mode 1 it would insert into the local
-                                        // table again instead of uploading.
-                                        var operationResult = await saveCustomerCard(customerCard);
+                                        // The card is uploaded to the server whatever the UsageType.
+                                        var operationResult = await fServer.saveCustomerCard(customerCard);
 
                                         // opResult is overwritten by each Delete, so after the
                                         // loop it reflects the last customer processed.

@@ -447,7 +447,7 @@ namespace GalnoLor.Mobile.Worker.Fiche
                         // The price is chosen in this order: first a price whose name starts with
                         // "ÖF" of the matching type, where 1 is purchase and 2 is sales. Next
                         // comes price number 5 when CurrencyPricePriority is set, and last the
-                        // user's pPriceNo.
+                        // user's pPriceNo for purchase and sPriceNo for sales.
                         if (Card?.Price?.Count > 0)
                         {
                             if (ActiveFiche.InputOutput == "G")
@@ -476,11 +476,11 @@ namespace GalnoLor.Mobile.Worker.Fiche
                                     {
                                         Price = Card.Price.FirstOrDefault(x => x.TYPE == 2 && x.PRICE_NO == 5); // foreign currency price
                                         if (Price == null)
-                                            Price = Card.Price.FirstOrDefault(x => x.TYPE == 2 && x.PRICE_NO == Setting.pPriceNo);// principle price
+                                            Price = Card.Price.FirstOrDefault(x => x.TYPE == 2 && x.PRICE_NO == Setting.sPriceNo);// principle price
                                     }
                                     else
                                     {
-                                        Price = Card.Price.FirstOrDefault(x => x.TYPE == 2 && x.PRICE_NO == Setting.pPriceNo);
+                                        Price = Card.Price.FirstOrDefault(x => x.TYPE == 2 && x.PRICE_NO == Setting.sPriceNo);
                                     }
                                 }
                             }

@@ -335,7 +335,7 @@ namespace GalnoLor.Mobile.Worker.Fiche
             {
                 double LineTotalAmount = 0;
 
-                using (FicheLocalDB flDb = new FicheLocalDB())
+                using (StockFicheLocalDB flDb = new StockFicheLocalDB())
                 using (wStockManager sm = new wStockManager())
                 {
                     // When adding a new line, the quantity already on the voucher for this stock
@@ -343,7 +343,7 @@ namespace GalnoLor.Mobile.Worker.Fiche
                     // 8. When updating, only the line's own amount is checked, because the old
                     // quantity is already part of the listed total.
                     if (!_isUpdate)
-                        LineTotalAmount = flDb.totalAmountInList(Line.STOCK_CODE) + AmountSub;
+                        LineTotalAmount = flDb.GetLineList(_fiche.FicheID).Where(s => s.STOCK_CODE == Line.STOCK_CODE).Sum(s => s.AMOUNT) + AmountSub;
                     else
                         LineTotalAmount = 0 + AmountSub;
                     // NegativeBalCont 1 rejects the line when the balance is short, and 2 lets it
