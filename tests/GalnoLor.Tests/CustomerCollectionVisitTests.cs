@@ -150,8 +150,8 @@ namespace GalnoLor.Tests
 
         /// <summary>
         /// A customer made while offline keeps a local "M-" code; when the server answers, it is
-        /// sent and dropped from the device, its waiting collection is pointed at the code the
-        /// server gave, and the server then takes that collection.
+        /// sent (in Offline usage too) and dropped from the device, its waiting collection is
+        /// pointed at the code the server gave, and the server then takes that collection.
         /// </summary>
         [Fact]
         public async Task NewCustomerMadeOfflineIsSentAndItsCollectionFollowsItsNewCode()
@@ -167,7 +167,6 @@ namespace GalnoLor.Tests
             using (var db = new CollectionLocalDB())
                 db.Insert(Cash(localCode, 100), out _);
 
-            sData.LocalDb.UsageType = (int)UsageType.Hybrid;
             using (var customers = new wCustomerManager())
                 Assert.True((await customers.transferCustomerCard()).IsSucceeded);
             using (var local = new CustomerCard())
