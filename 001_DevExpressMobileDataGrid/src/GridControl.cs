@@ -260,10 +260,12 @@ namespace DevExpress.Mobile.DataGrid {
 			((IVirtualizerAccess)autoFilterRow).UpdateLayout();
 		}
 		/// <summary>
-		/// A double tap on a total-summary cell opens the summary menu of its column.
+		/// A double tap on a total-summary cell opens the summary menu of its column, wherever the cell lies
+		/// in the row (past the panel's width too).
 		/// </summary>
 		internal void OnTotalSummaryCellTapped(View cell) {
-			GridHitInfo hitInfo = ((IHitTestAccess)totalSummaryPanel).HitTest(new Point(cell.X + cell.Width / 2, 1));
+			Point location = new Point(cell.X + cell.Width / 2, 1);
+			GridHitInfo hitInfo = new GridHitInfo(totalSummaryPanel, location, -1, totalSummaryPanel.GetCellInfoByPosition(location.X), totalSummaryPanel, GridElementType.TotalSummary);
 			gestureHandler.HandleGesture(Gesture.LongTap, new GridGestureData { HitInfo = hitInfo });
 		}
 		void OnTotalSummariesChanged(object sender, NotifyCollectionChangedEventArgs e) {

@@ -54,8 +54,8 @@ namespace GalnoLor.Server
                 return new { StokKodu = s.CODE, StokCinsi = s.NAME, Bakiye = bal, Fiyat = s.PURCHASEPRICE1, Tutar = bal * s.PURCHASEPRICE1 };
             }));
             Reports["BekleyenSiparisler"] = p => R(Period(p), store.Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && Store.IsSales(f.FicheHeader) && Store.In(Store.Day(f.FicheHeader.DATE), p.Date1, p.Date2) && Store.Like(f.FicheHeader.CUSTOMERCODE, p.CustomerCode))
-                .SelectMany(f => (f.FicheLines ?? new()).Select(l => new { Tarih = Store.Day(f.FicheHeader.DATE), EvrakNo = f.FicheHeader.DOCUMENT_NUMBER, CariKodu = f.FicheHeader.CUSTOMERCODE, CariUnvan = f.FicheHeader.CUSTOMERNAME,
-                    StokKodu = l.STOCK_CODE, StokCinsi = l.STOCK_NAME, Miktar = l.AMOUNT, Sevkedilen = l.SHIPPED_AMOUNT, Kalan = l.AMOUNT - l.SHIPPED_AMOUNT, Fiyat = l.PRICE, Tutar = l.TOTAL })));
+                .SelectMany(f => (f.FicheLines ?? new()).Where(l => l.AMOUNT > l.SHIPPED_AMOUNT).Select(l => new { Tarih = Store.Day(f.FicheHeader.DATE), EvrakNo = f.FicheHeader.DOCUMENT_NUMBER, CariKodu = f.FicheHeader.CUSTOMERCODE, CariUnvan = f.FicheHeader.CUSTOMERNAME,
+                    StokKodu = l.STOCK_CODE, StokCinsi = l.STOCK_NAME, Miktar = l.AMOUNT, SevkEdilen = l.SHIPPED_AMOUNT, Bekleyen = l.AMOUNT - l.SHIPPED_AMOUNT, Fiyat = l.PRICE, Tutar = l.TOTAL })));
             Reports["CashLineDetail"] = p => Ok(store.Data.Collections.Where(c => (c.SOURCE == 38 || c.SOURCE == 40) && Store.Like(c.CARD_CODE, p.GeneralCode) && Store.In(Store.Day(c.DATE), p.Date1, p.Date2))
                 .Select(c => new { CASHCODE = c.CARD_CODE, CASHNAME = c.CARD_NAME, DATE_ = c.DATE, PROCESSTYPE = Store.CollectionType(c), FICHENO = c.DOCUMENT_NUMBER, GEN_EXPLAIN = c.CUSTOMER_NAME, INPUT = c.SOURCE == 38 ? c.TOTAL : 0, OUTPUT = c.SOURCE == 40 ? c.TOTAL : 0, LINE_EXP = c.EXPLAIN1 }).ToList());
             Reports["BankLineDetail"] = p => Ok(store.Data.Collections.Where(c => c.SOURCE == 39 && Store.Like(c.BANK_CODE ?? c.CARD_CODE, p.GeneralCode) && Store.In(Store.Day(c.DATE), p.Date1, p.Date2))

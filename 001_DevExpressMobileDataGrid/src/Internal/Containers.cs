@@ -121,8 +121,8 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 			RecreateLayout();
 		}
 		protected void RecreateLayout() {
-			ClearChildren();
 			cells.Clear();
+			ClearChildren();
 			for(int i = 0; i < ViewsCount; i++) {
 				BaseCellView view = GetCellView(i);
 				cells.Add(view);
