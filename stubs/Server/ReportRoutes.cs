@@ -31,7 +31,7 @@ namespace GalnoLor.Server
                 .OrderByDescending(x => x.Miktar));
             Reports["CariHareketListe"] = p => R(Period(p), store.Movements().Where(m => m.Kind != "D" && Store.In(m.Date, p.Date1, p.Date2) && Store.Like(m.Customer, p.CustomerCode))
                 .Select(m => new { Tarih = m.Date, CariKodu = m.Customer, CariUnvan = store.Customer(m.Customer)?.DEFINITION_, IslemTipi = m.Kind, FisTipi = m.Type, EvrakNo = m.DocNo, Aciklama = m.Explain, Borc = m.Debit, Alacak = m.Credit, RefNo = m.RefNo }));
-            Reports["MusteriCekSenetListe"] = p => R(Period(p), CheckBond(p, 0).Where(c => string.IsNullOrWhiteSpace(p.CustomerCode) || c.CariKodu == p.CustomerCode));
+            Reports["MusteriCekSenetListe"] = p => R(Period(p), CheckBond(p, p.GeneralCode == "1" ? 1 : p.GeneralCode == "2" ? 2 : 0).Where(c => string.IsNullOrWhiteSpace(p.CustomerCode) || c.CariKodu == p.CustomerCode));
             Reports["CheckBondDetail"] = p => R(Period(p), CheckBond(p, p.GeneralCode == "1" ? 1 : 2));
             Reports["FisMaliyet"] = p => R(Period(p), Lines(p, true).Where(x => Store.Like(x.h.CUSTOMERCODE, p.CustomerCode)).Select(x =>
             {
