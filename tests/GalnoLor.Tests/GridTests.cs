@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
+using System.Threading.Tasks;
 using DevExpress.Data;
 using DevExpress.Mobile.Core;
 using DevExpress.Mobile.DataGrid;
@@ -9,17 +9,18 @@ using DevExpress.Mobile.DataGrid.Commands;
 using DevExpress.Mobile.DataGrid.Internal;
 using DevExpress.Mobile.DataGrid.Localization;
 using DevExpress.Mobile.DataGrid.Theme;
-using GalnoLor.Mobile.Model.Report.Stock.Balance;
+using GalnoLor.EntityMain.Report;
+using GalnoLor.Mobile.Model.Report.Customer.DailyTransaction;
+using GalnoLor.Mobile.Views.Report;
 using Platform;
 using Xamarin.Forms;
 using Xunit;
 
 namespace GalnoLor.Tests
 {
-    public class GridTests : IDisposable
+    [Collection("sData")]
+    public class GridTests
     {
-        readonly Phone phone = new Phone();
-        public void Dispose() { phone.Dispose(); }
 
         public class Line
         {
@@ -66,6 +67,7 @@ namespace GalnoLor.Tests
         [Fact]
         public void GridMaterializesTheRowsItIsScrolledTo()
         {
+            using var phone = new Phone();
             var grid = new GridControl();
             grid.Columns.Add(new TextColumn { FieldName = "Name" });
             grid.ItemsSource = Enumerable.Range(0, 40).Select(i => new Line { Name = "R" + i }).ToList();
@@ -86,48 +88,28 @@ namespace GalnoLor.Tests
                 .Select(r => r.CellViews.Select(c => ((Label)((ContentView)c).Content).Text).ToArray()).ToList();
         }
 
-        // The report grid as ReportPage builds it: its theme, a column per visible Report mark, a Sum total
-        // for marked numbers, then the rows.
-        static GridControl ReportGrid(IList<eStockBalanceLines> lines)
+        // The customer transaction list as the report pages open it: ReportPage over the seed's movements of this year.
+        static GridControl Report(Phone phone)
         {
-            GridLocalizer.SetResource("GalnoLor.Mobile.Localization.GridLocalizationRes", typeof(ReportAttribute).Assembly);
-            ThemeManager.ThemeName = "Light";
-            ThemeManager.Theme.HeaderCustomizer.BackgroundColor = Color.FromRgb(41, 70, 138);
-            ThemeManager.Theme.TotalSummaryCustomizer.Font = new ThemeFontAttributes("Tahoma", ThemeFontAttributes.FontSizeFromNamedSize(NamedSize.Default), FontAttributes.None, Color.White);
-            var grid = new GridControl { AutoFilterPanelVisibility = true, TotalSummaryVisibility = GridElementVisibility.Always, IsTotalSummaryMenuEnabled = true };
-            ThemeManager.RefreshTheme();
-            foreach (var property in typeof(eStockBalanceLines).GetProperties())
-            {
-                var mark = property.GetCustomAttribute<ReportAttribute>();
-                GridColumn column = property.PropertyType == typeof(string) ? new TextColumn() : (GridColumn)new NumberColumn();
-                column.FieldName = property.Name;
-                column.Caption = mark.Caption;
-                column.FixedStyle = mark.FixedStyle;
-                column.DisplayFormat = mark.DisplayFormat;
-                column.AutoFilterCondition = AutoFilterCondition.Equals;
-                if (mark.Width != 0) column.Width = mark.Width;
-                grid.Columns.Add(column);
-                if (mark.IsTotalSummary)
-                    grid.TotalSummaries.Add(new GridColumnSummary { FieldName = property.Name, DisplayFormat = mark.DisplayFormat, IgnoreNullValues = true, Type = mark.SummaryType });
-            }
-            grid.ItemsSource = lines;
-            Show(grid);
-            return grid;
+            var parameters = new eReportParameter { ReportName = "CariHareketListe", Date1 = new DateTime(DateTime.Today.Year, 1, 1), Date2 = DateTime.Today };
+            return ReportTests.Open(phone, parameters, new eCDailyTransLines());
         }
-
-        static readonly List<eStockBalanceLines> Stock = new List<eStockBalanceLines>
-        {
-            new eStockBalanceLines { StokKodu = "S1", StokCinsi = "Elma", Bakiye = 5 },
-            new eStockBalanceLines { StokKodu = "S2", StokCinsi = "Armut", Bakiye = 12.5 },
-            new eStockBalanceLines { StokKodu = "S3", StokCinsi = "Elma", Bakiye = 2.25 },
-            new eStockBalanceLines { StokKodu = "S4", StokCinsi = "Ayva", Bakiye = 7 },
-        };
 
         static string N2(double value) { return string.Format("{0:N2}", value); }
 
         static Label Header(GridControl grid, string caption)
         {
-            return Descendants(grid).OfType<Label>().Single(l => l.BindingContext is GridColumn c && c.Caption == caption && l.GestureRecognizers.Count == 2);
+            return Headers(grid).Single(l => ((GridColumn)l.BindingContext).Caption == caption);
+        }
+
+        static List<Label> Headers(GridControl grid)
+        {
+            return Descendants(grid).OfType<Label>().Where(l => l.BindingContext is GridColumn && l.GestureRecognizers.Count == 2).ToList();
+        }
+
+        static string[] Captions(GridControl grid)
+        {
+            return Headers(grid).Select(l => l.Text).ToArray();
         }
 
         static void Tap(View view, int taps = 1)
@@ -140,93 +122,132 @@ namespace GalnoLor.Tests
             ((IButtonController)Descendants(grid.Adorner).OfType<Button>().Single(b => b.Text == item && b.IsVisible)).SendClicked();
         }
 
-        static string Total(GridControl grid)
+        static List<TotalSummaryView> TotalViews(GridControl grid)
         {
-            return Descendants(grid).OfType<TotalSummaryView>().Select(v => ((Label)v.Content).Text).Single(t => !string.IsNullOrEmpty(t));
+            return Descendants(grid).OfType<TotalSummaryView>().ToList();
         }
 
-        static string[] Codes(GridControl grid)
+        static string[] Totals(GridControl grid)
         {
-            return ShownRows(grid).Select(r => r[0]).ToArray();
+            return TotalViews(grid).Select(v => ((Label)v.Content).Text).Where(t => !string.IsNullOrEmpty(t)).ToArray();
+        }
+
+        // The shown rows' cells under a header (a group row's one text).
+        static string[] Cells(GridControl grid, string caption)
+        {
+            int index = Captions(grid).ToList().FindIndex(c => c.StartsWith(caption));
+            return ShownRows(grid).Select(r => r.Length == 1 ? r[0] : r[index]).ToArray();
+        }
+
+        static void Type(GridControl grid, string caption, string text)
+        {
+            ((Editor)Descendants(grid).OfType<AutoFilterCellView>().Single(c => c.Column.Caption == caption).Content).Text = text;
         }
 
         [Fact]
-        public void ReportGridMenusRowTapAndLayoutActAsReportPageUsesThem()
+        public async Task ReportPageMenusRowTapAndSettingsActOnItsGrid()
         {
-            var grid = ReportGrid(Stock.ToList());
-            string original = grid.SaveLayoutToXml();
-            GridColumn active = null;
-            grid.PopupMenuCustomization += (s, e) =>
+            using var device = new TestDevice();
+            await ReportTests.SignIn(device);
+            using (var phone = new Phone())
             {
-                if (e.MenuType != GridPopupMenuType.ColumnHeader) return;
-                active = e.Column;
-                var item = new PopupMenuItem { Caption = "Sol Tarafa Sabitle" };
-                item.Click += (o, a) => active.FixedStyle = FixedStyle.Left;
-                e.Menu.Items.Add(item);
-            };
-            Tap(Header(grid, "Bakiye"), 2);
-            Choose(grid, "Sol Tarafa Sabitle");
-            Assert.Equal(FixedStyle.Left, active.FixedStyle);
-            Assert.Equal(new[] { N2(5), "S1", "Elma" }, ShownRows(grid)[0]);
+                var grid = Report(phone);
+                var all = new[] { "Tarih", "Cari Kodu", "Ünvan", "İ", "Fiş Tipi", "Evrak No", "Açıklama", "Borç", "Alacak" };
+                Assert.Equal(all, Captions(grid));
+                Assert.Equal(new[] { N2(1440), N2(5500) }, Totals(grid));
 
-            object tapped = null;
-            grid.RowTap += (s, e) => tapped = grid.GetRow(e.RowHandle).DataObject;
-            Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).ElementAt(1));
-            Assert.Same(grid.ItemsSource is IList<eStockBalanceLines> list ? list[1] : null, tapped);
-            Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).First(), 2);
-            Choose(grid, "Sort Descending");
-            Assert.Equal(new[] { N2(12.5), "S2", "Armut" }, ShownRows(grid)[0]);
+                // The page's own header item pins the column.
+                Tap(Header(grid, "Borç"), 2);
+                Choose(grid, "Sol Tarafa Sabitle");
+                Assert.Equal(new[] { "Tarih", "Borç", "Cari Kodu" }, Captions(grid).Take(3));
+                Assert.Equal(new[] { "02-11-2026", N2(1440), "120.01.001" }, ShownRows(grid)[0].Take(3));
 
-            Tap(Descendants(grid).OfType<TotalSummaryView>().Single(v => !string.IsNullOrEmpty(((Label)v.Content).Text)), 2);
-            Choose(grid, "Max");
-            Assert.Equal(N2(12.5), Total(grid));
+                object tapped = null;
+                grid.RowTap += (s, e) => tapped = grid.GetRow(e.RowHandle).DataObject;
+                Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).ElementAt(2));
+                Assert.Equal("TAH000001", ((eCDailyTransLines)tapped).EvrakNo);
+                Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).First(), 2);
+                Choose(grid, "Azalan Sırala");
+                Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC1001002", "ABC1001001" }, Cells(grid, "Evrak No"));
 
-            Tap(Header(grid, "Kod"), 2);
-            Choose(grid, "Column Chooser");
-            Descendants(grid.Adorner).OfType<CheckEdit>().Single(c => ((GridColumn)c.BindingContext).Caption == "Cinsi").IsChecked = false;
-            Choose(grid, "OK");
-            Assert.Equal(new[] { "Bakiye", "Kod" }, grid.VisibleColumns.Select(c => c.Caption));
+                // The total of the last column, past the phone's width, opens its own menu.
+                var alacak = TotalViews(grid).Last();
+                Assert.True(alacak.X > Phone.Display.Width);
+                Tap(alacak, 2);
+                Choose(grid, "En Büyük");
+                Assert.Equal(new[] { N2(1440), N2(3000) }, Totals(grid));
 
-            grid.RestoreLayoutFromXml(original);
-            Assert.Equal(FixedStyle.None, active.FixedStyle);
-            Assert.Equal(N2(26.75), Total(grid));
-            Assert.Equal(new[] { "S1", "Elma", N2(5) }, ShownRows(grid)[0]);
+                Tap(Header(grid, "Cari Kodu"), 2);
+                Choose(grid, "Kolon Seçimi");
+                Assert.Contains(Descendants(grid.Adorner).OfType<Label>(), l => l.Text == "Kolonlar");
+                Descendants(grid.Adorner).OfType<CheckEdit>().Single(c => ((GridColumn)c.BindingContext).Caption == "Ünvan").IsChecked = false;
+                Choose(grid, "Tamam");
+                Assert.DoesNotContain("Ünvan", Captions(grid));
+                Assert.All(ShownRows(grid), r => Assert.Equal(Captions(grid).Length, r.Length));
+                Assert.Equal("Anadolu Gıda Bayi", ((eCDailyTransLines)grid.GetRow(3).DataObject).CariUnvan);
+                Assert.DoesNotContain("Anadolu Gıda Bayi", ShownRows(grid).SelectMany(r => r));
+
+                // "Ayarları Sıfırla" restores the layout the page built.
+                phone.Run("answer Ayarları Sıfırla");
+                phone.Run("answer Tamam");
+                phone.Run("tap imgSettings");
+                Assert.Equal(all, Captions(grid));
+                Assert.Equal(new[] { N2(1440), N2(5500) }, Totals(grid));
+                Assert.Equal(new[] { "ABC1001001", "ABC1001002", "TAH000001", "CEK000001", "SNT000001" }, Cells(grid, "Evrak No"));
+            }
         }
 
         [Fact]
-        public void ReportGridSortsGroupsFiltersAndTotalsThroughItsOwnCommands()
+        public async Task ReportPageSortsGroupsFiltersAndTotalsThroughTheGridsCommands()
         {
-            var grid = ReportGrid(Stock.ToList());
-            Assert.Equal(Color.FromRgb(41, 70, 138), Header(grid, "Bakiye").BackgroundColor);
-            Assert.Equal(N2(26.75), Total(grid));
+            using var device = new TestDevice();
+            await ReportTests.SignIn(device);
+            using (var phone = new Phone())
+            {
+                var grid = Report(phone);
+                Assert.Equal(Color.FromRgb(41, 70, 138), Header(grid, "Borç").BackgroundColor);
 
-            Tap(Header(grid, "Bakiye"));
-            Assert.Equal(new[] { "S3", "S1", "S4", "S2" }, Codes(grid));
-            Tap(Header(grid, "Bakiye"));
-            Assert.Equal(new[] { "S2", "S4", "S1", "S3" }, Codes(grid));
+                Tap(Header(grid, "Alacak"));
+                Assert.Equal(new[] { "ABC1001001", "TAH000001", "CEK000001", "SNT000001", "ABC1001002" }, Cells(grid, "Evrak No"));
+                Tap(Header(grid, "Alacak"));
+                Assert.Equal(new[] { "ABC1001002", "SNT000001", "CEK000001", "TAH000001", "ABC1001001" }, Cells(grid, "Evrak No"));
+                Assert.Equal("Alacak \u25BC", Captions(grid).Last());
 
-            Tap(Header(grid, "Cinsi"), 2);
-            Choose(grid, "Group By This Column");
-            Assert.Equal(new[] { "\u25BC Cinsi: Armut (1)", "S2", "\u25BC Cinsi: Ayva (1)", "S4", "\u25BC Cinsi: Elma (2)", "S1", "S3" }, Codes(grid));
-            grid.ExecuteCommand(null, GridCommandId.GroupsCollapseAll);
-            Assert.Equal(new[] { "\u25B6 Cinsi: Armut (1)", "\u25B6 Cinsi: Ayva (1)", "\u25B6 Cinsi: Elma (2)" }, Codes(grid));
-            Tap(Descendants(grid).OfType<GroupRowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible).OrderBy(r => r.Y).Last());
-            Assert.Equal(new[] { "\u25B6 Cinsi: Armut (1)", "\u25B6 Cinsi: Ayva (1)", "\u25BC Cinsi: Elma (2)", "S1", "S3" }, Codes(grid));
-            Tap(Header(grid, "Kod"), 2);
-            Choose(grid, "Ungroup");
-            Assert.Equal(4, Codes(grid).Length);
+                // Grouped by a column: the headers and the rows' cells leave it out alike.
+                Tap(Header(grid, "Cari Kodu"), 2);
+                Choose(grid, "Bu Kolona Göre Grupla");
+                Assert.Equal(new[] { "Tarih", "Ünvan", "İ", "Fiş Tipi", "Evrak No", "Açıklama", "Borç", "Alacak \u25BC" }, Captions(grid));
+                Assert.Equal(new[] { "\u25BC Cari Kodu: 120.01.001 (4)", "SNT000001", "CEK000001", "TAH000001", "ABC1001001", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC1001002" }, Cells(grid, "Evrak No"));
+                Assert.All(ShownRows(grid).Where(r => r.Length > 1), r => Assert.Equal(8, r.Length));
+                Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout && !(r is GroupRowContainer)).OrderBy(r => r.Y).First(), 2);
+                Choose(grid, "Tüm Grupları Kapat");
+                Assert.Equal(new[] { "\u25B6 Cari Kodu: 120.01.001 (4)", "\u25B6 Cari Kodu: 120.02.001 (1)" }, Cells(grid, "Evrak No"));
+                Tap(Descendants(grid).OfType<GroupRowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible).OrderBy(r => r.Y).Last());
+                Assert.Equal(new[] { "\u25B6 Cari Kodu: 120.01.001 (4)", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC1001002" }, Cells(grid, "Evrak No"));
+                Tap(Header(grid, "Tarih"), 2);
+                Choose(grid, "Gruplamayı Kaldır");
+                Assert.Equal(9, Captions(grid).Length);
+                Assert.Equal(5, Cells(grid, "Evrak No").Length);
 
-            var filter = Descendants(grid).OfType<AutoFilterCellView>().Single(c => c.Column.Caption == "Cinsi");
-            ((Editor)filter.Content).Text = "elma";
-            Assert.Equal(new[] { "S1", "S3" }, Codes(grid));
-            Assert.Equal(N2(7.25), Total(grid));
-            ((Editor)filter.Content).Text = "";
-            Assert.Equal(N2(26.75), Total(grid));
+                // The auto-filter row's values join with And: the text ignoring case, the typed number by value.
+                Type(grid, "Cari Kodu", "120.01.001");
+                Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC1001001" }, Cells(grid, "Evrak No"));
+                Type(grid, "İ", "t");
+                Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001" }, Cells(grid, "Evrak No"));
+                Type(grid, "Alacak", "750");
+                Assert.Equal(new[] { "CEK000001" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { N2(0), N2(750) }, Totals(grid));
+                Type(grid, "Cari Kodu", "");
+                Type(grid, "İ", "");
+                Type(grid, "Alacak", "");
+                Assert.Equal(new[] { N2(1440), N2(5500) }, Totals(grid));
+            }
         }
 
         [Fact]
         public void GridShowsEachCellFormattedAsItsColumnSays()
         {
+            using var phone = new Phone();
             var grid = Grid();
             Assert.Equal(3, grid.RowCount);
             Assert.Same(Lines[1], grid.GetRow(1).DataObject);

@@ -23,26 +23,37 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class ReportTests
     {
-        [Fact]
-        public async Task StockBalanceReportShowsTheServersRowsAndTheirTotal()
+        /// <summary>The demo user signed in to the server stand-in, as the login page leaves sData.</summary>
+        internal static async Task SignIn(TestDevice device)
         {
-            using var device = new TestDevice();
             string url = device.StartServer();
             sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url };
             using (var users = new wUserManager())
                 sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
             sData.Company = sData.ActiveUser.UserDetail.Company;
+        }
+
+        /// <summary>The report page as the parameter pages push it, shown on the phone; its grid.</summary>
+        internal static GridControl Open(Phone phone, eReportParameter parameters, object lines)
+        {
+            var app = new Application();
+            app.Resources["stlIndicator"] = new Style(typeof(SfBusyIndicator));
+            app.Resources["stlPickerMicro"] = new Style(typeof(Picker));
+            var page = new ReportPage(parameters, lines);
+            app.MainPage = new NavigationPage(page);
+            phone.Start(() => app);
+            return page.FindByName<GridControl>("reportGrid");
+        }
+
+        [Fact]
+        public async Task StockBalanceReportShowsTheServersRowsAndTheirTotal()
+        {
+            using var device = new TestDevice();
+            await SignIn(device);
 
             using (var phone = new Phone())
             {
-                var app = new Application();
-                app.Resources["stlIndicator"] = new Style(typeof(SfBusyIndicator));
-                app.Resources["stlPickerMicro"] = new Style(typeof(Picker));
-                var page = new ReportPage(new eReportParameter { ReportName = "StokBakiye", Date1 = DateTime.Today, Date2 = DateTime.Today }, new eStockBalanceLines());
-                app.MainPage = new NavigationPage(page);
-                phone.Start(() => app);
-
-                var grid = page.FindByName<GridControl>("reportGrid");
+                var grid = Open(phone, new eReportParameter { ReportName = "StokBakiye", Date1 = DateTime.Today, Date2 = DateTime.Today }, new eStockBalanceLines());
                 Assert.Equal(new[] { "Kod", "Cinsi", "Bakiye" }, grid.VisibleColumns.Select(c => c.ActualCaption));
                 Assert.Equal(4, grid.RowCount);
                 var first = (eStockBalanceLines)grid.GetRow(0).DataObject;
