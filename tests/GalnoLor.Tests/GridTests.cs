@@ -112,14 +112,22 @@ namespace GalnoLor.Tests
             return Headers(grid).Select(l => l.Text).ToArray();
         }
 
-        static void Tap(View view, int taps = 1)
+        // A touch, then the phone runs the app to rest and lays the page out again, as after each touch.
+        static void Tap(Phone phone, View view, int taps = 1)
         {
             view.GestureRecognizers.OfType<TapGestureRecognizer>().Single(g => g.NumberOfTapsRequired == taps).SendTapped(view);
+            Settle(phone);
         }
 
-        static void Choose(GridControl grid, string item)
+        static void Choose(Phone phone, GridControl grid, string item)
         {
             ((IButtonController)Descendants(grid.Adorner).OfType<Button>().Single(b => b.Text == item && b.IsVisible)).SendClicked();
+            Settle(phone);
+        }
+
+        static void Settle(Phone phone)
+        {
+            Assert.DoesNotContain("[error]", phone.Run("show"));
         }
 
         static List<TotalSummaryView> TotalViews(GridControl grid)
@@ -139,9 +147,10 @@ namespace GalnoLor.Tests
             return ShownRows(grid).Select(r => r.Length == 1 ? r[0] : r[index]).ToArray();
         }
 
-        static void Type(GridControl grid, string caption, string text)
+        static void Type(Phone phone, GridControl grid, string caption, string text)
         {
             ((Editor)Descendants(grid).OfType<AutoFilterCellView>().Single(c => c.Column.Caption == caption).Content).Text = text;
+            Settle(phone);
         }
 
         [Fact]
@@ -157,31 +166,32 @@ namespace GalnoLor.Tests
                 Assert.Equal(new[] { N2(1440), N2(5500) }, Totals(grid));
 
                 // The page's own header item pins the column.
-                Tap(Header(grid, "Borç"), 2);
-                Choose(grid, "Sol Tarafa Sabitle");
+                Tap(phone, Header(grid, "Borç"), 2);
+                Choose(phone, grid, "Sol Tarafa Sabitle");
                 Assert.Equal(new[] { "Tarih", "Borç", "Cari Kodu" }, Captions(grid).Take(3));
                 Assert.Equal(new[] { "02-11-2026", N2(1440), "120.01.001" }, ShownRows(grid)[0].Take(3));
 
                 object tapped = null;
                 grid.RowTap += (s, e) => tapped = grid.GetRow(e.RowHandle).DataObject;
-                Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).ElementAt(2));
+                Tap(phone, Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).ElementAt(2));
                 Assert.Equal("TAH000001", ((eCDailyTransLines)tapped).EvrakNo);
-                Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).First(), 2);
-                Choose(grid, "Azalan Sırala");
+                Tap(phone, Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).First(), 2);
+                Choose(phone, grid, "Azalan Sırala");
                 Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC1001002", "ABC1001001" }, Cells(grid, "Evrak No"));
 
                 // The total of the last column, past the phone's width, opens its own menu.
                 var alacak = TotalViews(grid).Last();
                 Assert.True(alacak.X > Phone.Display.Width);
-                Tap(alacak, 2);
-                Choose(grid, "En Büyük");
+                Tap(phone, alacak, 2);
+                Choose(phone, grid, "En Büyük");
                 Assert.Equal(new[] { N2(1440), N2(3000) }, Totals(grid));
 
-                Tap(Header(grid, "Cari Kodu"), 2);
-                Choose(grid, "Kolon Seçimi");
+                Tap(phone, Header(grid, "Cari Kodu"), 2);
+                Choose(phone, grid, "Kolon Seçimi");
                 Assert.Contains(Descendants(grid.Adorner).OfType<Label>(), l => l.Text == "Kolonlar");
                 Descendants(grid.Adorner).OfType<CheckEdit>().Single(c => ((GridColumn)c.BindingContext).Caption == "Ünvan").IsChecked = false;
-                Choose(grid, "Tamam");
+                Settle(phone);
+                Choose(phone, grid, "Tamam");
                 Assert.DoesNotContain("Ünvan", Captions(grid));
                 Assert.All(ShownRows(grid), r => Assert.Equal(Captions(grid).Length, r.Length));
                 Assert.Equal("Anadolu Gıda Bayi", ((eCDailyTransLines)grid.GetRow(3).DataObject).CariUnvan);
@@ -207,39 +217,39 @@ namespace GalnoLor.Tests
                 var grid = Report(phone);
                 Assert.Equal(Color.FromRgb(41, 70, 138), Header(grid, "Borç").BackgroundColor);
 
-                Tap(Header(grid, "Alacak"));
+                Tap(phone, Header(grid, "Alacak"));
                 Assert.Equal(new[] { "ABC1001001", "TAH000001", "CEK000001", "SNT000001", "ABC1001002" }, Cells(grid, "Evrak No"));
-                Tap(Header(grid, "Alacak"));
+                Tap(phone, Header(grid, "Alacak"));
                 Assert.Equal(new[] { "ABC1001002", "SNT000001", "CEK000001", "TAH000001", "ABC1001001" }, Cells(grid, "Evrak No"));
                 Assert.Equal("Alacak \u25BC", Captions(grid).Last());
 
                 // Grouped by a column: the headers and the rows' cells leave it out alike.
-                Tap(Header(grid, "Cari Kodu"), 2);
-                Choose(grid, "Bu Kolona Göre Grupla");
+                Tap(phone, Header(grid, "Cari Kodu"), 2);
+                Choose(phone, grid, "Bu Kolona Göre Grupla");
                 Assert.Equal(new[] { "Tarih", "Ünvan", "İ", "Fiş Tipi", "Evrak No", "Açıklama", "Borç", "Alacak \u25BC" }, Captions(grid));
                 Assert.Equal(new[] { "\u25BC Cari Kodu: 120.01.001 (4)", "SNT000001", "CEK000001", "TAH000001", "ABC1001001", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC1001002" }, Cells(grid, "Evrak No"));
                 Assert.All(ShownRows(grid).Where(r => r.Length > 1), r => Assert.Equal(8, r.Length));
-                Tap(Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout && !(r is GroupRowContainer)).OrderBy(r => r.Y).First(), 2);
-                Choose(grid, "Tüm Grupları Kapat");
+                Tap(phone, Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout && !(r is GroupRowContainer)).OrderBy(r => r.Y).First(), 2);
+                Choose(phone, grid, "Tüm Grupları Kapat");
                 Assert.Equal(new[] { "\u25B6 Cari Kodu: 120.01.001 (4)", "\u25B6 Cari Kodu: 120.02.001 (1)" }, Cells(grid, "Evrak No"));
-                Tap(Descendants(grid).OfType<GroupRowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible).OrderBy(r => r.Y).Last());
+                Tap(phone, Descendants(grid).OfType<GroupRowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible).OrderBy(r => r.Y).Last());
                 Assert.Equal(new[] { "\u25B6 Cari Kodu: 120.01.001 (4)", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC1001002" }, Cells(grid, "Evrak No"));
-                Tap(Header(grid, "Tarih"), 2);
-                Choose(grid, "Gruplamayı Kaldır");
+                Tap(phone, Header(grid, "Tarih"), 2);
+                Choose(phone, grid, "Gruplamayı Kaldır");
                 Assert.Equal(9, Captions(grid).Length);
                 Assert.Equal(5, Cells(grid, "Evrak No").Length);
 
                 // The auto-filter row's values join with And: the text ignoring case, the typed number by value.
-                Type(grid, "Cari Kodu", "120.01.001");
+                Type(phone, grid, "Cari Kodu", "120.01.001");
                 Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC1001001" }, Cells(grid, "Evrak No"));
-                Type(grid, "İ", "t");
+                Type(phone, grid, "İ", "t");
                 Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001" }, Cells(grid, "Evrak No"));
-                Type(grid, "Alacak", "750");
+                Type(phone, grid, "Alacak", "750");
                 Assert.Equal(new[] { "CEK000001" }, Cells(grid, "Evrak No"));
                 Assert.Equal(new[] { N2(0), N2(750) }, Totals(grid));
-                Type(grid, "Cari Kodu", "");
-                Type(grid, "İ", "");
-                Type(grid, "Alacak", "");
+                Type(phone, grid, "Cari Kodu", "");
+                Type(phone, grid, "İ", "");
+                Type(phone, grid, "Alacak", "");
                 Assert.Equal(new[] { N2(1440), N2(5500) }, Totals(grid));
             }
         }
