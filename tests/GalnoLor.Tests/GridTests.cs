@@ -88,10 +88,10 @@ namespace GalnoLor.Tests
                 .Select(r => r.CellViews.Select(c => ((Label)((ContentView)c).Content).Text).ToArray()).ToList();
         }
 
-        // The customer transaction list as the report pages open it: ReportPage over the seed's movements of this year.
+        // The customer transaction list as the report pages open it: ReportPage over the seed's movements.
         static GridControl Report(Phone phone)
         {
-            var parameters = new eReportParameter { ReportName = "CariHareketListe", Date1 = new DateTime(DateTime.Today.Year, 1, 1), Date2 = DateTime.Today };
+            var parameters = new eReportParameter { ReportName = "CariHareketListe", Date1 = new DateTime(2026, 1, 1), Date2 = DateTime.Today };
             return ReportTests.Open(phone, parameters, new eCDailyTransLines());
         }
 

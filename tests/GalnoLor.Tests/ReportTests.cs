@@ -45,26 +45,70 @@ namespace GalnoLor.Tests
             return page.FindByName<GridControl>("reportGrid");
         }
 
-        [Fact]
-        public async Task StockBalanceReportShowsTheServersRowsAndTheirTotal()
-        {
-            using var device = new TestDevice();
-            await SignIn(device);
+        static string N2(double value) => value.ToString("N2");
 
-            using (var phone = new Phone())
+        [Fact]
+        public void CustomerAndOrderReportsShowTheSeedsLinesAndTotals()
+        {
+            StartPathTests.Run((phone, main) =>
             {
-                var grid = Open(phone, new eReportParameter { ReportName = "StokBakiye", Date1 = DateTime.Today, Date2 = DateTime.Today }, new eStockBalanceLines());
-                Assert.Equal(new[] { "Kod", "Cinsi", "Bakiye" }, grid.VisibleColumns.Select(c => c.ActualCaption));
-                Assert.Equal(4, grid.RowCount);
-                var first = (eStockBalanceLines)grid.GetRow(0).DataObject;
-                Assert.Equal("ST001", first.StokKodu);
-                Assert.Equal(520, first.Bakiye);
-                // The phone's text view of the page: the rows' cell texts and the balance total.
-                string view = phone.Run("show");
-                Assert.Contains("ST004 | Zeytinyağı 1 L (ithal) | " + 30.0.ToString("N2"), view);
-                Assert.Contains(" " + 875.0.ToString("N2"), view);
-                Assert.Empty(device.Toasts);
-            }
+                phone.Run("tap RAPORLAR");
+                phone.Run("tap CARİ RAPORLARI");
+                phone.Run("tap CARİ HAREKET LİSTESİ");
+                phone.Run("date dtDate1 2026-01-01");
+                string daily = phone.Run("tap imgShowReport");
+                Assert.Contains("- Label Fiş Tipi (tap)", daily);
+                Assert.Contains("10-11-2026 | 120.01.001 | Yıldız Market | T | Nakit Tahsilat | TAH000001 | Nakit tahsilat | " + N2(0) + " | " + N2(500), daily);
+                Assert.Contains("- Tap " + N2(1440) + "\n- Tap " + N2(5500), daily);
+                phone.Run("back");
+                phone.Run("back");
+
+                phone.Run("tap MÜŞTERİ ÇEK LİSTESİ");
+                phone.Run("date dtDate1 2026-01-01");
+                string checks = phone.Run("tap imgShowReport");
+                Assert.Contains("- Label Çek/Senet No (tap)", checks);
+                Assert.Contains("15-01-2027 | 15-11-2026 | 120.01.001 | Yıldız Market | Çek Tahsilatı | CEK000001 | 4455667 | B01 | Kadıköy | 12345678 | Yıldız Market | " + N2(750), checks);
+                Assert.DoesNotContain("SNT000001", checks);
+                phone.Run("back");
+                phone.Run("back");
+                phone.Run("back");
+
+                phone.Run("tap SİPARİŞ RAPORLARI");
+                phone.Run("tap BEKLEYEN SATIŞ SİPARİŞLERİ");
+                phone.Run("date dtDate1 2026-01-01");
+                string pending = phone.Run("tap imgShowReport");
+                Assert.Contains("- Label Bekleyen (tap)", pending);
+                Assert.Contains("ST001 | Makarna 500 g | " + N2(20) + " | " + N2(5) + " | " + N2(15) + " | " + N2(25) + " | " + N2(500), pending);
+                Assert.DoesNotContain("Ayçiçek", pending);
+                Assert.Contains("- Tap " + N2(24) + "\n- Tap " + N2(5) + "\n- Tap " + N2(19) + "\n- Tap\n- Tap " + N2(1500), pending);
+            });
+        }
+
+        [Fact]
+        public void StockReportsTakeAWarehouseAndAStockCode()
+        {
+            StartPathTests.Run((phone, main) =>
+            {
+                phone.Run("tap RAPORLAR");
+                phone.Run("tap STOK RAPORLARI");
+                phone.Run("tap STOK BAKİYE");
+                phone.Run("pick PickerWarehouseList Araç Depo");
+                string balance = phone.Run("tap imgShowReport");
+                Assert.Contains("ST001 | Makarna 500 g | " + N2(60), balance);
+                Assert.Contains("ST004 | Zeytinyağı 1 L (ithal) | " + N2(0), balance);
+                Assert.Contains("- Tap " + N2(60), balance);
+                phone.Run("back");
+                phone.Run("back");
+
+                phone.Run("tap ÜRÜN HANGİ DEPOLARDA");
+                phone.Run("type txtCardCode ST001");
+                phone.Run("row lstCardList 0");
+                phone.Run("tap btnSelect");
+                string warehouses = phone.Run("tap imgShowReport");
+                Assert.Contains("ST001 | Makarna 500 g | 0 | Merkez Depo | " + N2(460), warehouses);
+                Assert.Contains("ST001 | Makarna 500 g | 1 | Araç Depo | " + N2(60), warehouses);
+                Assert.Contains("- Tap " + N2(520), warehouses);
+            });
         }
     }
 }

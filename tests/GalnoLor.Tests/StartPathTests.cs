@@ -19,7 +19,7 @@ namespace GalnoLor.Tests
     {
         /// <summary>Starts the app and the server stand-in, saves the server's address on the login page and goes back to it,
         /// where the remembered demo user signs in; the job gets the phone and the page signed in to.</summary>
-        static void Run(Action<Phone, string> job)
+        internal static void Run(Action<Phone, string> job)
         {
             using (var device = new TestDevice())
             using (var phone = device.Phone = new Phone())
