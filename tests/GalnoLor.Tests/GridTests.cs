@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DevExpress.Data;
-using DevExpress.Mobile.Core;
 using DevExpress.Mobile.DataGrid;
-using DevExpress.Mobile.DataGrid.Commands;
 using DevExpress.Mobile.DataGrid.Internal;
-using DevExpress.Mobile.DataGrid.Localization;
-using DevExpress.Mobile.DataGrid.Theme;
 using GalnoLor.EntityMain.Report;
 using GalnoLor.Mobile.Model.Report.Customer.DailyTransaction;
 using GalnoLor.Mobile.Views.Report;
@@ -21,7 +16,6 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class GridTests
     {
-
         public class Line
         {
             public string Name { get; set; }
