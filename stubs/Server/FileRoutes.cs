@@ -35,8 +35,8 @@ namespace GalnoLor.Server
             r["SendEmail/Email"] = b => Mail(b["Parameters"], ReportText(b["Parameters"].ToObject<eReportParameter>()));
             r["SendEmail/SendFicheEmail"] = b => Mail(b["Params"]?["Parameters"], Text(b["Params"]));
             r["SendEmail/SendCollectionEmail"] = b => Mail(b["Params"]?["Parameters"], Text(b["Params"]));
-            r["Printer/PrintFiche"] = Print;
-            r["Printer/PrintCollection"] = Print;
+            r["Printer/PrintFiche"] = b => Print(b, "Fiche");
+            r["Printer/PrintCollection"] = b => Print(b, "Collection");
             // The e-invoice registry answers with its own envelope (eMainInvoice), not eOperationResult.
             r["eInvoice/GetUser"] = b =>
             {
@@ -226,13 +226,14 @@ namespace GalnoLor.Server
             return Ok(file, "E-posta gönderildi.");
         }
 
-        object Print(JToken b)
+        /// <summary>A print job: the printer's line, then the document under key (the fiche's or the receipt's content).</summary>
+        object Print(JToken b, string key)
         {
             var p = b["Parameters"];
             string printer = (string)p?["PrinterName"];
             if (string.IsNullOrWhiteSpace(printer)) return Fail("Yazıcı seçilmedi.");
             var lines = new List<string> { "Yazıcı: " + printer + "  Dizayn: " + p["DesignName"] + "  Adet: " + p["PrinterCount"] };
-            lines.AddRange(Text(b["Fiche"]));
+            lines.AddRange(Text(b[key]));
             string file = Path.Combine(store.Folder("print"), DateTime.Now.ToString("yyyyMMdd-HHmmss-") + (++jobNo) + "-" + string.Concat(printer.Split(Path.GetInvalidFileNameChars())) + ".txt");
             File.WriteAllLines(file, lines);
             return Ok(null, "Yazdırma işlemi tamamlandı.");

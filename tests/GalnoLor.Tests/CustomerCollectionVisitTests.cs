@@ -32,7 +32,9 @@ namespace GalnoLor.Tests
     public class CustomerCollectionVisitTests
     {
         /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
-        static void Run(Action<Phone> job)
+        static void Run(Action<Phone> job) => Run((phone, device) => job(phone));
+
+        static void Run(Action<Phone, TestDevice> job)
         {
             using (var device = new TestDevice())
             using (var phone = device.Phone = new Phone())
@@ -42,9 +44,10 @@ namespace GalnoLor.Tests
                 phone.Run("answer Sunucu Ayarları");
                 phone.Run("tap Settings.png");
                 phone.Run("type txtWan3Address " + url + "/");
+                phone.Run("type txtPrinterAddress " + url);
                 phone.Run("tap btnSave");
                 Assert.Contains("(MainPage) ==", phone.Run("back"));
-                job(phone);
+                job(phone, device);
             }
         }
 
@@ -58,7 +61,7 @@ namespace GalnoLor.Tests
         [Fact]
         public void CashCollectionIsSavedSentPrintedAndListed()
         {
-            Run(phone =>
+            Run((phone, device) =>
             {
                 phone.Run("tap TAHSİLAT/TEDİYE");
                 phone.Run("tap YENİ TAHSİLAT/TEDİYE");
@@ -70,6 +73,10 @@ namespace GalnoLor.Tests
                 string saved = phone.Run("tap imgSaveCollection");
                 Assert.Contains("Tahsilat transfer işlemi başarıyla tamamlandı.", saved);
                 Assert.Contains("(PrintCollection) ==", saved);
+                Assert.Contains("Yazdırma işlemi tamamlandı.", phone.Run("tap btnLocalPrint"));
+                string job = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(device.Data, "server", "print"))));
+                Assert.Contains("CariUnvan: Deniz Bakkaliye", job);
+                Assert.Contains("Tutar: 150 |", job);
                 phone.Run("back");
                 phone.Run("back");
                 string list = phone.Run("tap TAHSİLAT/TEDİYE LİSTESİ");
