@@ -108,7 +108,8 @@ namespace GalnoLor.Server
             r["RootVisit/SaveVisit"] = b =>
             {
                 var v = (JObject)b;
-                if (store.Customer((string)v["CustomerCode"]) == null) return Fail("Cari kart bulunamadı.");
+                // A visit for a customer outside the records comes with an empty code.
+                if (!string.IsNullOrEmpty((string)v["CustomerCode"]) && store.Customer((string)v["CustomerCode"]) == null) return Fail("Cari kart bulunamadı.");
                 v["ID"] = store.NextRef(); v["Status"] = 2;
                 store.Data.Visits.Add(v);
                 return Ok(v, "Ziyaret kaydedildi.");
@@ -117,7 +118,7 @@ namespace GalnoLor.Server
             {
                 DateTime d1 = (DateTime?)b["Date1"] ?? default, d2 = (DateTime?)b["Date2"] ?? default;
                 var list = store.Data.Visits.Where(v => Store.In(Store.Day((string)v["StartDate"]), d1, d2) && Store.Like((string)v["CustomerCode"], (string)b["CustomerCode"])
-                    && (!((bool?)b["OnlyOwnFiches"] ?? false) || (string)v["SalesmanCode"] == (string)b["SalesmanCode"])).ToList();
+                    && (!((bool?)b["OnlyOwnFiches"] ?? false) || (string)v["SalesmanCode"] == (string)b["SalesmanCode"]) && (b["Status"] == null || (int)v["Status"] == (int)b["Status"])).ToList();
                 return List(list, "Ziyaret bulunamadı.");
             };
         }

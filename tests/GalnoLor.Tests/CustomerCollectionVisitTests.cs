@@ -125,6 +125,34 @@ namespace GalnoLor.Tests
                 Assert.Contains("120.01.002", detail);
             });
         }
+
+        /// <summary>
+        /// A visit for a customer outside the records keeps an empty code: the server takes it, the
+        /// past visits list it as a new customer's, and the untransferred list (Status 1) no longer holds it.
+        /// </summary>
+        [Fact]
+        public void NewCustomerVisitIsSentAndListedAsANewCustomers()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap ZİYARET");
+                phone.Run("answer Devam Et");
+                Assert.Contains("(VisitPage) ==", phone.Run("tap YENİ"));
+                // The visit page's title entry has no name the host can type into.
+                var page = ((NavigationPage)phone.App.MainPage).CurrentPage;
+                ((Entry)typeof(GalnoLor.Mobile.Views.Visit.VisitPage).GetField("txtCustomerName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page)).Text = "YENİ BAKKAL";
+                phone.Run("answer Kaydet");
+                Assert.Contains("Ziyaret transfer işlemi başarıyla tamamlandı.", phone.Run("tap Ziyareti Tamamla"));
+                phone.Run("tap ZİYARET");
+                string past = phone.Run("tap GEÇMİŞ");
+                Assert.Contains("( YENİ MÜŞTERİ ) YENİ BAKKAL", past);
+                Assert.Contains("1 Adet", past);
+                phone.Run("back");
+                phone.Run("tap Menü");
+                phone.Run("tap menuVisit");
+                Assert.Contains("0 Adet", phone.Run("tap Transfer Edilmeyen Ziyaretler"));
+            });
+        }
     }
 
     /// <summary>
