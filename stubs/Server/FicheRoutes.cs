@@ -102,8 +102,6 @@ namespace GalnoLor.Server
             r["Fiche/GetCommonFiche"] = b => Common(b, c => Ok(c.Fiche));
             r["Fiche/UpdateCommonStatus"] = b => Common(b, c => { c.Status = (int)b["Status"]; c.Fiche.FicheHeader.STATUS = c.Status; return Ok(true); });
             r["Fiche/DeleteCommonFiche"] = b => Common(b, c => { store.Data.CommonFiches.Remove(c); return Ok(true, "Ortak fiş silindi."); });
-            // No campaign rules are kept here: the fiche comes back as it was sent.
-            r["Fiche/TestCampaign"] = b => Ok(b.ToObject<FICHE>());
 
             r["RootVisit/SaveVisit"] = b =>
             {
