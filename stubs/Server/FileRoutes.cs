@@ -61,6 +61,7 @@ namespace GalnoLor.Server
             var files = new List<object>();
             foreach (var module in t.ModuleName)
             {
+                if (module == "lorlarix" && !store.Data.Users.Any(u => u.User.SysUser.Code == t.User?.SysUser?.Code)) return Fail("Kullanıcı bulunamadı.");
                 var names = Build(dir, module, t);
                 if (names == null) return Fail(module + " modülü bulunamadı.");
                 foreach (var name in names)
@@ -100,7 +101,7 @@ namespace GalnoLor.Server
                     Db(dir, "Currency.db3", db => { Table(db, d.CurrencyCodes); Table(db, d.CurrencyRates); });
                     return new[] { "Currency.db3" };
                 case "lorlarix":
-                    var rec = d.Users.FirstOrDefault(u => u.User.SysUser.Code == t.User?.SysUser?.Code) ?? d.Users[0];
+                    var rec = d.Users.First(u => u.User.SysUser.Code == t.User?.SysUser?.Code);
                     Db(dir, "lorlarix.db3", db =>
                     {
                         Table(db, d.Companies); Table(db, new[] { rec.User.GeneralSettings }.ToList()); Table(db, d.Users.Select(u => u.User.AuthorizationDetail).ToList());

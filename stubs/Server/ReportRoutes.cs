@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GalnoLor.EntityMain.Report;
+using GalnoLor.EntityMain.Report.DailySummary;
 using GalnoLor.EntityMain.lorlarixProcess.Fiche;
 using GalnoLor.EntityMain.lorlarixProcess.ItemLine;
 using Newtonsoft.Json.Linq;
@@ -23,7 +24,7 @@ namespace GalnoLor.Server
             Reports["StokluCariExtre"] = p => Extre(p, true);
             Reports["CariBakiyeListe"] = CustomerBalance;
             Reports["HareketGormeyenCariler"] = p => R(Period(p), store.Data.Customers.Where(c => !store.Movements(c.CODE).Any(m => m.Kind != "D" && Store.In(m.Date, p.Date1, p.Date2)))
-                .Select(c => new { CariKodu = c.CODE, CariUnvan = c.DEFINITION_, Bakiye = store.Balance(c.CODE), Telefon1 = c.TELNRS1, Telefon2 = c.TELNRS2, Email = c.EMAILADDR, Yetkili = "", Sehir = c.CITY }));
+                .Select(c => new { CariKodu = c.CODE, CariUnvan = c.DEFINITION_, Bakiye = store.Balance(c.CODE), Telefon1 = c.TELNRS1, Telefon2 = c.TELNRS2, Email = c.EMAILADDR, Yetkili = store.Data.Contacts.GetValueOrDefault(c.CODE, ""), Sehir = c.CITY }));
             Reports["EncokSatisYapilanCari"] = p => TopCustomers(p, true);
             Reports["EncokAlimYapilanCari"] = p => TopCustomers(p, false);
             Reports["CariStokTercih"] = p => R(Period(p), Lines(p, p.GCFlaq != "G").Where(x => x.h.CUSTOMERCODE == p.CustomerCode).GroupBy(x => x.l.STOCK_CODE)
@@ -58,30 +59,37 @@ namespace GalnoLor.Server
                     StokKodu = l.STOCK_CODE, StokCinsi = l.STOCK_NAME, Miktar = l.AMOUNT, Sevkedilen = l.SHIPPED_AMOUNT, Kalan = l.AMOUNT - l.SHIPPED_AMOUNT, Fiyat = l.PRICE, Tutar = l.TOTAL })));
             Reports["CashLineDetail"] = p => Ok(store.Data.Collections.Where(c => (c.SOURCE == 38 || c.SOURCE == 40) && Store.Like(c.CARD_CODE, p.GeneralCode) && Store.In(Store.Day(c.DATE), p.Date1, p.Date2))
                 .Select(c => new { CASHCODE = c.CARD_CODE, CASHNAME = c.CARD_NAME, DATE_ = c.DATE, PROCESSTYPE = Store.CollectionType(c), FICHENO = c.DOCUMENT_NUMBER, GEN_EXPLAIN = c.CUSTOMER_NAME, INPUT = c.SOURCE == 38 ? c.TOTAL : 0, OUTPUT = c.SOURCE == 40 ? c.TOTAL : 0, LINE_EXP = c.EXPLAIN1 }).ToList());
-            Reports["BankLineDetail"] = p => Ok(store.Data.Collections.Where(c => c.SOURCE == 39 && Store.Like(c.BANK_CODE ?? c.CARD_CODE, p.GeneralCode) && Store.In(Store.Day(c.DATE), p.Date1, p.Date2))
-                .Select(c => new { BANKCODE = c.BANK_CODE ?? c.CARD_CODE, BANKNAME = c.CARD_NAME, DATE_ = c.DATE, PROCESSTYPE = Store.CollectionType(c), FICHENO = c.DOCUMENT_NUMBER, INPUT = c.TOTAL, OUTPUT = 0.0, LINE_EXP = c.EXPLAIN1 }).ToList());
+            // Credit card collections come into the bank (the app keeps the bank in CARD_CODE); the firm's bank transfers go out.
+            Reports["BankLineDetail"] = p => Ok(store.Data.Collections.Concat(store.Data.Payments).Where(c => c.SOURCE == 39 && Store.Like(c.CARD_CODE, p.GeneralCode) && Store.In(Store.Day(c.DATE), p.Date1, p.Date2))
+                .Select(c => { bool output = store.Data.Payments.Contains(c); return new { BANKCODE = c.CARD_CODE, BANKNAME = c.CARD_NAME, DATE_ = c.DATE, PROCESSTYPE = output ? "Banka Ödemesi" : Store.CollectionType(c), FICHENO = c.DOCUMENT_NUMBER,
+                    INPUT = output ? 0 : c.TOTAL, OUTPUT = output ? c.TOTAL : 0, LINE_EXP = c.EXPLAIN1 }; }).ToList());
             Reports["CashCardList"] = p => Ok(store.Data.CashCards.Select(c => { c.BALANCE = CashBalance(c.CODE); return c; }).ToList());
             Reports["BankCardList"] = p => Ok(store.Data.BankCards);
             Reports["CheckSummary"] = p => CheckBondSummary(p, 1);
             Reports["BondSummary"] = p => CheckBondSummary(p, 2);
             Reports["ManagerMainReport"] = p =>
             {
-                // Firm-issued cheques and bonds are not in the data, so their totals stay 0.
                 var coll = store.Data.Collections.Where(c => Store.In(Store.Day(c.DATE), p.Date1, p.Date2)).ToList();
+                var paid = store.Data.Payments.Where(c => Store.In(Store.Day(c.DATE), p.Date1, p.Date2)).ToList();
                 var heads = store.Invoices.Select(f => f.FicheHeader).Where(h => Store.In(Store.Day(h.DATE), p.Date1, p.Date2)).ToList();
                 var orders = store.Data.Fiches.Select(f => f.FicheHeader).Where(h => h.SOURCE == 3 && Store.In(Store.Day(h.DATE), p.Date1, p.Date2)).ToList();
-                double cashIn = coll.Where(c => c.SOURCE == 38).Sum(c => c.TOTAL), cashOut = coll.Where(c => c.SOURCE == 40).Sum(c => c.TOTAL), bankIn = coll.Where(c => c.SOURCE == 39).Sum(c => c.TOTAL);
-                return Ok(new { CashInputTotal = cashIn, CashOutputTotal = cashOut, CashBalance = cashIn - cashOut, BankInputTotal = bankIn, BankOutputTotal = 0.0, BankBalance = bankIn,
+                double cashIn = coll.Where(c => c.SOURCE == 38).Sum(c => c.TOTAL), cashOut = coll.Where(c => c.SOURCE == 40).Sum(c => c.TOTAL), bankIn = coll.Where(c => c.SOURCE == 39).Sum(c => c.TOTAL), bankOut = paid.Where(c => c.SOURCE == 39).Sum(c => c.TOTAL);
+                return Ok(new { CashInputTotal = cashIn, CashOutputTotal = cashOut, CashBalance = cashIn - cashOut, BankInputTotal = bankIn, BankOutputTotal = bankOut, BankBalance = bankIn - bankOut,
                     CheckInputTotal = CheckBond(p, 1).Sum(c => (double)c.Tutar), BondInputTotal = CheckBond(p, 2).Sum(c => (double)c.Tutar),
+                    CheckOutputTotal = paid.Where(c => c.SOURCE == 5 && c.TRCODE == 1).Sum(c => c.TOTAL), BondOutputTotal = paid.Where(c => c.SOURCE == 5 && c.TRCODE == 2).Sum(c => c.TOTAL),
                     InvoiceOutputTotal = heads.Where(Store.IsSales).Sum(h => h.GENERAL_TOTAL), InvoiceInputTotal = heads.Where(h => !Store.IsSales(h)).Sum(h => h.GENERAL_TOTAL),
                     OrderOutputTotal = orders.Where(Store.IsSales).Sum(h => h.GENERAL_TOTAL), OrderInputTotal = orders.Where(h => !Store.IsSales(h)).Sum(h => h.GENERAL_TOTAL) });
             };
             foreach (var name in Reports.Keys.ToList()) r["Report/" + name] = b => Report(name, b);
+            // The salesman's documents and collections of the day, by kind.
             r["Report/GetDailySummary"] = b =>
             {
-                var day = (DateTime?)b["Parameters"]?["Date"] ?? DateTime.Today;
-                return Ok(store.Data.Fiches.Select(f => f.FicheHeader).Where(h => Store.Day(h.DATE) == day.Date).GroupBy(h => (h.SOURCE, h.TRCODE))
-                    .Select(g => new { Source = g.Key.SOURCE, TRCODE = g.Key.TRCODE, Count = g.Count(), Total = g.Sum(h => h.GENERAL_TOTAL) }).ToList());
+                var p = b["Parameters"]?.ToObject<eDailySummarySP>() ?? new eDailySummarySP();
+                var day = string.IsNullOrWhiteSpace(p.Date) ? DateTime.Today : Store.Day(p.Date);
+                var fiches = store.Data.Fiches.Select(f => f.FicheHeader).Where(h => Store.Day(h.DATE) == day && Store.Like(h.SALESMAN_CODE, p.SalesmanCode))
+                    .Select(h => (Kind: (Store.IsSales(h) ? "Satış " : "Alış ") + (h.SOURCE == 1 ? "Faturası" : h.SOURCE == 2 ? "İrsaliyesi" : h.SOURCE == 3 ? "Siparişi" : "Teklifi"), Total: h.GENERAL_TOTAL));
+                var collections = store.Data.Collections.Where(c => Store.Day(c.DATE) == day && Store.Like(c.SALESMAN_CODE, p.SalesmanCode)).Select(c => (Kind: Store.CollectionType(c), Total: c.TOTAL));
+                return Ok(fiches.Concat(collections).GroupBy(x => x.Kind).Select(g => new eDailySummary { Explanation = g.Key, Count = g.Count(), Total = g.Sum(x => x.Total) }).ToList());
             };
         }
 

@@ -84,6 +84,8 @@ namespace GalnoLor.Server
         public List<eSpecodes> Specodes { get; set; } = new();
         public List<eCustomerCardDefination> Customers { get; set; } = new();
         public Dictionary<string, double> RiskLimits { get; set; } = new();
+        /// <summary>The person in charge at each customer, by customer code.</summary>
+        public Dictionary<string, string> Contacts { get; set; } = new();
         public List<eStockCard> Stocks { get; set; } = new();
         public List<eStockBarcode> Barcodes { get; set; } = new();
         public List<eStockBalance> OpeningBalances { get; set; } = new();
@@ -99,6 +101,12 @@ namespace GalnoLor.Server
         public List<JObject> EInvoiceUsers { get; set; } = new();
         public List<FICHE> Fiches { get; set; } = new();
         public List<eCollection> Collections { get; set; } = new();
+        /// <summary>
+        /// The firm's own payments, made at the back office: bank transfers (SOURCE 39, the bank in
+        /// CARD_CODE) and the firm's cheques (SOURCE 5, TRCODE 1) and bonds (TRCODE 2) given. One with
+        /// no DATE is dated the day the server starts, as an eCollection is.
+        /// </summary>
+        public List<eCollection> Payments { get; set; } = new();
         public List<STOCKFICHE> StockFiches { get; set; } = new();
         public List<JObject> Visits { get; set; } = new();
         public List<eGpsTrack> GpsTracks { get; set; } = new();

@@ -32,7 +32,7 @@ namespace GalnoLor.Tests
     public class CustomerCollectionVisitTests
     {
         /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
-        static void Run(Action<Phone> job) => Run((phone, device) => job(phone));
+        internal static void Run(Action<Phone> job) => Run((phone, device) => job(phone));
 
         static void Run(Action<Phone, TestDevice> job)
         {
