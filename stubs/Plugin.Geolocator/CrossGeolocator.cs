@@ -1,7 +1,7 @@
 // Stand-in for Plugin.Geolocator: the phone's GPS. The position is the one the host gives
 // (CrossGeolocator.Position, else the GALNOLOR_GPS variable as "latitude,longitude"); with
-// none there is no fix and GetPositionAsync answers null. Reverse geocoding answers the
-// addresses the host gives in CrossGeolocator.Addresses (none by default: no geocoding service).
+// none there is no fix and GetPositionAsync answers null. Reverse geocoding answers the nearest
+// known place (Places.cs), if one is near enough.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -46,9 +46,6 @@ namespace Plugin.Geolocator
         /// <summary>The position the GPS reports; when null, GALNOLOR_GPS is read.</summary>
         public static Position Position { get; set; }
 
-        /// <summary>The addresses reverse geocoding finds for any position.</summary>
-        public static IEnumerable<Address> Addresses { get; set; } = Enumerable.Empty<Address>();
-
         class GeolocatorImplementation : IGeolocator
         {
             public double DesiredAccuracy { get; set; } = 100;
@@ -66,7 +63,9 @@ namespace Plugin.Geolocator
 
             public Task<IEnumerable<Address>> GetAddressesForPositionAsync(Position position, string mapKey = null)
             {
-                return Task.FromResult(Addresses ?? Enumerable.Empty<Address>());
+                var place = position == null ? null : Geocoding.Place.Nearest(position.Latitude, position.Longitude);
+                return Task.FromResult(place == null ? Enumerable.Empty<Address>() : new[] { new Address { CountryName = place.CountryName, AdminArea = place.AdminArea, SubAdminArea = place.SubAdminArea,
+                    Locality = place.Locality, SubLocality = place.SubLocality, Thoroughfare = place.Thoroughfare, FeatureName = place.FeatureName } });
             }
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Forms.Maps: a map view holding its pins and the region it shows. There is
-// no geocoding service on this machine, so the Geocoder finds no address.
+// Stand-in for Xamarin.Forms.Maps: a map view holding its pins and the region it shows. The
+// Geocoder answers the nearest known place (Plugin.Geolocator/Places.cs), if one is near enough.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -56,7 +56,8 @@ namespace Xamarin.Forms.Maps
     {
         public Task<IEnumerable<string>> GetAddressesForPositionAsync(Position position)
         {
-            return Task.FromResult(Enumerable.Empty<string>());
+            var place = Geocoding.Place.Nearest(position.Latitude, position.Longitude);
+            return Task.FromResult(place == null ? Enumerable.Empty<string>() : new[] { place.ToString() });
         }
     }
 }

@@ -19,6 +19,8 @@ using GalnoLor.Mobile.Worker.Customer;
 using GalnoLor.Mobile.Worker.User;
 using GalnoLor.Mobile;
 using Platform;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
 using Xamarin.Forms;
 using Xunit;
 
@@ -103,6 +105,27 @@ namespace GalnoLor.Tests
                 string saved = phone.Run("tap imgSaveCustomer");
                 Assert.Contains("kodu ile cari kart kaydedildi.", saved);
                 Assert.Contains("(CustomerCardList) ==", saved);
+            });
+        }
+
+        /// <summary>The new customer page's address lookup fills the nearest known place's address; far from every place it finds none.</summary>
+        [Fact]
+        public void NewCustomerAddressIsFoundForAPositionNearAKnownPlace()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap CARİ HESAP");
+                phone.Run("tap btnNewCustomer");
+                try
+                {
+                    CrossGeolocator.Position = new Position { Latitude = 38.4237, Longitude = 27.1428 };
+                    Assert.Contains("Adres bilgisine erişilemedi.", phone.Run("tap imgUpdateGps"));
+                    CrossGeolocator.Position = new Position { Latitude = 41.0205, Longitude = 29.0155 };
+                    string found = phone.Run("tap imgUpdateGps");
+                    Assert.Contains("txtCustomerADDRESS Entry \"" + "Mimar Sinan Çarşı Sk.No:5".ToUpper() + "\"", found);
+                    Assert.Contains("txtCustomerCity Entry \"" + "İstanbul".ToUpper() + "\"", found);
+                }
+                finally { CrossGeolocator.Position = null; }
             });
         }
 
