@@ -92,7 +92,7 @@ namespace GalnoLor.Server
                     Db(dir, "Stock.db3", db =>
                     {
                         Table(db, d.Stocks.Select(s => store.StockForList(s, true, false)).ToList());
-                        Table(db, d.Stocks.Select(s => { var c = JObject.FromObject(s).ToObject<eStockCard>(); c.BALANCE = store.StockBalances(s.CODE).Sum(b => b.BALANCE); return c; }).ToList());
+                        PlainTable(db, d.Stocks.Select(s => { var c = JObject.FromObject(s).ToObject<eStockCard>(); c.BALANCE = store.StockBalances(s.CODE).Sum(b => b.BALANCE); return c; }).ToList());
                         Table(db, store.StockBalances()); Table(db, d.SpecialPrices);
                     });
                     Db(dir, "Picture.db3", db => Table(db, d.Stocks.Where(s => !string.IsNullOrEmpty(s.PICTURE)).Select(s => new eStockPicture { STOCKCODE = s.CODE, PICTURE = s.PICTURE, ORDERNR = 1 }).ToList()));
@@ -129,15 +129,22 @@ namespace GalnoLor.Server
             using (var db = new SQLiteConnection(path)) db.RunInTransaction(() => fill(db));
         }
 
-        /// <summary>
-        /// A table named after the entity class with a column per plain property, as sqlite-net's
-        /// CreateTable makes it; list properties (eStockCard's units, prices…) get no column, and a
-        /// [PrimaryKey] one is the table's key.
-        /// </summary>
+        /// <summary>A table named after the entity class, made and filled by sqlite-net.</summary>
         static void Table<T>(SQLiteConnection db, List<T> rows)
         {
+            db.CreateTable<T>();
+            db.InsertAll(rows, false);
+        }
+
+        /// <summary>
+        /// eStockCard, which the app reads from Stock.db3 with sqlite-net, also holds lists (units, prices,
+        /// balances…) that sqlite-net's CreateTable and Insert refuse, so its table is written here: a column
+        /// per plain property, as CreateTable makes them, and no column for a list.
+        /// </summary>
+        static void PlainTable<T>(SQLiteConnection db, List<T> rows)
+        {
             var props = typeof(T).GetProperties().Where(p => p.CanRead && p.CanWrite && SqlType(p.PropertyType) != null).ToList();
-            db.Execute("CREATE TABLE \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\" " + SqlType(p.PropertyType) + (p.IsDefined(typeof(PrimaryKeyAttribute), true) ? " primary key autoincrement not null" : ""))) + ")");
+            db.Execute("CREATE TABLE \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\" " + SqlType(p.PropertyType))) + ")");
             string insert = "INSERT INTO \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\"")) + ") VALUES (" + string.Join(", ", props.Select(p => "?")) + ")";
             foreach (var row in rows) db.Execute(insert, props.Select(p => p.GetValue(row)).ToArray());
         }
