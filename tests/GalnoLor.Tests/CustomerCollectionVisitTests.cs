@@ -154,7 +154,7 @@ namespace GalnoLor.Tests
         /// past visits list it as a new customer's, and the untransferred list (Status 1) no longer holds it.
         /// </summary>
         [Fact]
-        public void NewCustomerVisitIsSentAndListedAsANewCustomers()
+        public void VisitOfANewCustomerIsSentAndListed()
         {
             Run(phone =>
             {
