@@ -102,13 +102,12 @@ namespace GalnoLor.Server
             r["Fiche/GetCommonFiche"] = b => Common(b, c => Ok(c.Fiche));
             r["Fiche/UpdateCommonStatus"] = b => Common(b, c => { c.Status = (int)b["Status"]; c.Fiche.FicheHeader.STATUS = c.Status; return Ok(true); });
             r["Fiche/DeleteCommonFiche"] = b => Common(b, c => { store.Data.CommonFiches.Remove(c); return Ok(true, "Ortak fiş silindi."); });
-            // No campaign rules are kept here: the fiche comes back as it was sent.
-            r["Fiche/TestCampaign"] = b => Ok(b.ToObject<FICHE>());
 
             r["RootVisit/SaveVisit"] = b =>
             {
                 var v = (JObject)b;
-                if (store.Customer((string)v["CustomerCode"]) == null) return Fail("Cari kart bulunamadı.");
+                // A visit for a customer outside the records comes with an empty code.
+                if (!string.IsNullOrEmpty((string)v["CustomerCode"]) && store.Customer((string)v["CustomerCode"]) == null) return Fail("Cari kart bulunamadı.");
                 v["ID"] = store.NextRef(); v["Status"] = 2;
                 store.Data.Visits.Add(v);
                 return Ok(v, "Ziyaret kaydedildi.");
@@ -117,7 +116,7 @@ namespace GalnoLor.Server
             {
                 DateTime d1 = (DateTime?)b["Date1"] ?? default, d2 = (DateTime?)b["Date2"] ?? default;
                 var list = store.Data.Visits.Where(v => Store.In(Store.Day((string)v["StartDate"]), d1, d2) && Store.Like((string)v["CustomerCode"], (string)b["CustomerCode"])
-                    && (!((bool?)b["OnlyOwnFiches"] ?? false) || (string)v["SalesmanCode"] == (string)b["SalesmanCode"])).ToList();
+                    && (!((bool?)b["OnlyOwnFiches"] ?? false) || (string)v["SalesmanCode"] == (string)b["SalesmanCode"]) && (b["Status"] == null || (int)v["Status"] == (int)b["Status"])).ToList();
                 return List(list, "Ziyaret bulunamadı.");
             };
         }

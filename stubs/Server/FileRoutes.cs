@@ -35,8 +35,8 @@ namespace GalnoLor.Server
             r["SendEmail/Email"] = b => Mail(b["Parameters"], ReportText(b["Parameters"].ToObject<eReportParameter>()));
             r["SendEmail/SendFicheEmail"] = b => Mail(b["Params"]?["Parameters"], Text(b["Params"]));
             r["SendEmail/SendCollectionEmail"] = b => Mail(b["Params"]?["Parameters"], Text(b["Params"]));
-            r["Printer/PrintFiche"] = Print;
-            r["Printer/PrintCollection"] = Print;
+            r["Printer/PrintFiche"] = b => Print(b, "Fiche");
+            r["Printer/PrintCollection"] = b => Print(b, "Collection");
             // The e-invoice registry answers with its own envelope (eMainInvoice), not eOperationResult.
             r["eInvoice/GetUser"] = b =>
             {
@@ -61,6 +61,7 @@ namespace GalnoLor.Server
             var files = new List<object>();
             foreach (var module in t.ModuleName)
             {
+                if (module == "lorlarix" && !store.Data.Users.Any(u => u.User.SysUser.Code == t.User?.SysUser?.Code)) return Fail("Kullanıcı bulunamadı.");
                 var names = Build(dir, module, t);
                 if (names == null) return Fail(module + " modülü bulunamadı.");
                 foreach (var name in names)
@@ -91,7 +92,7 @@ namespace GalnoLor.Server
                     Db(dir, "Stock.db3", db =>
                     {
                         Table(db, d.Stocks.Select(s => store.StockForList(s, true, false)).ToList());
-                        Table(db, d.Stocks.Select(s => { var c = JObject.FromObject(s).ToObject<eStockCard>(); c.BALANCE = store.StockBalances(s.CODE).Sum(b => b.BALANCE); return c; }).ToList());
+                        PlainTable(db, d.Stocks.Select(s => { var c = JObject.FromObject(s).ToObject<eStockCard>(); c.BALANCE = store.StockBalances(s.CODE).Sum(b => b.BALANCE); return c; }).ToList());
                         Table(db, store.StockBalances()); Table(db, d.SpecialPrices);
                     });
                     Db(dir, "Picture.db3", db => Table(db, d.Stocks.Where(s => !string.IsNullOrEmpty(s.PICTURE)).Select(s => new eStockPicture { STOCKCODE = s.CODE, PICTURE = s.PICTURE, ORDERNR = 1 }).ToList()));
@@ -100,7 +101,7 @@ namespace GalnoLor.Server
                     Db(dir, "Currency.db3", db => { Table(db, d.CurrencyCodes); Table(db, d.CurrencyRates); });
                     return new[] { "Currency.db3" };
                 case "lorlarix":
-                    var rec = d.Users.FirstOrDefault(u => u.User.SysUser.Code == t.User?.SysUser?.Code) ?? d.Users[0];
+                    var rec = d.Users.First(u => u.User.SysUser.Code == t.User?.SysUser?.Code);
                     Db(dir, "lorlarix.db3", db =>
                     {
                         Table(db, d.Companies); Table(db, new[] { rec.User.GeneralSettings }.ToList()); Table(db, d.Users.Select(u => u.User.AuthorizationDetail).ToList());
@@ -128,15 +129,22 @@ namespace GalnoLor.Server
             using (var db = new SQLiteConnection(path)) db.RunInTransaction(() => fill(db));
         }
 
-        /// <summary>
-        /// A table named after the entity class with a column per plain property, as sqlite-net's
-        /// CreateTable makes it; list properties (eStockCard's units, prices…) get no column, and a
-        /// [PrimaryKey] one is the table's key.
-        /// </summary>
+        /// <summary>A table named after the entity class, made and filled by sqlite-net.</summary>
         static void Table<T>(SQLiteConnection db, List<T> rows)
         {
+            db.CreateTable<T>();
+            db.InsertAll(rows, false);
+        }
+
+        /// <summary>
+        /// eStockCard, which the app reads from Stock.db3 with sqlite-net, also holds lists (units, prices,
+        /// balances…) that sqlite-net's CreateTable and Insert refuse, so its table is written here: a column
+        /// per plain property, as CreateTable makes them, and no column for a list.
+        /// </summary>
+        static void PlainTable<T>(SQLiteConnection db, List<T> rows)
+        {
             var props = typeof(T).GetProperties().Where(p => p.CanRead && p.CanWrite && SqlType(p.PropertyType) != null).ToList();
-            db.Execute("CREATE TABLE \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\" " + SqlType(p.PropertyType) + (p.IsDefined(typeof(PrimaryKeyAttribute), true) ? " primary key autoincrement not null" : ""))) + ")");
+            db.Execute("CREATE TABLE \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\" " + SqlType(p.PropertyType))) + ")");
             string insert = "INSERT INTO \"" + typeof(T).Name + "\" (" + string.Join(", ", props.Select(p => "\"" + p.Name + "\"")) + ") VALUES (" + string.Join(", ", props.Select(p => "?")) + ")";
             foreach (var row in rows) db.Execute(insert, props.Select(p => p.GetValue(row)).ToArray());
         }
@@ -226,13 +234,14 @@ namespace GalnoLor.Server
             return Ok(file, "E-posta gönderildi.");
         }
 
-        object Print(JToken b)
+        /// <summary>A print job: the printer's line, then the document under key (the fiche's or the receipt's content).</summary>
+        object Print(JToken b, string key)
         {
             var p = b["Parameters"];
             string printer = (string)p?["PrinterName"];
             if (string.IsNullOrWhiteSpace(printer)) return Fail("Yazıcı seçilmedi.");
             var lines = new List<string> { "Yazıcı: " + printer + "  Dizayn: " + p["DesignName"] + "  Adet: " + p["PrinterCount"] };
-            lines.AddRange(Text(b["Fiche"]));
+            lines.AddRange(Text(b[key]));
             string file = Path.Combine(store.Folder("print"), DateTime.Now.ToString("yyyyMMdd-HHmmss-") + (++jobNo) + "-" + string.Concat(printer.Split(Path.GetInvalidFileNameChars())) + ".txt");
             File.WriteAllLines(file, lines);
             return Ok(null, "Yazdırma işlemi tamamlandı.");

@@ -19,6 +19,8 @@ using GalnoLor.Mobile.Worker.Customer;
 using GalnoLor.Mobile.Worker.User;
 using GalnoLor.Mobile;
 using Platform;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
 using Xamarin.Forms;
 using Xunit;
 
@@ -32,7 +34,9 @@ namespace GalnoLor.Tests
     public class CustomerCollectionVisitTests
     {
         /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
-        static void Run(Action<Phone> job)
+        internal static void Run(Action<Phone> job) => Run((phone, device) => job(phone));
+
+        static void Run(Action<Phone, TestDevice> job)
         {
             using (var device = new TestDevice())
             using (var phone = device.Phone = new Phone())
@@ -42,9 +46,10 @@ namespace GalnoLor.Tests
                 phone.Run("answer Sunucu Ayarları");
                 phone.Run("tap Settings.png");
                 phone.Run("type txtWan3Address " + url + "/");
+                phone.Run("type txtPrinterAddress " + url);
                 phone.Run("tap btnSave");
                 Assert.Contains("(MainPage) ==", phone.Run("back"));
-                job(phone);
+                job(phone, device);
             }
         }
 
@@ -58,7 +63,7 @@ namespace GalnoLor.Tests
         [Fact]
         public void CashCollectionIsSavedSentPrintedAndListed()
         {
-            Run(phone =>
+            Run((phone, device) =>
             {
                 phone.Run("tap TAHSİLAT/TEDİYE");
                 phone.Run("tap YENİ TAHSİLAT/TEDİYE");
@@ -70,6 +75,10 @@ namespace GalnoLor.Tests
                 string saved = phone.Run("tap imgSaveCollection");
                 Assert.Contains("Tahsilat transfer işlemi başarıyla tamamlandı.", saved);
                 Assert.Contains("(PrintCollection) ==", saved);
+                Assert.Contains("Yazdırma işlemi tamamlandı.", phone.Run("tap btnLocalPrint"));
+                string job = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(device.Data, "server", "print"))));
+                Assert.Contains("CariUnvan: Deniz Bakkaliye", job);
+                Assert.Contains("Tutar: 150 |", job);
                 phone.Run("back");
                 phone.Run("back");
                 string list = phone.Run("tap TAHSİLAT/TEDİYE LİSTESİ");
@@ -99,6 +108,27 @@ namespace GalnoLor.Tests
             });
         }
 
+        /// <summary>The new customer page's address lookup fills the nearest known place's address; far from every place it finds none.</summary>
+        [Fact]
+        public void NewCustomerAddressIsFoundForAPositionNearAKnownPlace()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap CARİ HESAP");
+                phone.Run("tap btnNewCustomer");
+                try
+                {
+                    CrossGeolocator.Position = new Position { Latitude = 38.4237, Longitude = 27.1428 };
+                    Assert.Contains("Adres bilgisine erişilemedi.", phone.Run("tap imgUpdateGps"));
+                    CrossGeolocator.Position = new Position { Latitude = 41.0205, Longitude = 29.0155 };
+                    string found = phone.Run("tap imgUpdateGps");
+                    Assert.Contains("txtCustomerADDRESS Entry \"" + "Mimar Sinan Çarşı Sk.No:5".ToUpper() + "\"", found);
+                    Assert.Contains("txtCustomerCity Entry \"" + "İstanbul".ToUpper() + "\"", found);
+                }
+                finally { CrossGeolocator.Position = null; }
+            });
+        }
+
         [Fact]
         public void VisitIsCompletedSentAndShownInThePastVisits()
         {
@@ -116,6 +146,34 @@ namespace GalnoLor.Tests
                 string detail = phone.Run("row lstVisitList 0");
                 Assert.Contains("popVisitDetail (popup over", detail);
                 Assert.Contains("120.01.002", detail);
+            });
+        }
+
+        /// <summary>
+        /// A visit for a customer outside the records keeps an empty code: the server takes it, the
+        /// past visits list it as a new customer's, and the untransferred list (Status 1) no longer holds it.
+        /// </summary>
+        [Fact]
+        public void VisitOfANewCustomerIsSentAndListed()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap ZİYARET");
+                phone.Run("answer Devam Et");
+                Assert.Contains("(VisitPage) ==", phone.Run("tap YENİ"));
+                // The visit page's title entry has no name the host can type into.
+                var page = ((NavigationPage)phone.App.MainPage).CurrentPage;
+                ((Entry)typeof(GalnoLor.Mobile.Views.Visit.VisitPage).GetField("txtCustomerName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page)).Text = "YENİ BAKKAL";
+                phone.Run("answer Kaydet");
+                Assert.Contains("Ziyaret transfer işlemi başarıyla tamamlandı.", phone.Run("tap Ziyareti Tamamla"));
+                phone.Run("tap ZİYARET");
+                string past = phone.Run("tap GEÇMİŞ");
+                Assert.Contains("( YENİ MÜŞTERİ ) YENİ BAKKAL", past);
+                Assert.Contains("1 Adet", past);
+                phone.Run("back");
+                phone.Run("tap Menü");
+                phone.Run("tap menuVisit");
+                Assert.Contains("0 Adet", phone.Run("tap Transfer Edilmeyen Ziyaretler"));
             });
         }
     }
