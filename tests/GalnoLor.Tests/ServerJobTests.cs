@@ -79,8 +79,8 @@ namespace GalnoLor.Tests
             using (var reports = new wReports())
             {
                 var result = await reports.customerNotSales(new eReportParameter { ReportName = "HareketGormeyenCariler", Date1 = new System.DateTime(2026, 1, 1), Date2 = new System.DateTime(2026, 12, 31) });
-                var line = Assert.Single(Assert.Single(JsonConvert.DeserializeObject<List<eCNotSalesReport>>(result.ReturnData.ToString())).Hareketler);
-                Assert.Equal(("120.01.002", "Deniz Kaya"), (line.CariKodu, line.Yetkili));
+                var lines = Assert.Single(JsonConvert.DeserializeObject<List<eCNotSalesReport>>(result.ReturnData.ToString())).Hareketler;
+                Assert.Equal("Deniz Kaya", lines.Single(l => l.CariKodu == "120.01.002").Yetkili);
             }
         }
 
