@@ -21,7 +21,12 @@ namespace GalnoLor.Server
         {
             r["Fiche/PrepareTempFiche"] = b => Prepare(P(b), b["User"]?.ToObject<eUser>());
             r["Fiche/FicheList"] = b => List(FicheList(P(b)), "Fiş bulunamadı.");
-            r["Fiche/NotDeliveredOrders"] = b => { var p = P(b); p.FicheSource = 3; return List(FicheList(p), "Bekleyen sipariş bulunamadı."); };
+            r["Fiche/NotDeliveredOrders"] = b =>
+            {
+                var p = P(b); p.FicheSource = 3;
+                var open = store.Data.Fiches.Where(f => (f.FicheLines ?? new()).Any(l => l.SHIPPED_AMOUNT < l.AMOUNT)).Select(f => f.FicheHeader).ToList();
+                return List(FicheList(p).Where(open.Contains).ToList(), "Bekleyen sipariş bulunamadı.");
+            };
             r["Fiche/GetFiche"] = b => Found(Find(P(b)));
             r["Fiche/GetOrderDeliveryFiche"] = b => Found(Find(P(b)));
             r["Fiche/isFicheCancelled"] = b =>
@@ -40,13 +45,27 @@ namespace GalnoLor.Server
                 var h = f.FicheHeader;
                 if (h.isORDERUPDATE) store.Data.Fiches.RemoveAll(x => x.FicheHeader.DOCUMENT_NUMBER == h.DOCUMENT_NUMBER && x.FicheHeader.SOURCE == h.SOURCE && x.FicheHeader.CUSTOMERCODE == h.CUSTOMERCODE);
                 store.Stamp(h);
+                // An order line keeps what is left to deliver; an invoice or waybill line that delivers one names the order
+                // (SOURCE_FICHEREF: its DORLEVEL_REC_REFNO) and the line (SHIPPED_LOGICALREF: its LINE_NUMBER).
+                foreach (var l in f.FicheLines)
+                {
+                    if (h.SOURCE == 3) l.REMAINED_AMOUNT = l.AMOUNT - l.SHIPPED_AMOUNT;
+                    var o = l.SOURCE_FICHEREF == 0 ? null : store.Data.Fiches.FirstOrDefault(x => x.FicheHeader.SOURCE == 3 && x.FicheHeader.DORLEVEL_REC_REFNO == l.SOURCE_FICHEREF)?.FicheLines.FirstOrDefault(x => x.LINE_NUMBER == l.SHIPPED_LOGICALREF);
+                    if (o != null) { o.SHIPPED_AMOUNT += l.AMOUNT; o.REMAINED_AMOUNT = o.AMOUNT - o.SHIPPED_AMOUNT; }
+                }
+                // A common fiche made into a document leaves the common area.
+                var common = store.Data.CommonFiches.FirstOrDefault(x => h.COMMON_REFNO != 0 && x.ID == h.COMMON_REFNO);
+                if (common != null) common.Status = common.Fiche.FicheHeader.STATUS = 3;
                 store.Data.Fiches.Add(f);
                 return Ok(f.FicheHeader, f.FicheHeader.DOCUMENT_NUMBER + " numaralı fiş kaydedildi.");
             };
             r["Fiche/ChangeFicheStatus"] = b =>
             {
                 var numbers = ((string)b["DocNumber"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-                var list = store.Data.Fiches.Where(f => numbers.Contains(f.FicheHeader.DOCUMENT_NUMBER)).ToList();
+                // FTIRSIP is the fiche type asked: its TRCODE, or "H" for 90 and "D" for 91.
+                string type = (string)b["FTIRSIP"];
+                int trcode = type == "H" ? 90 : type == "D" ? 91 : int.TryParse(type, out var t) ? t : 0;
+                var list = store.Data.Fiches.Where(f => numbers.Contains(f.FicheHeader.DOCUMENT_NUMBER) && f.FicheHeader.TRCODE == trcode).ToList();
                 if (list.Count == 0) return Fail("Fiş bulunamadı.");
                 foreach (var f in list) { f.FicheHeader.isORDER_CONFIRMED = true; f.FicheHeader.ORDER_STATUS = 1; f.FicheHeader.GEN_EXPL5 = (string)b["Info"]; }
                 return Ok(true, "Fiş durumu güncellendi.");
@@ -96,7 +115,9 @@ namespace GalnoLor.Server
             r["Fiche/CommonFicheList"] = b =>
             {
                 var p = P(b);
-                var list = store.Data.CommonFiches.Select(c => c.Fiche.FicheHeader).Where(h => (p.FicheSource == 0 || h.SOURCE == p.FicheSource) && Store.Like(h.CUSTOMERCODE, p.CustomerCode)).ToList();
+                // Status 4 lists the common fiches still waiting to be made into a document; any other status, those of that status.
+                var list = store.Data.CommonFiches.Where(c => p.Status == 4 ? c.Status != 3 : c.Status == p.Status).Select(c => c.Fiche.FicheHeader)
+                    .Where(h => (p.FicheSource == 0 || h.SOURCE == p.FicheSource) && Store.Like(h.CUSTOMERCODE, p.CustomerCode)).ToList();
                 return List(list, "Ortak fiş bulunamadı.");
             };
             r["Fiche/GetCommonFiche"] = b => Common(b, c => Ok(c.Fiche));
@@ -155,6 +176,8 @@ namespace GalnoLor.Server
             if (user?.UserDetail == null) return Fail("Kullanıcı bilgisi bulunamadı.");
             var d = user.UserDetail;
             int wh = p.WarehouseNR != 0 ? p.WarehouseNR : d.Warehouse?.NR ?? 0;
+            // With conditions in use, the condition, payment term and price list are those the app sends (picked on the phone).
+            bool cond = user.GeneralSettings?.UseCondition ?? false;
             var h = new eTempFiche
             {
                 GUID = Guid.NewGuid().ToString(), SOURCE = p.FicheSource, TRCODE = p.TRCODE, STATUS = 0, DATE = DateTime.Today.ToString("yyyy-MM-dd"), TIME = DateTime.Now.ToString("HH:mm"),
@@ -164,7 +187,9 @@ namespace GalnoLor.Server
                 SALESMAN_CODE = d.Salesman?.CODE, SALESMAN_NAME = d.Salesman?.DEFINITION_, USER_CASH_CODE = d.DefaultPaymentCash, PROJECT_CODE = d.ProjectCode,
                 VAT_RATE = user.GeneralSettings?.GeneralVat ?? 0, VAT_STATUS = user.AuthorizationDetail?.InvoiceVatStatus,
                 ROOT_ENABLE = p.RootEnabled, ROOT_ORDER_ENABLE = p.RootOrderEnabled, ROOT_ORDER_NUMBER = p.RootOrderNumber, ROOT_USERCODE = user.SysUser?.Code,
-                EXP_DAY = c.EXPDAY, EXP_DATE = DateTime.Today.AddDays(c.EXPDAY).ToString("yyyy-MM-dd"), CONDITION_CODE = c.CONDITION_CODE,
+                EXP_DAY = cond ? p.ExpiryDay : c.EXPDAY, EXP_DATE = DateTime.Today.AddDays(cond ? p.ExpiryDay : c.EXPDAY).ToString("yyyy-MM-dd"), CONDITION_CODE = cond ? p.ConditionCode : c.CONDITION_CODE,
+                DOCUMENT_TYPE = p.FicheSource == 1 ? user.AuthorizationDetail?.InvoiceDocumentType ?? 0 : p.FicheSource == 2 ? user.AuthorizationDetail?.WaybillDocumentType ?? 0 : 0,
+                LISTPRICE_NO = cond ? p.ListPriceNo : p.InputOutput == "C" ? user.GeneralSettings?.sPriceNo ?? 1 : user.GeneralSettings?.pPriceNo ?? 1,
                 CURRENCY_CODE = "TL", CURRENCY_CURR = 1, DOCUMENT_NUMBER = "", TRANSFER_ERROR = ""
             };
             return Ok(h);

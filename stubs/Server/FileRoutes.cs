@@ -79,8 +79,8 @@ namespace GalnoLor.Server
                     Db(dir, "General.db3", db =>
                     {
                         Table(db, d.Branches); Table(db, d.Departments); Table(db, d.Warehouses); Table(db, d.StockGroups); Table(db, d.PayPlans); Table(db, d.Salesmen);
-                        Table(db, d.Projects); Table(db, d.Conditions); Table(db, new List<eContract>()); Table(db, new List<eKosulMaster>());
-                        Table(db, new List<eKosulGenel>()); Table(db, new List<eKosulDetay>()); Table(db, d.Barcodes);
+                        Table(db, d.Projects); Table(db, d.Conditions); Table(db, d.Contracts); Table(db, d.KosulMaster);
+                        Table(db, d.KosulGenel); Table(db, d.KosulDetay); Table(db, d.Barcodes);
                         Table(db, d.VisitTypes); Table(db, d.VisitDepartments); Table(db, d.VisitCustomerTypes);
                     });
                     return new[] { "General.db3" };

@@ -33,7 +33,10 @@ namespace GalnoLor.Server
                 .Select(m => new { Tarih = m.Date, CariKodu = m.Customer, CariUnvan = store.Customer(m.Customer)?.DEFINITION_, IslemTipi = m.Kind, FisTipi = m.Type, EvrakNo = m.DocNo, Aciklama = m.Explain, Borc = m.Debit, Alacak = m.Credit, RefNo = m.RefNo }));
             Reports["MusteriCekSenetListe"] = p => R(Period(p), CheckBond(p, 0).Where(c => string.IsNullOrWhiteSpace(p.CustomerCode) || c.CariKodu == p.CustomerCode));
             Reports["CheckBondDetail"] = p => R(Period(p), CheckBond(p, p.GeneralCode == "1" ? 1 : 2));
-            Reports["FisMaliyet"] = p => R(Period(p), Lines(p, true).Where(x => Store.Like(x.h.CUSTOMERCODE, p.CustomerCode)).Select(x =>
+            // A fiche's analysis (FicheRefNo, or FicheDocumentNumber with its source in GeneralCode) covers that one document; without one, the customer's sales invoices.
+            Reports["FisMaliyet"] = p => R(Period(p), (p.FicheRefNo == 0 && string.IsNullOrWhiteSpace(p.FicheDocumentNumber) ? Lines(p, true).Where(x => Store.Like(x.h.CUSTOMERCODE, p.CustomerCode))
+                : store.Data.Fiches.Where(f => f.FicheHeader.DORLEVEL_REC_REFNO == p.FicheRefNo || (f.FicheHeader.DOCUMENT_NUMBER == p.FicheDocumentNumber && f.FicheHeader.SOURCE.ToString() == p.GeneralCode)).Take(1)
+                    .SelectMany(f => (f.FicheLines ?? new()).Select(l => (h: f.FicheHeader, l)))).Select(x =>
             {
                 double cost = store.Stock(x.l.STOCK_CODE)?.PURCHASEPRICE1 ?? 0, net = x.l.TOTAL - x.l.DISC_TOTAL, costTotal = cost * x.l.AMOUNT;
                 return new { Tarih = Store.Day(x.h.DATE), CariKodu = x.h.CUSTOMERCODE, CariUnvan = x.h.CUSTOMERNAME, FisNo = x.h.DOCUMENT_NUMBER, StokKodu = x.l.STOCK_CODE, StokAdi = x.l.STOCK_NAME, Miktar = x.l.AMOUNT, Fiyat = x.l.PRICE, Tutar = x.l.TOTAL,

@@ -77,6 +77,10 @@ namespace GalnoLor.Server
         public List<ePayPlan> PayPlans { get; set; } = new();
         public List<eProject> Projects { get; set; } = new();
         public List<GalnoLor.EntityMain.Common.eCondition> Conditions { get; set; } = new();
+        public List<GalnoLor.EntityMain.Common.Condition.eKosulMaster> KosulMaster { get; set; } = new();
+        public List<GalnoLor.EntityMain.Common.Condition.eKosulGenel> KosulGenel { get; set; } = new();
+        public List<GalnoLor.EntityMain.Common.Condition.eKosulDetay> KosulDetay { get; set; } = new();
+        public List<GalnoLor.EntityMain.Common.Contract.eContract> Contracts { get; set; } = new();
         public List<eStockGroup> StockGroups { get; set; } = new();
         public List<eVisitType> VisitTypes { get; set; } = new();
         public List<eVisitDepartment> VisitDepartments { get; set; } = new();
@@ -131,11 +135,11 @@ namespace GalnoLor.Server
 
         public string Folder(string name) { var p = Path.Combine(DataDir, name); Directory.CreateDirectory(p); return p; }
 
-        /// <summary>Gives a stored fiche its ERP reference and, when it has none, a document number.</summary>
+        /// <summary>Gives a stored fiche its ERP reference and, when it has none, a document number of the 15 characters the app requires.</summary>
         public void Stamp(eTempFiche h)
         {
             h.DORLEVEL_REC_REFNO = ++_refNo;
-            if (string.IsNullOrWhiteSpace(h.DOCUMENT_NUMBER)) h.DOCUMENT_NUMBER = "ABC" + h.SOURCE + _refNo.ToString("000000");
+            if (string.IsNullOrWhiteSpace(h.DOCUMENT_NUMBER)) h.DOCUMENT_NUMBER = "ABC" + h.SOURCE + _refNo.ToString("00000000000");
             if (string.IsNullOrWhiteSpace(h.TIME)) h.TIME = DateTime.Now.ToString("HH:mm");
             h.STATUS = 3;
         }
@@ -177,17 +181,17 @@ namespace GalnoLor.Server
 
         public double Balance(string customer) => Movements(customer).Sum(m => m.Debit - m.Credit);
 
-        /// <summary>Stock movements: opening balances, invoice and waybill lines, warehouse transfers.</summary>
+        /// <summary>Stock movements: opening balances, invoice and waybill lines, warehouse transfers; a line's AMOUNT is already in the main unit.</summary>
         public IEnumerable<(string Stock, int Warehouse, double Amount, DateTime Date)> StockMoves()
         {
             foreach (var b in Data.OpeningBalances) yield return (b.STOCKCODE, b.WAREHOUESE_NR, b.BALANCE, DateTime.MinValue);
             foreach (var f in Data.Fiches.Where(f => f.FicheHeader.SOURCE == 1 || f.FicheHeader.SOURCE == 2))
                 foreach (var l in f.FicheLines ?? new List<GalnoLor.EntityMain.lorlarixProcess.ItemLine.eTempItemLine>())
-                    yield return (l.STOCK_CODE, l.WAREHOUSE_NR != 0 ? l.WAREHOUSE_NR : f.FicheHeader.WAREHOUSE_NR, (IsSales(f.FicheHeader) ? -1 : 1) * l.AMOUNT * (l.CEVRIM == 0 ? 1 : l.CEVRIM), Day(f.FicheHeader.DATE));
+                    yield return (l.STOCK_CODE, l.WAREHOUSE_NR != 0 ? l.WAREHOUSE_NR : f.FicheHeader.WAREHOUSE_NR, (IsSales(f.FicheHeader) ? -1 : 1) * l.AMOUNT, Day(f.FicheHeader.DATE));
             foreach (var s in Data.StockFiches.Where(s => s.StockFiche.TRCODE == 25))
                 foreach (var l in s.StockLine ?? new List<eTempStockLine>())
                 {
-                    double amount = l.AMOUNT * (l.CEVRIM == 0 ? 1 : l.CEVRIM);
+                    double amount = l.AMOUNT;
                     yield return (l.STOCK_CODE, s.StockFiche.MAIN_WAREHOUSE_NR, -amount, Day(s.StockFiche.DATE));
                     yield return (l.STOCK_CODE, s.StockFiche.TARGET_WAREHOUSE_NR, amount, Day(s.StockFiche.DATE));
                 }
@@ -207,7 +211,7 @@ namespace GalnoLor.Server
         /// <summary>Sales orders are reserved stock until they are deleted.</summary>
         public double OpenOrderAmount(string stock, int warehouse) =>
             Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.WAREHOUSE_NR == warehouse)
-                .SelectMany(f => f.FicheLines ?? new()).Where(l => l.STOCK_CODE == stock).Sum(l => l.AMOUNT * (l.CEVRIM == 0 ? 1 : l.CEVRIM));
+                .SelectMany(f => f.FicheLines ?? new()).Where(l => l.STOCK_CODE == stock).Sum(l => l.AMOUNT);
 
         public double OpenOrderTotal(string customer) =>
             Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.CUSTOMERCODE == customer).Sum(f => f.FicheHeader.GENERAL_TOTAL);

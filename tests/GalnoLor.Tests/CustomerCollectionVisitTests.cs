@@ -32,7 +32,7 @@ namespace GalnoLor.Tests
     public class CustomerCollectionVisitTests
     {
         /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
-        static void Run(Action<Phone> job)
+        internal static void Run(Action<Phone> job)
         {
             using (var device = new TestDevice())
             using (var phone = device.Phone = new Phone())

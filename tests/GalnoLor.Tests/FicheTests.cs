@@ -15,6 +15,7 @@ using GalnoLor.Mobile.Services.Fiche;
 using GalnoLor.Mobile.SQLiteManager;
 using GalnoLor.Mobile.SQLiteManager.Fiche;
 using GalnoLor.Mobile.Worker.User;
+using Platform;
 using Xamarin.Forms;
 using Xunit;
 
@@ -31,14 +32,20 @@ namespace GalnoLor.Tests
 
         public void Dispose() => device.Dispose();
 
-        [Fact]
-        public async Task SalesInvoiceIsTotalledSavedAndSentToTheServer()
+        /// <summary>The server stand-in up and the demo user signed in (hybrid), as the fiche workers and services need.</summary>
+        async Task SignIn()
         {
             string url = device.StartServer();
             sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url, UsageType = (int)UsageType.Hybrid };
             using (var users = new wUserManager())
                 sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
             sData.Company = sData.ActiveUser.UserDetail.Company;
+        }
+
+        [Fact]
+        public async Task SalesInvoiceIsTotalledSavedAndSentToTheServer()
+        {
+            await SignIn();
             sData.ActiveUser.GeneralSettings.VatBeforeDiscount = false;
             using (var transfer = new TransferFile())
                 Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Customer" }, User = sData.ActiveUser }, 60d)).IsSucceeded);
@@ -48,6 +55,8 @@ namespace GalnoLor.Tests
             {
                 eTempFiche fiche = db.PrepareTempFiche(parameters, out var prepared);
                 Assert.True(prepared.IsSucceeded, prepared.Message);
+                // Prepared on the device (as offline), it is an open sales invoice (2), not a return (4).
+                Assert.Equal(2, fiche.DOCUMENT_TYPE);
                 fiche.VAT_STATUS = "H";
                 db.InsertFiche(fiche, out var inserted);
                 Assert.True(inserted.IsSucceeded);
@@ -100,6 +109,186 @@ namespace GalnoLor.Tests
                 }
             }
             sData.ActiveFiche = null;
+        }
+
+        /// <summary>
+        /// The phone job of CustomerCollectionVisitTests.Run. Xamarin.Forms keeps its animation ticker (the fiche total's menu
+        /// fades in) in a static made from the first phone's loop, so it is made again from this phone's.
+        /// </summary>
+        static void Run(Action<Phone> job)
+        {
+            Xamarin.Forms.Internals.Ticker.SetDefault(null);
+            CustomerCollectionVisitTests.Run(job);
+        }
+
+        /// <summary>
+        /// On the phone, from the main tiles: a customer order for Anadolu Gıda Bayi (card condition K01) with the condition
+        /// K02 (Vadeli Satış, 2% on GIDA) picked at 60 days and 40 ST001 at 25,00, saved and sent; the job gets the fiche's
+        /// total page as it was before saving and starts on the list of sent orders.
+        /// </summary>
+        static void Order(Action<Phone, string> job) => Run(phone =>
+        {
+            foreach (var command in new[] { "tap SİPARİŞ", "tap MÜŞTERİ", "row lstCustomerCard 2", "tap KOŞUL", "row lstCardList 1", "tap btnSelect", "pick PickerExpiry 60", "tap btnSelect",
+                "type txtSearchByCode ST001", "tap btnSearchByCode", "row lstStockCard 0", "type txtLineAmount 40", "tap lblSaveTempLine", "back", "tap Toplam" })
+                phone.Run(command);
+            string total = phone.Run("pick PickerProject 1");
+            phone.Run("tap İşlemler");
+            Assert.Contains("Fiş transfer işlemi başarıyla tamamlandı.", phone.Run("tap Kaydet"));
+            phone.Run("back");
+            phone.Run("tap SİPARİŞ");
+            phone.Run("tap LİSTESİ");
+            job(phone, total);
+        });
+
+        /// <summary>On the phone: a sales invoice for Deniz Bakkaliye (no condition), opened up to the line of the stock card.</summary>
+        static string InvoiceLine(Phone phone, string stock)
+        {
+            foreach (var command in new[] { "tap FATURA", "tap SATIŞ", "row lstCustomerCard 1", "tap btnSelect", "type txtSearchByCode " + stock, "tap btnSearchByCode" })
+                phone.Run(command);
+            return phone.Run("row lstStockCard 0");
+        }
+
+        [Fact]
+        public void AConditionPickedForAnOrderGivesItsTermAndLineDiscount()
+        {
+            Order((phone, total) =>
+            {
+                Assert.Contains("lblCondition Label Vadeli Satış", total);
+                Assert.Contains("dtExpiryDate Date " + DateTime.Today.AddDays(60).ToString("yyyy-MM-dd"), total);
+                // 40 × 25,00 = 1.000,00; 2% = 20,00; VAT 1% of 980,00 = 9,80.
+                Assert.Contains("lblItemDiscountTotal Label 20,00", total);
+                Assert.Contains("lblGeneralTotal Label 989,80", total);
+            });
+        }
+
+        [Fact]
+        public void ATransferredOrderIsEditedAndSavedAgain()
+        {
+            Order((phone, total) =>
+            {
+                phone.Run("answer Düzenle");
+                phone.Run("row lstFicheList 0");
+                phone.Run("tap Toplam");
+                phone.Run("tap İşlemler");
+                Assert.Contains("Fiş transfer işlemi başarıyla tamamlandı.", phone.Run("tap Kaydet"));
+            });
+        }
+
+        [Fact]
+        public void AnOrdersFicheAnalysisCoversItsLines()
+        {
+            Order((phone, total) =>
+            {
+                phone.Run("answer Fiş Analizi");
+                // Net 980,00 against the cost 40 × 18,00 = 720,00: 260,00, 36,11%.
+                Assert.Contains("ST001 | Makarna 500 g | 40 | 980,00 | 720,00 | 260,00 | 36,11", phone.Run("row lstFicheList 0"));
+            });
+        }
+
+        [Fact]
+        public void ALineInBoxesCountsInTheMainUnitOnThePhoneInTheTotalAndInTheServersStock()
+        {
+            Run(phone =>
+            {
+                Assert.Contains("STOK : 460,00", InvoiceLine(phone, "ST001"));
+                phone.Run("pick PickerUnitList KOLİ");
+                Assert.Contains("lblAmount Label 40,00", phone.Run("type txtLineAmount 2"));
+                phone.Run("tap lblSaveTempLine");
+                phone.Run("back");
+                Assert.Contains("lblProductTotal Label 1.000,00", phone.Run("tap Toplam"));
+                phone.Run("pick PickerProject 1");
+                phone.Run("tap İşlemler");
+                Assert.Contains("Fiş transfer işlemi başarıyla tamamlandı.", phone.Run("tap Kaydet"));
+                phone.Run("back");
+                Assert.Contains("STOK : 420,00", InvoiceLine(phone, "ST001"));
+            });
+        }
+
+        [Fact]
+        public void ACommonInvoiceLeavesTheCommonListOnceInvoiced()
+        {
+            Run(phone =>
+            {
+                InvoiceLine(phone, "ST003");
+                foreach (var command in new[] { "tap lblSaveTempLine", "back", "tap Toplam", "pick PickerProject 1", "tap İşlemler" })
+                    phone.Run(command);
+                Assert.Contains("Ortak fiş başarıyla kaydedildi", phone.Run("tap Ortak Fiş"));
+                phone.Run("tap ORTAK FİŞLER");
+                Assert.Contains("Deniz Bakkaliye", phone.Run("tap FATURALAR"));
+                foreach (var command in new[] { "answer Düzenle", "row lstFicheList 0", "tap Toplam", "tap İşlemler" })
+                    phone.Run(command);
+                Assert.Contains("Fiş transfer işlemi başarıyla tamamlandı.", phone.Run("tap Kaydet"));
+                phone.Run("back");
+                phone.Run("tap ORTAK FİŞLER");
+                Assert.Contains("lstFicheList List\n    (no rows)", phone.Run("tap FATURALAR"));
+            });
+        }
+
+        [Fact]
+        public void ACustomersLocationOpensAtItsPointOnTheMap()
+        {
+            Run(phone =>
+            {
+                phone.Run("tap CARİ HESAP");
+                phone.Run("answer Detaylı Bilgi");
+                phone.Run("row lstCustomerCard 0");
+                phone.Run("tap İletişim");
+                phone.Run("tap Location.png");
+                Page page = phone.App.MainPage;
+                while (!(page is GalnoLor.Mobile.Views.Customers.CustomerMap))
+                    page = page is FlyoutPage flyout ? flyout.Detail : ((IPageContainer<Page>)page).CurrentPage;
+                var pin = Assert.Single(((Xamarin.Forms.Maps.Map)((ContentPage)page).Content).Pins);
+                Assert.Equal(40.98, pin.Position.Latitude, 4);
+                Assert.Equal(29.06, pin.Position.Longitude, 4);
+            });
+        }
+
+        /// <summary>A sales order, waybill or invoice of 10 (or the given amount) ST001 for Deniz Bakkaliye, sent through the fiche service; a delivery names the order line it delivers.</summary>
+        static async Task<eTempFiche> Send(int source, int trcode, double amount, int order = 0)
+        {
+            using (var service = new FicheService())
+            {
+                var sent = await service.SaveFiche(new FICHE
+                {
+                    FicheHeader = new eTempFiche { SOURCE = source, TRCODE = trcode, CUSTOMERCODE = "120.01.002", DATE = DateTime.Today.ToString("yyyy-MM-dd") },
+                    FicheLines = new List<eTempItemLine> { new eTempItemLine { STOCK_CODE = "ST001", LINE_NUMBER = 1, AMOUNT = amount, SOURCE_FICHEREF = order, SHIPPED_LOGICALREF = order == 0 ? 0 : 1 } }
+                });
+                Assert.True(sent.IsSucceeded, sent.Message);
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<eTempFiche>(sent.ReturnData.ToString());
+            }
+        }
+
+        [Fact]
+        public async Task OrderTrackingListsAnOrderUntilItsLinesAreDelivered()
+        {
+            await SignIn();
+            eTempFiche order = await Send(3, 6, 10);
+            await Send(2, 3, 4, order.DORLEVEL_REC_REFNO);
+            var tracking = new eTempFicheParameters { Status = 5, BeginDate = order.DATE, EndDate = order.DATE };
+            using (var orders = new GalnoLor.Mobile.Services.Order.OrderService())
+            using (var service = new FicheService())
+            {
+                var listed = await orders.NotDeliveredOrders(tracking);
+                Assert.True(listed.IsSucceeded, listed.Message);
+                Assert.Equal(order.DOCUMENT_NUMBER, Assert.Single(Newtonsoft.Json.JsonConvert.DeserializeObject<List<eTempFiche>>(listed.ReturnData.ToString())).DOCUMENT_NUMBER);
+                var line = Assert.Single(Newtonsoft.Json.JsonConvert.DeserializeObject<FICHE>((await service.GetFICHE(new eTempFicheParameters { DorlevelRecRefNo = order.DORLEVEL_REC_REFNO })).ReturnData.ToString()).FicheLines);
+                Assert.Equal((4d, 6d), (line.SHIPPED_AMOUNT, line.REMAINED_AMOUNT));
+
+                await Send(1, 1, 6, order.DORLEVEL_REC_REFNO);
+                Assert.Equal("Bekleyen sipariş bulunamadı.", (await orders.NotDeliveredOrders(tracking)).Message);
+            }
+        }
+
+        [Fact]
+        public async Task AnOrderIsConfirmedAsTheFicheTypeAsked()
+        {
+            await SignIn();
+            eTempFiche order = await Send(3, 6, 10);
+            using (var service = new FicheService())
+            {
+                Assert.False((await service.ChangeFicheStatus(order.DOCUMENT_NUMBER, "7")).IsSucceeded);
+                Assert.True((await service.ChangeFicheStatus(order.DOCUMENT_NUMBER, "6")).IsSucceeded);
+            }
         }
     }
 }
