@@ -140,6 +140,15 @@ namespace GalnoLor.Tests
             job(phone, total);
         });
 
+        /// <summary>The page the phone shows, under its menu, navigation and tabs.</summary>
+        static Page Top(Phone phone)
+        {
+            Page page = phone.App.MainPage;
+            while (page is FlyoutPage || page is IPageContainer<Page>)
+                page = page is FlyoutPage flyout ? flyout.Detail : ((IPageContainer<Page>)page).CurrentPage;
+            return page;
+        }
+
         /// <summary>On the phone: a sales invoice for Deniz Bakkaliye (no condition), opened up to the line of the stock card.</summary>
         static string InvoiceLine(Phone phone, string stock)
         {
@@ -180,8 +189,12 @@ namespace GalnoLor.Tests
             Order((phone, total) =>
             {
                 phone.Run("answer Fiş Analizi");
-                // Net 980,00 against the cost 40 × 18,00 = 720,00: 260,00, 36,11%.
-                Assert.Contains("ST001 | Makarna 500 g | 40 | 980,00 | 720,00 | 260,00 | 36,11", phone.Run("row lstFicheList 0"));
+                Assert.Contains("(ReportPage) ==", phone.Run("row lstFicheList 0"));
+                var grid = Top(phone).FindByName<DevExpress.Mobile.DataGrid.GridControl>("reportGrid");
+                Assert.Equal(1, grid.RowCount);
+                // Net 980,00 against the cost 40 × 18,00 = 720,00.
+                var line = (GalnoLor.Mobile.Model.Report.Customer.FicheCost.eCFicheCostLines)grid.GetRow(0).DataObject;
+                Assert.Equal(("ST001", 40d, 980d, 720d, 260d), (line.StokKodu, line.Miktar, line.NetTutar, line.MaliyetTutar, line.KarZarar));
             });
         }
 
@@ -195,7 +208,9 @@ namespace GalnoLor.Tests
                 Assert.Contains("lblAmount Label 40,00", phone.Run("type txtLineAmount 2"));
                 phone.Run("tap lblSaveTempLine");
                 phone.Run("back");
-                Assert.Contains("lblProductTotal Label 1.000,00", phone.Run("tap Toplam"));
+                string total = phone.Run("tap Toplam");
+                Assert.Contains("lblProductTotal Label 1.000,00", total);
+                Assert.Contains("PickerDocumentType Picker 2-Açık", total);
                 phone.Run("pick PickerProject 1");
                 phone.Run("tap İşlemler");
                 Assert.Contains("Fiş transfer işlemi başarıyla tamamlandı.", phone.Run("tap Kaydet"));
@@ -233,11 +248,8 @@ namespace GalnoLor.Tests
                 phone.Run("answer Detaylı Bilgi");
                 phone.Run("row lstCustomerCard 0");
                 phone.Run("tap İletişim");
-                phone.Run("tap Location.png");
-                Page page = phone.App.MainPage;
-                while (!(page is GalnoLor.Mobile.Views.Customers.CustomerMap))
-                    page = page is FlyoutPage flyout ? flyout.Detail : ((IPageContainer<Page>)page).CurrentPage;
-                var pin = Assert.Single(((Xamarin.Forms.Maps.Map)((ContentPage)page).Content).Pins);
+                Assert.Contains("(CustomerMap) ==", phone.Run("tap Location.png"));
+                var pin = Assert.Single(((Xamarin.Forms.Maps.Map)((ContentPage)Top(phone)).Content).Pins);
                 Assert.Equal(40.98, pin.Position.Latitude, 4);
                 Assert.Equal(29.06, pin.Position.Longitude, 4);
             });
