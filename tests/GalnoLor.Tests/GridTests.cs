@@ -171,7 +171,7 @@ namespace GalnoLor.Tests
                 Assert.Equal("TAH000001", ((eCDailyTransLines)tapped).EvrakNo);
                 Tap(phone, Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout).OrderBy(r => r.Y).First(), 2);
                 Choose(phone, grid, "Azalan Sırala");
-                Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC1001002", "ABC1001001" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC100000001002", "ABC100000001001" }, Cells(grid, "Evrak No"));
 
                 // The total of the last column, past the phone's width, opens its own menu.
                 var alacak = TotalViews(grid).Last();
@@ -197,7 +197,7 @@ namespace GalnoLor.Tests
                 phone.Run("tap imgSettings");
                 Assert.Equal(all, Captions(grid));
                 Assert.Equal(new[] { N2(1440), N2(5500) }, Totals(grid));
-                Assert.Equal(new[] { "ABC1001001", "ABC1001002", "TAH000001", "CEK000001", "SNT000001" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { "ABC100000001001", "ABC100000001002", "TAH000001", "CEK000001", "SNT000001" }, Cells(grid, "Evrak No"));
             }
         }
 
@@ -212,22 +212,22 @@ namespace GalnoLor.Tests
                 Assert.Equal(Color.FromRgb(41, 70, 138), Header(grid, "Borç").BackgroundColor);
 
                 Tap(phone, Header(grid, "Alacak"));
-                Assert.Equal(new[] { "ABC1001001", "TAH000001", "CEK000001", "SNT000001", "ABC1001002" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { "ABC100000001001", "TAH000001", "CEK000001", "SNT000001", "ABC100000001002" }, Cells(grid, "Evrak No"));
                 Tap(phone, Header(grid, "Alacak"));
-                Assert.Equal(new[] { "ABC1001002", "SNT000001", "CEK000001", "TAH000001", "ABC1001001" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { "ABC100000001002", "SNT000001", "CEK000001", "TAH000001", "ABC100000001001" }, Cells(grid, "Evrak No"));
                 Assert.Equal("Alacak \u25BC", Captions(grid).Last());
 
                 // Grouped by a column: the headers and the rows' cells leave it out alike.
                 Tap(phone, Header(grid, "Cari Kodu"), 2);
                 Choose(phone, grid, "Bu Kolona Göre Grupla");
                 Assert.Equal(new[] { "Tarih", "Ünvan", "İ", "Fiş Tipi", "Evrak No", "Açıklama", "Borç", "Alacak \u25BC" }, Captions(grid));
-                Assert.Equal(new[] { "\u25BC Cari Kodu: 120.01.001 (4)", "SNT000001", "CEK000001", "TAH000001", "ABC1001001", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC1001002" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { "\u25BC Cari Kodu: 120.01.001 (4)", "SNT000001", "CEK000001", "TAH000001", "ABC100000001001", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC100000001002" }, Cells(grid, "Evrak No"));
                 Assert.All(ShownRows(grid).Where(r => r.Length > 1), r => Assert.Equal(8, r.Length));
                 Tap(phone, Descendants(grid).OfType<RowContainer>().Where(r => r.Parent is RowsLayout && !(r is GroupRowContainer)).OrderBy(r => r.Y).First(), 2);
                 Choose(phone, grid, "Tüm Grupları Kapat");
                 Assert.Equal(new[] { "\u25B6 Cari Kodu: 120.01.001 (4)", "\u25B6 Cari Kodu: 120.02.001 (1)" }, Cells(grid, "Evrak No"));
                 Tap(phone, Descendants(grid).OfType<GroupRowContainer>().Where(r => r.Parent is RowsLayout && r.IsVisible).OrderBy(r => r.Y).Last());
-                Assert.Equal(new[] { "\u25B6 Cari Kodu: 120.01.001 (4)", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC1001002" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { "\u25B6 Cari Kodu: 120.01.001 (4)", "\u25BC Cari Kodu: 120.02.001 (1)", "ABC100000001002" }, Cells(grid, "Evrak No"));
                 Tap(phone, Header(grid, "Tarih"), 2);
                 Choose(phone, grid, "Gruplamayı Kaldır");
                 Assert.Equal(9, Captions(grid).Length);
@@ -235,7 +235,7 @@ namespace GalnoLor.Tests
 
                 // The auto-filter row's values join with And: the text ignoring case, the typed number by value.
                 Type(phone, grid, "Cari Kodu", "120.01.001");
-                Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC1001001" }, Cells(grid, "Evrak No"));
+                Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001", "ABC100000001001" }, Cells(grid, "Evrak No"));
                 Type(phone, grid, "İ", "t");
                 Assert.Equal(new[] { "SNT000001", "CEK000001", "TAH000001" }, Cells(grid, "Evrak No"));
                 Type(phone, grid, "Alacak", "750");
