@@ -24,6 +24,7 @@ namespace Platform
         readonly Queue<string> answers = new Queue<string>();
         List<Page> shown = new List<Page>();
         readonly HashSet<NavigationPage> hooked = new HashSet<NavigationPage>();
+        HashSet<Cell> appeared = new HashSet<Cell>();
         bool updating;
         readonly SynchronizationContext before = SynchronizationContext.Current;
 
@@ -177,11 +178,30 @@ namespace Platform
                     page.SendAppearing();
                 }
                 bool changed = gone.Count + come.Count > 0;
+                ShowCells(now.Where(p => !(p is IPageContainer<Page>) && !(p is FlyoutPage)).Concat(Popups()));
                 if (now.Count > 0) Lay(now[0], changed);
                 foreach (var popup in Popups()) Lay(popup, changed);
                 return changed;
             }
             finally { updating = false; }
+        }
+
+        /// <summary>As the list renderers do, each row's cell appears when the phone shows it and disappears when it leaves.</summary>
+        void ShowCells(IEnumerable<Page> pages)
+        {
+            var now = new HashSet<Cell>(pages.SelectMany(p => Elements(p)).OfType<ListView>()
+                .SelectMany(list => Cells(list).Select(c => c.Item2).Where(c => c != null).Take(MaxRows)));
+            var gone = appeared.Where(c => !now.Contains(c)).ToList();
+            var come = now.Where(c => !appeared.Contains(c)).ToList();
+            appeared = now;
+            foreach (var cell in gone) Send(cell.SendDisappearing);
+            foreach (var cell in come) Send(cell.SendAppearing);
+        }
+
+        void Send(Action send)
+        {
+            try { send(); }
+            catch (Exception e) { Log("[error] " + e); }
         }
 
         /// <summary>The phone's screen, in device-independent units.</summary>
@@ -195,6 +215,11 @@ namespace Platform
                 foreach (var element in Descendants(page))
                 {
                     if (element is VisualElement visual) visual.IsPlatformEnabled = true;
+                    if (element is Picker picker)
+                    {
+                        picker.FocusChangeRequested -= OpenPicker;
+                        picker.FocusChangeRequested += OpenPicker;
+                    }
                     if (element is IFlyoutPageController flyout) flyout.FlyoutBounds = flyout.DetailBounds = Display;
                 }
                 if (page.Bounds != Display) page.Layout(Display);

@@ -7,6 +7,7 @@ using System.Text;
 using Segments = SegmentedControl.FormsPlugin.Abstractions.SegmentedControl;
 using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;
+using Xamarin.Forms.Maps;
 
 namespace Platform
 {
@@ -14,10 +15,15 @@ namespace Platform
     {
         const int MaxRows = 50;
 
-        /// <summary>The text view of the top popup or the current page: each visible element in order, as "name kind value".</summary>
+        /// <summary>The text view of the top popup or the current page: each visible element in order, as "name kind value" (a view without a name by its handle "#N").</summary>
         public string View()
         {
             var text = new StringBuilder();
+            var reachable = Reachable();
+            var handles = new Dictionary<Element, string>();
+            // In a list's rows the template's names repeat on every row, so the handle is shown there.
+            for (int i = 0; i < reachable.Count; i++) handles[reachable[i]] = reachable[i].StyleId == null || InCell(reachable[i]) ? "#" + i : reachable[i].StyleId;
+            string handle(Element e) => handles.TryGetValue(e, out var h) ? h : e.StyleId ?? "-";
             var page = Screen();
             if (page == null) return "(no page)" + Environment.NewLine;
             var popups = Popups();
@@ -31,18 +37,20 @@ namespace Platform
                         text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
                 }
                 foreach (var item in ToolbarItems())
-                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {TextOf(item)}");
+                    text.AppendLine($"{handle(item)} ToolbarItem {TextOf(item)}");
             }
             var covered = new HashSet<Element>();
             foreach (var element in Elements(page))
             {
                 if (covered.Contains(element)) continue;
                 var line = Line(element);
-                if (line != null) text.AppendLine($"{element.StyleId ?? "-"} {line}");
+                if (line != null) text.AppendLine($"{handle(element)} {line}");
                 // What a tappable container shows is on its own line.
                 if (line != null && line.StartsWith("Tap"))
                     covered.UnionWith(Elements(element).Where(e => (e is Label || e is Image) && !Tappable(e)));
-                if (element is ListView list) Rows(list, text);
+                if (element is ListView list) Rows(list, text, handle);
+                if (element is Map map)
+                    foreach (var pin in map.Pins) text.AppendLine($"    pin {pin.Label} {Place(pin.Position)}");
             }
             return text.ToString();
         }
@@ -66,6 +74,8 @@ namespace Platform
 
         static bool Tappable(Element e) => e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 
+        static string Place(Position position) => string.Format(CultureInfo.InvariantCulture, "({0}, {1})", position.Latitude, position.Longitude);
+
         static string Quote(string s) => "\"" + (s ?? "") + "\"";
 
         /// <summary>"kind value" for an element the screen shows, or null for one that shows nothing to read.</summary>
@@ -86,6 +96,12 @@ namespace Platform
                 case ImageButton imageButton: kind = "ImageButton"; value = Source(imageButton.Source); break;
                 case Switch toggle: kind = "Switch"; value = toggle.IsToggled ? "on" : "off"; break;
                 case CheckBox check: kind = "CheckBox"; value = check.IsChecked ? "on" : "off"; break;
+                case DevExpress.Mobile.DataGrid.Internal.CheckEdit check: kind = "CheckBox"; value = check.IsChecked == true ? "on" : "off"; break;
+                case Map map:
+                    kind = "Map";
+                    value = map.VisibleRegion == null ? "" : "region " + Place(map.VisibleRegion.Center) + " radius " + map.VisibleRegion.Radius.Meters.ToString(CultureInfo.InvariantCulture) + " m";
+                    value += " " + map.Pins.Count + " pins";
+                    break;
                 case Picker picker:
                     kind = "Picker";
                     value = (picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "(" + picker.Title + ")")
@@ -131,13 +147,13 @@ namespace Platform
         }
 
         /// <summary>The list's rows, numbered across its groups, each as the texts its cell shows.</summary>
-        static void Rows(ListView list, StringBuilder text)
+        static void Rows(ListView list, StringBuilder text, Func<Element, string> handle)
         {
             int n = 0;
             foreach (var (group, cell) in Cells(list))
             {
-                if (cell == null) { text.AppendLine("    # " + CellText(group.HeaderContent)); continue; }
-                if (n < MaxRows) text.AppendLine($"    [{n}] {CellText(cell)}");
+                if (cell == null) { text.AppendLine("    # " + CellText(group.HeaderContent, handle)); continue; }
+                if (n < MaxRows) text.AppendLine($"    [{n}] {CellText(cell, handle)}");
                 n++;
             }
             if (n > MaxRows) text.AppendLine($"    ... {n - MaxRows} more rows");
@@ -161,7 +177,7 @@ namespace Platform
             }
         }
 
-        static string CellText(Cell cell)
+        static string CellText(Cell cell, Func<Element, string> handle)
         {
             switch (cell)
             {
@@ -170,7 +186,7 @@ namespace Platform
                 case SwitchCell switchCell: return switchCell.Text + " " + (switchCell.On ? "on" : "off");
                 case EntryCell entryCell: return entryCell.Label + " " + Quote(entryCell.Text);
                 case ViewCell viewCell:
-                    return string.Join(" | ", Elements(viewCell.View).Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text : Line(e) == null ? null : (e.StyleId ?? "") + " " + Line(e))
+                    return string.Join(" | ", Elements(viewCell.View).Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text : Line(e) == null ? null : handle(e) + " " + Line(e))
                         .Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim()));
                 default: return cell.GetType().Name;
             }

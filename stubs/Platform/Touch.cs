@@ -9,11 +9,33 @@ namespace Platform
 {
     public partial class Phone
     {
-        IEnumerable<Element> Reachable() => Elements(Screen()).Concat(Popups().Count > 0 ? new Element[0] : ToolbarItems());
+        /// <summary>What the user can reach, in the order the view prints it: the toolbar items (without a popup), the visible elements, a list's shown rows after the list.</summary>
+        List<Element> Reachable()
+        {
+            var reachable = new List<Element>(Popups().Count > 0 ? new Element[0] : ToolbarItems());
+            foreach (var element in Elements(Screen()))
+            {
+                reachable.Add(element);
+                if (element is ListView list)
+                    reachable.AddRange(Cells(list).Select(c => c.Item2).Where(c => c != null).Take(MaxRows).OfType<ViewCell>().SelectMany(c => Elements(c.View)));
+            }
+            return reachable;
+        }
+
+        static bool InCell(Element e) => e != null && (e.Parent is Cell || InCell(e.Parent));
+
+        /// <summary>The element NAME names: its x:Name, or "#N", the handle the view prints (the N-th element the user can reach).</summary>
+        Element Named(string name, Func<Element, bool> kind = null)
+        {
+            var reachable = Reachable();
+            if (name.StartsWith("#") && int.TryParse(name.Substring(1), out int n))
+                return n >= 0 && n < reachable.Count ? reachable[n] : null;
+            return reachable.FirstOrDefault(e => e.StyleId == name && (kind == null || kind(e)));
+        }
 
         T Find<T>(string name) where T : class
         {
-            var element = Reachable().FirstOrDefault(e => e.StyleId == name && e is T) as T;
+            var element = Named(name, e => e is T) as T;
             if (element == null) throw new ArgumentException($"no {typeof(T).Name} named {name} on this screen");
             return element;
         }
@@ -32,7 +54,7 @@ namespace Platform
         void Tap(string target)
         {
             var elements = Reachable().ToList();
-            var element = elements.FirstOrDefault(e => e.StyleId == target) ?? elements.FirstOrDefault(e => Same(target, TextOf(e)));
+            var element = Named(target) ?? elements.FirstOrDefault(e => Same(target, TextOf(e)));
             if (element == null)
             {
                 var tabs = ScreenPath().OfType<TabbedPage>().LastOrDefault();
@@ -61,15 +83,16 @@ namespace Platform
 
         void Toggle(string name)
         {
-            var element = Reachable().FirstOrDefault(e => e.StyleId == name);
+            var element = Named(name);
             if (element is Switch toggle) toggle.IsToggled = !toggle.IsToggled;
             else if (element is CheckBox check) check.IsChecked = !check.IsChecked;
+            else if (element is DevExpress.Mobile.DataGrid.Internal.CheckEdit) Tap(name);
             else throw new ArgumentException($"no switch named {name} on this screen");
         }
 
         void Pick(string name, string item)
         {
-            var element = Reachable().FirstOrDefault(e => e.StyleId == name);
+            var element = Named(name);
             var items = element is Picker picker ? picker.Items.ToList() : (element as Segments)?.Children.Select(c => c.Text).ToList();
             if (items == null) throw new ArgumentException($"no picker named {name} on this screen");
             int index = items.FindIndex(i => Same(item, i));
@@ -80,7 +103,7 @@ namespace Platform
 
         void Row(string name, int n)
         {
-            if (Reachable().FirstOrDefault(e => e.StyleId == name) is DevExpress.Mobile.DataGrid.GridControl grid)
+            if (Named(name) is DevExpress.Mobile.DataGrid.GridControl grid)
             {
                 grid.TapIntoRowToSelect(n, grid.Columns[0].FieldName);
                 return;
@@ -103,6 +126,24 @@ namespace Platform
         {
             for (int g = 0; g < items.Count; g++) if (items.GetGroup(g) == group) return g;
             return -1;
+        }
+
+        /// <summary>As the phone's picker does, focusing a Picker opens its list: the answer (an item, by text or index) is picked, else the first item; an answer that is neither closes it.</summary>
+        void OpenPicker(object sender, VisualElement.FocusRequestArgs e)
+        {
+            if (!e.Focus) return;
+            var picker = (Picker)sender;
+            e.Result = true;
+            picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            var answer = NextAnswer();
+            int index = answer == null ? 0 : picker.Items.ToList().FindIndex(i => Same(answer, i));
+            if (index < 0 && !int.TryParse(answer, out index)) index = -1;
+            Log($"[pick] {picker.Title} [{string.Join("/", picker.Items)}] -> {(index >= 0 && index < picker.Items.Count ? picker.Items[index] : "(closed)")}");
+            Loop.Post(_ =>
+            {
+                if (index >= 0 && index < picker.Items.Count) picker.SelectedIndex = index;
+                picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            }, null);
         }
 
         /// <summary>The camera sees CODE: the scanner view on the screen reads it.</summary>
