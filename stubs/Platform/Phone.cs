@@ -190,7 +190,7 @@ namespace Platform
         void ShowCells(IEnumerable<Page> pages)
         {
             var now = new HashSet<Cell>(pages.SelectMany(p => Elements(p)).OfType<ListView>()
-                .SelectMany(list => Cells(list).Select(c => c.Item2).Where(c => c != null).Take(MaxRows)));
+                .SelectMany(list => Cells(list).Select(c => c.Item4).Where(c => c != null).Take(MaxRows)));
             var gone = appeared.Where(c => !now.Contains(c)).ToList();
             var come = now.Where(c => !appeared.Contains(c)).ToList();
             appeared = now;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Segments = SegmentedControl.FormsPlugin.Abstractions.SegmentedControl;
 using Syncfusion.SfBusyIndicator.XForms;
@@ -50,7 +51,10 @@ namespace Platform
                     covered.UnionWith(Elements(element).Where(e => (e is Label || e is Image) && !Tappable(e)));
                 if (element is ListView list) Rows(list, text, handle);
                 if (element is Map map)
+                {
                     foreach (var pin in map.Pins) text.AppendLine($"    pin {pin.Label} {Place(pin.Position)}");
+                    if (map.Pins.Count == 0) text.AppendLine("    (no pins)");
+                }
             }
             return text.ToString();
         }
@@ -100,7 +104,6 @@ namespace Platform
                 case Map map:
                     kind = "Map";
                     value = map.VisibleRegion == null ? "" : "region " + Place(map.VisibleRegion.Center) + " radius " + map.VisibleRegion.Radius.Meters.ToString(CultureInfo.InvariantCulture) + " m";
-                    value += " " + map.Pins.Count + " pins";
                     break;
                 case Picker picker:
                     kind = "Picker";
@@ -121,7 +124,13 @@ namespace Platform
                     break;
                 case Image image: if (!Tappable(image)) return null; kind = "Image"; value = Source(image.Source); break;
                 default:
-                    if (e is DevExpress.Mobile.DataGrid.GridControl) { kind = "Grid"; break; }
+                    if (e is DevExpress.Mobile.DataGrid.GridControl grid)
+                    {
+                        // The columns with a width of their own, as their headers are drawn.
+                        kind = "Grid";
+                        value = string.Join(" | ", grid.Columns.Where(c => c.IsVisible && !double.IsNaN(c.Width)).Select(c => c.ActualCaption + " " + c.Width.ToString(CultureInfo.InvariantCulture)));
+                        break;
+                    }
                     if (!Tappable(e)) return null;
                     kind = "Tap";
                     value = string.Join(" | ", Elements(e).Skip(1).Where(d => (d is Label || d is Image) && !Tappable(d)).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
@@ -147,10 +156,10 @@ namespace Platform
         }
 
         /// <summary>The list's rows, numbered across its groups, each as the texts its cell shows.</summary>
-        static void Rows(ListView list, StringBuilder text, Func<Element, string> handle)
+        void Rows(ListView list, StringBuilder text, Func<Element, string> handle)
         {
             int n = 0;
-            foreach (var (group, cell) in Cells(list))
+            foreach (var (group, _, _, cell) in Cells(list))
             {
                 if (cell == null) { text.AppendLine("    # " + CellText(group.HeaderContent, handle)); continue; }
                 if (n < MaxRows) text.AppendLine($"    [{n}] {CellText(cell, handle)}");
@@ -160,20 +169,35 @@ namespace Platform
             if (n == 0) text.AppendLine("    (no rows)");
         }
 
-        /// <summary>Each group (with a null cell for its header) and row cell of a list, in order.</summary>
-        static IEnumerable<(ITemplatedItemsList<Cell>, Cell)> Cells(ListView list)
+        class KeptCells { public object Source; public readonly Dictionary<(int, int), Cell> Cells = new Dictionary<(int, int), Cell>(); }
+        readonly ConditionalWeakTable<ListView, KeptCells> kept = new ConditionalWeakTable<ListView, KeptCells>();
+
+        /// <summary>
+        /// Each group (with a null cell for its header) and row cell of a list, in order, with the group's and the row's index.
+        /// As the list renderer does, the phone keeps a row's cell while the row shows the same item of the same source
+        /// (with RecycleElement the list keeps none itself), and takes a new one from the list for a new item.
+        /// </summary>
+        IEnumerable<(ITemplatedItemsList<Cell>, int, int, Cell)> Cells(ListView list)
         {
             ITemplatedItemsList<Cell> items = list.TemplatedItems;
+            var cells = kept.GetOrCreateValue(list);
+            if (cells.Source != list.ItemsSource) { cells.Source = list.ItemsSource; cells.Cells.Clear(); }
+            Cell Kept(ITemplatedItemsList<Cell> group, int g, int i)
+            {
+                var item = group.ListProxy[i];
+                if (!cells.Cells.TryGetValue((g, i), out var cell) || !Equals(cell.BindingContext, item)) cells.Cells[(g, i)] = cell = group[i];
+                return cell;
+            }
             if (!list.IsGroupingEnabled)
             {
-                for (int i = 0; i < items.Count; i++) yield return (items, items[i]);
+                for (int i = 0; i < items.Count; i++) yield return (items, -1, i, Kept(items, -1, i));
                 yield break;
             }
             for (int g = 0; g < items.Count; g++)
             {
                 var group = items.GetGroup(g);
-                yield return (group, null);
-                for (int i = 0; i < group.Count; i++) yield return (group, group[i]);
+                yield return (group, g, -1, null);
+                for (int i = 0; i < group.Count; i++) yield return (group, g, i, Kept(group, g, i));
             }
         }
 

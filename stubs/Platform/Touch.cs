@@ -17,7 +17,7 @@ namespace Platform
             {
                 reachable.Add(element);
                 if (element is ListView list)
-                    reachable.AddRange(Cells(list).Select(c => c.Item2).Where(c => c != null).Take(MaxRows).OfType<ViewCell>().SelectMany(c => Elements(c.View)));
+                    reachable.AddRange(Cells(list).Select(c => c.Item4).Where(c => c != null).Take(MaxRows).OfType<ViewCell>().SelectMany(c => Elements(c.View)));
             }
             return reachable;
         }
@@ -110,22 +110,15 @@ namespace Platform
             }
             var list = Find<ListView>(name);
             int row = 0;
-            foreach (var (group, cell) in Cells(list))
+            foreach (var (_, g, i, cell) in Cells(list))
             {
                 if (cell == null) continue;
                 if (row++ < n) continue;
-                var items = (ITemplatedItemsList<Cell>)list.TemplatedItems;
-                if (list.IsGroupingEnabled) list.NotifyRowTapped(GroupIndex(items, group), group.IndexOf(cell), cell);
+                if (list.IsGroupingEnabled) list.NotifyRowTapped(g, i, cell);
                 else list.NotifyRowTapped(n, cell);
                 return;
             }
             throw new ArgumentException($"{name} has no row {n}");
-        }
-
-        static int GroupIndex(ITemplatedItemsList<Cell> items, ITemplatedItemsList<Cell> group)
-        {
-            for (int g = 0; g < items.Count; g++) if (items.GetGroup(g) == group) return g;
-            return -1;
         }
 
         /// <summary>As the phone's picker does, focusing a Picker opens its list: the answer (an item, by text or index) is picked, else the first item; an answer that is neither closes it.</summary>
