@@ -210,7 +210,9 @@ namespace Platform
                 case SwitchCell switchCell: return switchCell.Text + " " + (switchCell.On ? "on" : "off");
                 case EntryCell entryCell: return entryCell.Label + " " + Quote(entryCell.Text);
                 case ViewCell viewCell:
-                    return string.Join(" | ", Elements(viewCell.View).Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text : Line(e) == null ? null : handle(e) + " " + Line(e))
+                    // A row's pictures are read too (marks such as "sent"), as its texts are.
+                    return string.Join(" | ", Elements(viewCell.View).Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text
+                        : e is Image image && !Tappable(image) ? Source(image.Source) : Line(e) == null ? null : handle(e) + " " + Line(e))
                         .Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim()));
                 default: return cell.GetType().Name;
             }
