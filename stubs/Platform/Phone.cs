@@ -35,6 +35,8 @@ namespace Platform
             Loop = new MainLoop { Crashed = e => Log("[error] " + e), Turned = () => UpdatePages() };
             SynchronizationContext.SetSynchronizationContext(Loop);
             Device.PlatformServices = new PlatformServices(Loop, Log);
+            // Animations tick on this phone's loop, not on one an earlier phone in the process made.
+            Ticker.SetDefault(null);
             Device.SetIdiom(TargetIdiom.Phone);
             Device.Info = new PhoneInfo();
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
