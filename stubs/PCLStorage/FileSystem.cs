@@ -1,5 +1,5 @@
 // Stand-in for PCLStorage: the app's local storage as real folders and files under the data
-// folder the host gives (FileSystem.DataFolder, else the GALNOLOR_DATA variable).
+// folder the host gives (the GALNOLOR_DATA variable).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,9 +49,7 @@ namespace PCLStorage
     {
         public static IFileSystem Current { get; } = new FileSystem();
 
-        public static string DataFolder { get; set; }
-
-        public IFolder LocalStorage => new Folder(DataFolder ?? Environment.GetEnvironmentVariable("GALNOLOR_DATA")
+        public IFolder LocalStorage => new Folder(Environment.GetEnvironmentVariable("GALNOLOR_DATA")
             ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "GalnoLor"));
 
         class Folder : IFolder

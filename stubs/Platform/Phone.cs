@@ -114,7 +114,7 @@ namespace Platform
                 case "row": Row(name, int.Parse(value)); break;
                 case "scan": Scan(rest); break;
                 case "back": Back(); break;
-                default: Log("[?] commands: show, type NAME TEXT, tap NAME|TEXT, toggle NAME, pick NAME ITEM, date NAME yyyy-MM-dd, row NAME N, answer TEXT, scan CODE, back, quit"); break;
+                default: Log("[?] commands (NAME: an x:Name or a handle #N): show, type NAME TEXT, tap NAME|TEXT, toggle NAME, pick NAME ITEM, date NAME yyyy-MM-dd, row NAME N, answer TEXT, scan CODE, back, quit"); break;
             }
         }
 

@@ -1,7 +1,6 @@
 // Stand-in for Plugin.DeviceInfo: the phone's identity. The host plays an Android phone; its Id
-// is made once and kept in the file "device-id" of the data folder the host gives
-// (CrossDeviceInfo.DataFolder, else the GALNOLOR_DATA variable), so it stays the same across
-// runs of one data folder.
+// is made once and kept in the file "device-id" of the data folder the host gives (the
+// GALNOLOR_DATA variable), so it stays the same across runs of one data folder.
 using System;
 using System.IO;
 using Plugin.DeviceInfo.Abstractions;
@@ -24,15 +23,13 @@ namespace Plugin.DeviceInfo
     {
         public static IDeviceInfo Current { get; } = new DeviceInfoImplementation();
 
-        public static string DataFolder { get; set; }
-
         class DeviceInfoImplementation : IDeviceInfo
         {
             public string Id
             {
                 get
                 {
-                    var folder = DataFolder ?? Environment.GetEnvironmentVariable("GALNOLOR_DATA")
+                    var folder = Environment.GetEnvironmentVariable("GALNOLOR_DATA")
                         ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "GalnoLor");
                     var file = Path.Combine(folder, "device-id");
                     if (!File.Exists(file))

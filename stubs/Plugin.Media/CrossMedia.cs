@@ -1,6 +1,6 @@
 // Stand-in for Plugin.Media: the camera and the photo picker. Both hand back the picture file
-// the host gives (CrossMedia.PhotoFile, else the GALNOLOR_PHOTO variable); with none, or a
-// missing file, the user is taken to have cancelled (null).
+// the host gives (the GALNOLOR_PHOTO variable); with none, or a missing file, the user is taken
+// to have cancelled (null).
 using System;
 using System.IO;
 using System.Threading;
@@ -55,9 +55,6 @@ namespace Plugin.Media
     {
         public static IMedia Current { get; } = new MediaImplementation();
 
-        /// <summary>The picture file the camera takes and the picker picks.</summary>
-        public static string PhotoFile { get; set; }
-
         class MediaImplementation : IMedia
         {
             public bool IsCameraAvailable => true;
@@ -70,7 +67,7 @@ namespace Plugin.Media
 
             static Task<MediaFile> Photo()
             {
-                var path = PhotoFile ?? Environment.GetEnvironmentVariable("GALNOLOR_PHOTO");
+                var path = Environment.GetEnvironmentVariable("GALNOLOR_PHOTO");
                 return Task.FromResult(File.Exists(path) ? new MediaFile(path) : null);
             }
         }

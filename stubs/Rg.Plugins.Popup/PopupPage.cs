@@ -1,7 +1,6 @@
 // Stand-in for Rg.Plugins.Popup's PopupPage: a ContentPage shown over the current page while it
 // stands in the popup stack (see PopupNavigation).
 using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Pages
@@ -11,17 +10,10 @@ namespace Rg.Plugins.Popup.Pages
         /// <summary>How the popup comes in and goes out; set from the pages' XAML.</summary>
         public ScaleAnimation Animation { get; set; }
 
-        /// <summary>A tap outside the popup closes it unless this returns false.</summary>
+        /// <summary>On a phone, a tap outside the popup closes it unless this returns false; the app's popups override it (the host has no such tap).</summary>
         protected virtual bool OnBackgroundClicked()
         {
             return true;
-        }
-
-        /// <summary>The phone's tap on the background around the popup.</summary>
-        public async void SendBackgroundClick()
-        {
-            if (OnBackgroundClicked())
-                await PopupNavigation.Instance.RemovePageAsync(this);
         }
     }
 }
