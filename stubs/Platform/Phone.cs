@@ -24,6 +24,7 @@ namespace Platform
         readonly Queue<string> answers = new Queue<string>();
         List<Page> shown = new List<Page>();
         readonly HashSet<NavigationPage> hooked = new HashSet<NavigationPage>();
+        HashSet<Cell> appeared = new HashSet<Cell>();
         bool updating;
         readonly SynchronizationContext before = SynchronizationContext.Current;
 
@@ -34,6 +35,8 @@ namespace Platform
             Loop = new MainLoop { Crashed = e => Log("[error] " + e), Turned = () => UpdatePages() };
             SynchronizationContext.SetSynchronizationContext(Loop);
             Device.PlatformServices = new PlatformServices(Loop, Log);
+            // Animations tick on this phone's loop, not on one an earlier phone in the process made.
+            Ticker.SetDefault(null);
             Device.SetIdiom(TargetIdiom.Phone);
             Device.Info = new PhoneInfo();
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
@@ -111,7 +114,7 @@ namespace Platform
                 case "row": Row(name, int.Parse(value)); break;
                 case "scan": Scan(rest); break;
                 case "back": Back(); break;
-                default: Log("[?] commands: show, type NAME TEXT, tap NAME|TEXT, toggle NAME, pick NAME ITEM, date NAME yyyy-MM-dd, row NAME N, answer TEXT, scan CODE, back, quit"); break;
+                default: Log("[?] commands (NAME: an x:Name or a handle #N): show, type NAME TEXT, tap NAME|TEXT, toggle NAME, pick NAME ITEM, date NAME yyyy-MM-dd, row NAME N, answer TEXT, scan CODE, back, quit"); break;
             }
         }
 
@@ -177,11 +180,30 @@ namespace Platform
                     page.SendAppearing();
                 }
                 bool changed = gone.Count + come.Count > 0;
+                ShowCells(now.Where(p => !(p is IPageContainer<Page>) && !(p is FlyoutPage)).Concat(Popups()));
                 if (now.Count > 0) Lay(now[0], changed);
                 foreach (var popup in Popups()) Lay(popup, changed);
                 return changed;
             }
             finally { updating = false; }
+        }
+
+        /// <summary>As the list renderers do, each row's cell appears when the phone shows it and disappears when it leaves.</summary>
+        void ShowCells(IEnumerable<Page> pages)
+        {
+            var now = new HashSet<Cell>(pages.SelectMany(p => Elements(p)).OfType<ListView>()
+                .SelectMany(list => Cells(list).Select(c => c.Item4).Where(c => c != null).Take(MaxRows)));
+            var gone = appeared.Where(c => !now.Contains(c)).ToList();
+            var come = now.Where(c => !appeared.Contains(c)).ToList();
+            appeared = now;
+            foreach (var cell in gone) Send(cell.SendDisappearing);
+            foreach (var cell in come) Send(cell.SendAppearing);
+        }
+
+        void Send(Action send)
+        {
+            try { send(); }
+            catch (Exception e) { Log("[error] " + e); }
         }
 
         /// <summary>The phone's screen, in device-independent units.</summary>
@@ -195,6 +217,11 @@ namespace Platform
                 foreach (var element in Descendants(page))
                 {
                     if (element is VisualElement visual) visual.IsPlatformEnabled = true;
+                    if (element is Picker picker)
+                    {
+                        picker.FocusChangeRequested -= OpenPicker;
+                        picker.FocusChangeRequested += OpenPicker;
+                    }
                     if (element is IFlyoutPageController flyout) flyout.FlyoutBounds = flyout.DetailBounds = Display;
                 }
                 if (page.Bounds != Display) page.Layout(Display);

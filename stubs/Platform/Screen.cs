@@ -3,10 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Segments = SegmentedControl.FormsPlugin.Abstractions.SegmentedControl;
 using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;
+using Xamarin.Forms.Maps;
 
 namespace Platform
 {
@@ -14,10 +16,15 @@ namespace Platform
     {
         const int MaxRows = 50;
 
-        /// <summary>The text view of the top popup or the current page: each visible element in order, as "name kind value".</summary>
+        /// <summary>The text view of the top popup or the current page: each visible element in order, as "name kind value" (a view without a name by its handle "#N").</summary>
         public string View()
         {
             var text = new StringBuilder();
+            var reachable = Reachable();
+            var handles = new Dictionary<Element, string>();
+            // In a list's rows the template's names repeat on every row, so the handle is shown there.
+            for (int i = 0; i < reachable.Count; i++) handles[reachable[i]] = reachable[i].StyleId == null || InCell(reachable[i]) ? "#" + i : reachable[i].StyleId;
+            string handle(Element e) => handles.TryGetValue(e, out var h) ? h : e.StyleId ?? "-";
             var page = Screen();
             if (page == null) return "(no page)" + Environment.NewLine;
             var popups = Popups();
@@ -31,18 +38,23 @@ namespace Platform
                         text.AppendLine("- Tabs " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
                 }
                 foreach (var item in ToolbarItems())
-                    text.AppendLine($"{item.StyleId ?? "-"} ToolbarItem {TextOf(item)}");
+                    text.AppendLine($"{handle(item)} ToolbarItem {TextOf(item)}");
             }
             var covered = new HashSet<Element>();
             foreach (var element in Elements(page))
             {
                 if (covered.Contains(element)) continue;
                 var line = Line(element);
-                if (line != null) text.AppendLine($"{element.StyleId ?? "-"} {line}");
+                if (line != null) text.AppendLine($"{handle(element)} {line}");
                 // What a tappable container shows is on its own line.
                 if (line != null && line.StartsWith("Tap"))
                     covered.UnionWith(Elements(element).Where(e => (e is Label || e is Image) && !Tappable(e)));
-                if (element is ListView list) Rows(list, text);
+                if (element is ListView list) Rows(list, text, handle);
+                if (element is Map map)
+                {
+                    foreach (var pin in map.Pins) text.AppendLine($"    pin {pin.Label} {Place(pin.Position)}");
+                    if (map.Pins.Count == 0) text.AppendLine("    (no pins)");
+                }
             }
             return text.ToString();
         }
@@ -66,6 +78,8 @@ namespace Platform
 
         static bool Tappable(Element e) => e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 
+        static string Place(Position position) => string.Format(CultureInfo.InvariantCulture, "({0}, {1})", position.Latitude, position.Longitude);
+
         static string Quote(string s) => "\"" + (s ?? "") + "\"";
 
         /// <summary>"kind value" for an element the screen shows, or null for one that shows nothing to read.</summary>
@@ -86,6 +100,11 @@ namespace Platform
                 case ImageButton imageButton: kind = "ImageButton"; value = Source(imageButton.Source); break;
                 case Switch toggle: kind = "Switch"; value = toggle.IsToggled ? "on" : "off"; break;
                 case CheckBox check: kind = "CheckBox"; value = check.IsChecked ? "on" : "off"; break;
+                case DevExpress.Mobile.DataGrid.Internal.CheckEdit check: kind = "CheckBox"; value = check.IsChecked == true ? "on" : "off"; break;
+                case Map map:
+                    kind = "Map";
+                    value = map.VisibleRegion == null ? "" : "region " + Place(map.VisibleRegion.Center) + " radius " + map.VisibleRegion.Radius.Meters.ToString(CultureInfo.InvariantCulture) + " m";
+                    break;
                 case Picker picker:
                     kind = "Picker";
                     value = (picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "(" + picker.Title + ")")
@@ -105,7 +124,13 @@ namespace Platform
                     break;
                 case Image image: if (!Tappable(image)) return null; kind = "Image"; value = Source(image.Source); break;
                 default:
-                    if (e is DevExpress.Mobile.DataGrid.GridControl) { kind = "Grid"; break; }
+                    if (e is DevExpress.Mobile.DataGrid.GridControl grid)
+                    {
+                        // The columns with a width of their own, as their headers are drawn.
+                        kind = "Grid";
+                        value = string.Join(" | ", grid.Columns.Where(c => c.IsVisible && !double.IsNaN(c.Width)).Select(c => c.ActualCaption + " " + c.Width.ToString(CultureInfo.InvariantCulture)));
+                        break;
+                    }
                     if (!Tappable(e)) return null;
                     kind = "Tap";
                     value = string.Join(" | ", Elements(e).Skip(1).Where(d => (d is Label || d is Image) && !Tappable(d)).Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
@@ -131,37 +156,52 @@ namespace Platform
         }
 
         /// <summary>The list's rows, numbered across its groups, each as the texts its cell shows.</summary>
-        static void Rows(ListView list, StringBuilder text)
+        void Rows(ListView list, StringBuilder text, Func<Element, string> handle)
         {
             int n = 0;
-            foreach (var (group, cell) in Cells(list))
+            foreach (var (group, _, _, cell) in Cells(list))
             {
-                if (cell == null) { text.AppendLine("    # " + CellText(group.HeaderContent)); continue; }
-                if (n < MaxRows) text.AppendLine($"    [{n}] {CellText(cell)}");
+                if (cell == null) { text.AppendLine("    # " + CellText(group.HeaderContent, handle)); continue; }
+                if (n < MaxRows) text.AppendLine($"    [{n}] {CellText(cell, handle)}");
                 n++;
             }
             if (n > MaxRows) text.AppendLine($"    ... {n - MaxRows} more rows");
             if (n == 0) text.AppendLine("    (no rows)");
         }
 
-        /// <summary>Each group (with a null cell for its header) and row cell of a list, in order.</summary>
-        static IEnumerable<(ITemplatedItemsList<Cell>, Cell)> Cells(ListView list)
+        class KeptCells { public object Source; public readonly Dictionary<(int, int), Cell> Cells = new Dictionary<(int, int), Cell>(); }
+        readonly ConditionalWeakTable<ListView, KeptCells> kept = new ConditionalWeakTable<ListView, KeptCells>();
+
+        /// <summary>
+        /// Each group (with a null cell for its header) and row cell of a list, in order, with the group's and the row's index.
+        /// As the list renderer does, the phone keeps a row's cell while the row shows the same item of the same source
+        /// (with RecycleElement the list keeps none itself), and takes a new one from the list for a new item.
+        /// </summary>
+        IEnumerable<(ITemplatedItemsList<Cell>, int, int, Cell)> Cells(ListView list)
         {
             ITemplatedItemsList<Cell> items = list.TemplatedItems;
+            var cells = kept.GetOrCreateValue(list);
+            if (cells.Source != list.ItemsSource) { cells.Source = list.ItemsSource; cells.Cells.Clear(); }
+            Cell Kept(ITemplatedItemsList<Cell> group, int g, int i)
+            {
+                var item = group.ListProxy[i];
+                if (!cells.Cells.TryGetValue((g, i), out var cell) || !Equals(cell.BindingContext, item)) cells.Cells[(g, i)] = cell = group[i];
+                return cell;
+            }
             if (!list.IsGroupingEnabled)
             {
-                for (int i = 0; i < items.Count; i++) yield return (items, items[i]);
+                for (int i = 0; i < items.Count; i++) yield return (items, -1, i, Kept(items, -1, i));
                 yield break;
             }
             for (int g = 0; g < items.Count; g++)
             {
                 var group = items.GetGroup(g);
-                yield return (group, null);
-                for (int i = 0; i < group.Count; i++) yield return (group, group[i]);
+                yield return (group, g, -1, null);
+                for (int i = 0; i < group.Count; i++) yield return (group, g, i, Kept(group, g, i));
             }
         }
 
-        static string CellText(Cell cell)
+        static string CellText(Cell cell, Func<Element, string> handle)
         {
             switch (cell)
             {
@@ -170,7 +210,9 @@ namespace Platform
                 case SwitchCell switchCell: return switchCell.Text + " " + (switchCell.On ? "on" : "off");
                 case EntryCell entryCell: return entryCell.Label + " " + Quote(entryCell.Text);
                 case ViewCell viewCell:
-                    return string.Join(" | ", Elements(viewCell.View).Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text : Line(e) == null ? null : (e.StyleId ?? "") + " " + Line(e))
+                    // A row's pictures are read too (marks such as "sent"), as its texts are.
+                    return string.Join(" | ", Elements(viewCell.View).Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text
+                        : e is Image image && !Tappable(image) ? Source(image.Source) : Line(e) == null ? null : handle(e) + " " + Line(e))
                         .Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim()));
                 default: return cell.GetType().Name;
             }

@@ -216,10 +216,10 @@ namespace GalnoLor.Server
             }).OrderBy(b => b.STOCKCODE).ThenBy(b => b.WAREHOUESE_NR).ToList();
         }
 
-        /// <summary>Sales orders are reserved stock until they are deleted.</summary>
+        /// <summary>Sales orders reserve what is still to be delivered of their lines, until they are deleted.</summary>
         public double OpenOrderAmount(string stock, int warehouse) =>
             Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.WAREHOUSE_NR == warehouse)
-                .SelectMany(f => f.FicheLines ?? new()).Where(l => l.STOCK_CODE == stock).Sum(l => l.AMOUNT);
+                .SelectMany(f => f.FicheLines ?? new()).Where(l => l.STOCK_CODE == stock).Sum(l => l.AMOUNT - l.SHIPPED_AMOUNT);
 
         public double OpenOrderTotal(string customer) =>
             Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.CUSTOMERCODE == customer).Sum(f => f.FicheHeader.GENERAL_TOTAL);

@@ -112,21 +112,11 @@ namespace GalnoLor.Tests
         }
 
         /// <summary>
-        /// The phone job of CustomerCollectionVisitTests.Run. Xamarin.Forms keeps its animation ticker (the fiche total's menu
-        /// fades in) in a static made from the first phone's loop, so it is made again from this phone's.
-        /// </summary>
-        static void Run(Action<Phone> job)
-        {
-            Xamarin.Forms.Internals.Ticker.SetDefault(null);
-            CustomerCollectionVisitTests.Run(job);
-        }
-
-        /// <summary>
         /// On the phone, from the main tiles: a customer order for Anadolu Gıda Bayi (card condition K01) with the condition
         /// K02 (Vadeli Satış, 2% on GIDA) picked at 60 days and 40 ST001 at 25,00, saved and sent; the job gets the fiche's
         /// total page as it was before saving and starts on the list of sent orders.
         /// </summary>
-        static void Order(Action<Phone, string> job) => Run(phone =>
+        static void Order(Action<Phone, string> job) => CustomerCollectionVisitTests.Run(phone =>
         {
             foreach (var command in new[] { "tap SİPARİŞ", "tap MÜŞTERİ", "row lstCustomerCard 2", "tap KOŞUL", "row lstCardList 1", "tap btnSelect", "pick PickerExpiry 60", "tap btnSelect",
                 "type txtSearchByCode ST001", "tap btnSearchByCode", "row lstStockCard 0", "type txtLineAmount 40", "tap lblSaveTempLine", "back", "tap Toplam" })
@@ -201,7 +191,7 @@ namespace GalnoLor.Tests
         [Fact]
         public void ALineInBoxesCountsInTheMainUnitOnThePhoneInTheTotalAndInTheServersStock()
         {
-            Run(phone =>
+            CustomerCollectionVisitTests.Run(phone =>
             {
                 Assert.Contains("STOK : 460,00", InvoiceLine(phone, "ST001"));
                 phone.Run("pick PickerUnitList KOLİ");
@@ -222,7 +212,7 @@ namespace GalnoLor.Tests
         [Fact]
         public void ACommonInvoiceLeavesTheCommonListOnceInvoiced()
         {
-            Run(phone =>
+            CustomerCollectionVisitTests.Run(phone =>
             {
                 InvoiceLine(phone, "ST003");
                 foreach (var command in new[] { "tap lblSaveTempLine", "back", "tap Toplam", "pick PickerProject 1", "tap İşlemler" })
@@ -242,7 +232,7 @@ namespace GalnoLor.Tests
         [Fact]
         public void ACustomersLocationOpensAtItsPointOnTheMap()
         {
-            Run(phone =>
+            CustomerCollectionVisitTests.Run(phone =>
             {
                 phone.Run("tap CARİ HESAP");
                 phone.Run("answer Detaylı Bilgi");

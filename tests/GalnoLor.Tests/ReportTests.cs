@@ -47,6 +47,9 @@ namespace GalnoLor.Tests
 
         static string N2(double value) => value.ToString("N2");
 
+        /// <summary>The view with the handles of unnamed views read as "-", so that lines that follow each other can be matched.</summary>
+        static string Unnamed(string view) => System.Text.RegularExpressions.Regex.Replace(view, @"^#\d+ ", "- ", System.Text.RegularExpressions.RegexOptions.Multiline);
+
         [Fact]
         public void CustomerAndOrderReportsShowTheSeedsLinesAndTotals()
         {
@@ -56,7 +59,7 @@ namespace GalnoLor.Tests
                 phone.Run("tap CARİ RAPORLARI");
                 phone.Run("tap CARİ HAREKET LİSTESİ");
                 phone.Run("date dtDate1 2026-01-01");
-                string daily = phone.Run("tap imgShowReport");
+                string daily = Unnamed(phone.Run("tap imgShowReport"));
                 Assert.Contains("- Label Fiş Tipi (tap)", daily);
                 Assert.Contains("10-11-2026 | 120.01.001 | Yıldız Market | T | Nakit Tahsilat | TAH000001 | Nakit tahsilat | " + N2(0) + " | " + N2(500), daily);
                 Assert.Contains("- Tap " + N2(1440) + "\n- Tap " + N2(5500), daily);
@@ -65,7 +68,7 @@ namespace GalnoLor.Tests
 
                 phone.Run("tap MÜŞTERİ ÇEK LİSTESİ");
                 phone.Run("date dtDate1 2026-01-01");
-                string checks = phone.Run("tap imgShowReport");
+                string checks = Unnamed(phone.Run("tap imgShowReport"));
                 Assert.Contains("- Label Çek/Senet No (tap)", checks);
                 Assert.Contains("15-01-2027 | 15-11-2026 | 120.01.001 | Yıldız Market | Çek Tahsilatı | CEK000001 | 4455667 | B01 | Kadıköy | 12345678 | Yıldız Market | " + N2(750), checks);
                 Assert.DoesNotContain("SNT000001", checks);
@@ -76,7 +79,7 @@ namespace GalnoLor.Tests
                 phone.Run("tap SİPARİŞ RAPORLARI");
                 phone.Run("tap BEKLEYEN SATIŞ SİPARİŞLERİ");
                 phone.Run("date dtDate1 2026-01-01");
-                string pending = phone.Run("tap imgShowReport");
+                string pending = Unnamed(phone.Run("tap imgShowReport"));
                 Assert.Contains("- Label Bekleyen (tap)", pending);
                 Assert.Contains("ST001 | Makarna 500 g | " + N2(20) + " | " + N2(5) + " | " + N2(15) + " | " + N2(25) + " | " + N2(500), pending);
                 Assert.DoesNotContain("Ayçiçek", pending);
@@ -93,7 +96,7 @@ namespace GalnoLor.Tests
                 phone.Run("tap STOK RAPORLARI");
                 phone.Run("tap STOK BAKİYE");
                 phone.Run("pick PickerWarehouseList Araç Depo");
-                string balance = phone.Run("tap imgShowReport");
+                string balance = Unnamed(phone.Run("tap imgShowReport"));
                 Assert.Contains("ST001 | Makarna 500 g | " + N2(60), balance);
                 Assert.Contains("ST004 | Zeytinyağı 1 L (ithal) | " + N2(0), balance);
                 Assert.Contains("- Tap " + N2(60), balance);
@@ -104,7 +107,7 @@ namespace GalnoLor.Tests
                 phone.Run("type txtCardCode ST001");
                 phone.Run("row lstCardList 0");
                 phone.Run("tap btnSelect");
-                string warehouses = phone.Run("tap imgShowReport");
+                string warehouses = Unnamed(phone.Run("tap imgShowReport"));
                 Assert.Contains("ST001 | Makarna 500 g | 0 | Merkez Depo | " + N2(460), warehouses);
                 Assert.Contains("ST001 | Makarna 500 g | 1 | Araç Depo | " + N2(60), warehouses);
                 Assert.Contains("- Tap " + N2(520), warehouses);
