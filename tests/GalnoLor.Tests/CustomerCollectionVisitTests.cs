@@ -36,7 +36,7 @@ namespace GalnoLor.Tests
         /// <summary>Signs the demo user in through the server address saved on the login page; the job starts on the main tiles.</summary>
         internal static void Run(Action<Phone> job) => Run((phone, device) => job(phone));
 
-        static void Run(Action<Phone, TestDevice> job)
+        internal static void Run(Action<Phone, TestDevice> job)
         {
             using (var device = new TestDevice())
             using (var phone = device.Phone = new Phone())

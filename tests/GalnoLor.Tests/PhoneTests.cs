@@ -19,22 +19,7 @@ namespace GalnoLor.Tests
     public class PhoneTests
     {
         /// <summary>Signs the demo user in through the server and printer addresses saved on the login page; the job starts on the main tiles.</summary>
-        static void Run(Action<Phone, TestDevice> job)
-        {
-            using (var device = new TestDevice())
-            using (var phone = device.Phone = new Phone())
-            {
-                string url = device.StartServer();
-                phone.Start(() => new App());
-                phone.Run("answer Sunucu Ayarları");
-                phone.Run("tap Settings.png");
-                phone.Run("type txtWan3Address " + url + "/");
-                phone.Run("type txtPrinterAddress " + url + "/");
-                phone.Run("tap btnSave");
-                Assert.Contains("(MainPage) ==", phone.Run("back"));
-                job(phone, device);
-            }
-        }
+        static void Run(Action<Phone, TestDevice> job) => CustomerCollectionVisitTests.Run(job);
 
         /// <summary>The handle the view prints for the first KIND line after the line that ends with TEXT, as the user reads it.</summary>
         static string After(string view, string text, string kind)
