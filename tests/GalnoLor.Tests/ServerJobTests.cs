@@ -39,7 +39,7 @@ namespace GalnoLor.Tests
                 Assert.Contains(string.Format("Firma Çekleri : {0:N2}", 1200.0), report);
                 Assert.Contains(string.Format("Verilen Firma Senetleri : {0:N2}", 800.0), report);
                 // The grid's row, as ReportTests reads it: the phone's view of the rows may be laid out before the data comes.
-                phone.Run("tap BANKA DURUMU");
+                Assert.Contains("EFT000001 | 0,00 | 750,00", phone.Run("tap BANKA DURUMU"));
                 var page = (ReportPage)((NavigationPage)phone.App.MainPage).CurrentPage;
                 var line = (eBankLine)page.FindByName<GridControl>("reportGrid").GetRow(0).DataObject;
                 Assert.Equal(("Banka Ödemesi", "EFT000001", 0.0, 750.0), (line.PROCESSTYPE, line.FICHENO, line.INPUT, line.OUTPUT));
