@@ -1,22 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DevExpress.Mobile.DataGrid;
 using GalnoLor.EntityMain.CreateSQLITE;
 using GalnoLor.EntityMain.Report;
-using GalnoLor.EntityMain.Report.Bank;
 using GalnoLor.EntityMain.Report.DailySummary;
 using GalnoLor.EntityMain.User;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Helper.TransferManager;
 using GalnoLor.Mobile.Model.LocalDB;
 using GalnoLor.Mobile.Model.Report.Customer.NotSales;
-using GalnoLor.Mobile.Views.Report;
 using GalnoLor.Mobile.Worker.Reports;
 using GalnoLor.Mobile.Worker.User;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Xamarin.Forms;
 using Xunit;
 
 namespace GalnoLor.Tests
@@ -38,11 +34,7 @@ namespace GalnoLor.Tests
                 Assert.Contains(string.Format("BANKA DURUMU | Girişler Toplamı : {0:N2} | Çıkışlar Toplamı : {1:N2} | Fark : {2:N2}", 0.0, 750.0, -750.0), report);
                 Assert.Contains(string.Format("Firma Çekleri : {0:N2}", 1200.0), report);
                 Assert.Contains(string.Format("Verilen Firma Senetleri : {0:N2}", 800.0), report);
-                // The grid's row, as ReportTests reads it: the phone's view of the rows may be laid out before the data comes.
-                Assert.Contains("EFT000001 | 0,00 | 750,00", phone.Run("tap BANKA DURUMU"));
-                var page = (ReportPage)((NavigationPage)phone.App.MainPage).CurrentPage;
-                var line = (eBankLine)page.FindByName<GridControl>("reportGrid").GetRow(0).DataObject;
-                Assert.Equal(("Banka Ödemesi", "EFT000001", 0.0, 750.0), (line.PROCESSTYPE, line.FICHENO, line.INPUT, line.OUTPUT));
+                Assert.Contains("Banka Ödemesi | EFT000001 | 0,00 | 750,00", phone.Run("tap BANKA DURUMU"));
             });
         }
 
