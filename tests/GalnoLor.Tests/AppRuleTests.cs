@@ -33,35 +33,7 @@ namespace GalnoLor.Tests
     public class AppRuleTests
     {
         /// <summary>The demo user signed in on the phone through the server address saved on the login page.</summary>
-        static void Run(Action<Phone> job)
-        {
-            using (var device = new TestDevice())
-            using (var phone = device.Phone = new Phone())
-            {
-                string url = device.StartServer();
-                phone.Start(() => new App());
-                phone.Run("answer Sunucu Ayarları");
-                phone.Run("tap Settings.png");
-                phone.Run("type txtWan3Address " + url + "/");
-                phone.Run("tap btnSave");
-                Assert.Contains("(MainPage) ==", phone.Run("back"));
-                job(phone);
-            }
-        }
-
-        /// <summary>The demo user signed in through the workers, with the customer and currency modules downloaded.</summary>
-        static async Task<TestDevice> SignIn(UsageType usage)
-        {
-            var device = new TestDevice();
-            string url = device.StartServer();
-            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url, UsageType = (int)usage };
-            using (var users = new wUserManager())
-                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
-            sData.Company = sData.ActiveUser.UserDetail.Company;
-            using (var transfer = new TransferFile())
-                Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Customer", "Currency" }, User = sData.ActiveUser }, 60d)).IsSucceeded);
-            return device;
-        }
+        static void Run(Action<Phone> job) => CustomerCollectionVisitTests.Run(job);
 
         /// <summary>
         /// A new sales line takes the sales price number (ST003: 300 as price 2, while the purchase
@@ -97,8 +69,9 @@ namespace GalnoLor.Tests
         [Fact]
         public async Task StockCheckCountsWhatTheDocumentAlreadyHas()
         {
-            using (await SignIn(UsageType.Hybrid))
+            using (var device = new TestDevice())
             {
+                await device.SignIn(UsageType.Hybrid, "Customer", "Currency");
                 var settings = sData.ActiveUser.GeneralSettings;
                 settings.NegativeBalCont = Parameter.NEGATIVEBALCONTROL.CLOSEOPERATE;
                 settings.NegativeBalanceControlType = 0;
@@ -162,7 +135,8 @@ namespace GalnoLor.Tests
         [Fact]
         public async Task OfflineDocumentTakesTheDaysRateAndOnlyAnInvoiceMovesTheBalance()
         {
-            using (await SignIn(UsageType.Local))
+            using var device = new TestDevice();
+            await device.SignIn(UsageType.Local, "Customer", "Currency");
             using (var db = new FicheLocalDB())
             using (var customers = new CustomerLocalDB())
             {

@@ -17,6 +17,8 @@ using GalnoLor.Mobile.SQLiteManager.Collection;
 using GalnoLor.Mobile.SQLiteManager.Customer;
 using GalnoLor.Mobile.Worker.Customer;
 using GalnoLor.Mobile.Worker.User;
+using GalnoLor.Mobile.Model.Visit;
+using GalnoLor.Mobile.SQLiteManager.Visit;
 using GalnoLor.Mobile;
 using Platform;
 using Plugin.Geolocator;
@@ -150,8 +152,8 @@ namespace GalnoLor.Tests
         }
 
         /// <summary>
-        /// A visit for a customer outside the records keeps an empty code: the server takes it, the
-        /// past visits list it as a new customer's, and the untransferred list (Status 1) no longer holds it.
+        /// A visit for a customer outside the records, its unnamed fields typed by their handles, keeps an empty code:
+        /// the server takes it, the past visits list it as a new customer's, and the untransferred list (Status 1) no longer holds it.
         /// </summary>
         [Fact]
         public void VisitOfANewCustomerIsSentAndListed()
@@ -159,11 +161,11 @@ namespace GalnoLor.Tests
             Run(phone =>
             {
                 phone.Run("tap ZİYARET");
-                phone.Run("answer Devam Et");
-                Assert.Contains("(VisitPage) ==", phone.Run("tap YENİ"));
-                // The visit page's title entry has no name the host can type into.
-                var page = ((NavigationPage)phone.App.MainPage).CurrentPage;
-                ((Entry)typeof(GalnoLor.Mobile.Views.Visit.VisitPage).GetField("txtCustomerName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page)).Text = "YENİ BAKKAL";
+                string page = phone.Run("tap YENİ CARİ");
+                Assert.Contains("(VisitPage) ==", page);
+                phone.Run($"type {PhoneTests.After(page, "ÜNVAN", "Entry")} YENİ BAKKAL");
+                phone.Run($"type {PhoneTests.After(page, "İL", "Entry")} İstanbul");
+                phone.Run($"type {PhoneTests.After(page, "NOTLAR", "Editor")} İlk görüşme");
                 phone.Run("answer Kaydet");
                 Assert.Contains("Ziyaret transfer işlemi başarıyla tamamlandı.", phone.Run("tap Ziyareti Tamamla"));
                 phone.Run("tap ZİYARET");
@@ -174,6 +176,11 @@ namespace GalnoLor.Tests
                 phone.Run("tap Menü");
                 phone.Run("tap menuVisit");
                 Assert.Contains("0 Adet", phone.Run("tap Transfer Edilmeyen Ziyaretler"));
+                using (var visits = new VisitLocalDB())
+                {
+                    var visit = visits.GetList(new eVisitSP { Status = 2, Date1 = DateTime.Today, Date2 = DateTime.Today }).Single();
+                    Assert.Equal(("YENİ BAKKAL", "İstanbul", "İlk görüşme"), (visit.CustomerName, visit.City, visit.Notes));
+                }
             });
         }
     }
@@ -187,16 +194,7 @@ namespace GalnoLor.Tests
         readonly TestDevice device = new TestDevice();
 
         /// <summary>Server stand-in up, signed in as demo (hybrid), customer database downloaded.</summary>
-        public async Task InitializeAsync()
-        {
-            string url = device.StartServer();
-            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url, UsageType = (int)UsageType.Hybrid };
-            using (var users = new wUserManager())
-                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
-            sData.Company = sData.ActiveUser.UserDetail.Company;
-            using (var transfer = new TransferFile())
-                Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Customer" }, User = sData.ActiveUser }, 60d)).IsSucceeded);
-        }
+        public Task InitializeAsync() => device.SignIn(UsageType.Hybrid, "Customer");
 
         public Task DisposeAsync() { device.Dispose(); return Task.CompletedTask; }
 

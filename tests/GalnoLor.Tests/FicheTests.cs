@@ -32,20 +32,10 @@ namespace GalnoLor.Tests
 
         public void Dispose() => device.Dispose();
 
-        /// <summary>The server stand-in up and the demo user signed in (hybrid), as the fiche workers and services need.</summary>
-        async Task SignIn()
-        {
-            string url = device.StartServer();
-            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url, UsageType = (int)UsageType.Hybrid };
-            using (var users = new wUserManager())
-                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
-            sData.Company = sData.ActiveUser.UserDetail.Company;
-        }
-
         [Fact]
         public async Task SalesInvoiceIsTotalledSavedAndSentToTheServer()
         {
-            await SignIn();
+            await device.SignIn(UsageType.Hybrid);
             sData.ActiveUser.GeneralSettings.VatBeforeDiscount = false;
             using (var transfer = new TransferFile())
                 Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string> { "Customer" }, User = sData.ActiveUser }, 60d)).IsSucceeded);
@@ -263,7 +253,7 @@ namespace GalnoLor.Tests
         [Fact]
         public async Task OrderTrackingListsAnOrderUntilItsLinesAreDelivered()
         {
-            await SignIn();
+            await device.SignIn(UsageType.Hybrid);
             eTempFiche order = await Send(3, 6, 10);
             await Send(2, 3, 4, order.DORLEVEL_REC_REFNO);
             var tracking = new eTempFicheParameters { Status = 5, BeginDate = order.DATE, EndDate = order.DATE };
@@ -284,7 +274,7 @@ namespace GalnoLor.Tests
         [Fact]
         public async Task AnOrderIsConfirmedAsTheFicheTypeAsked()
         {
-            await SignIn();
+            await device.SignIn(UsageType.Hybrid);
             eTempFiche order = await Send(3, 6, 10);
             using (var service = new FicheService())
             {

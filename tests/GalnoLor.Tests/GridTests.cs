@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using DevExpress.Mobile.DataGrid;
 using DevExpress.Mobile.DataGrid.Internal;
 using GalnoLor.EntityMain.Report;
+using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Model.Report.Customer.DailyTransaction;
 using GalnoLor.Mobile.Views.Report;
 using Platform;
@@ -151,7 +152,7 @@ namespace GalnoLor.Tests
         public async Task ReportPageMenusRowTapAndSettingsActOnItsGrid()
         {
             using var device = new TestDevice();
-            await ReportTests.SignIn(device);
+            await device.SignIn(UsageType.Online);
             using (var phone = new Phone())
             {
                 var grid = Report(phone);
@@ -205,7 +206,7 @@ namespace GalnoLor.Tests
         public async Task ReportPageSortsGroupsFiltersAndTotalsThroughTheGridsCommands()
         {
             using var device = new TestDevice();
-            await ReportTests.SignIn(device);
+            await device.SignIn(UsageType.Online);
             using (var phone = new Phone())
             {
                 var grid = Report(phone);

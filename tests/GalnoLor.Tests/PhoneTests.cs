@@ -22,31 +22,11 @@ namespace GalnoLor.Tests
         static void Run(Action<Phone, TestDevice> job) => CustomerCollectionVisitTests.Run(job);
 
         /// <summary>The handle the view prints for the first KIND line after the line that ends with TEXT, as the user reads it.</summary>
-        static string After(string view, string text, string kind)
+        internal static string After(string view, string text, string kind)
         {
             var lines = view.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
             int start = lines.FindIndex(l => l.EndsWith(" " + text));
             return lines.Skip(start + 1).First(l => l.StartsWith("#") && l.Contains(" " + kind + " ")).Split(' ')[0];
-        }
-
-        [Fact]
-        public void ANewCustomersVisitIsTypedInByHandleAndCompleted()
-        {
-            Run((phone, device) =>
-            {
-                phone.Run("tap ZİYARET");
-                string page = phone.Run("tap YENİ CARİ");
-                phone.Run($"type {After(page, "ÜNVAN", "Entry")} Kuzey Gıda");
-                phone.Run($"type {After(page, "İL", "Entry")} İstanbul");
-                phone.Run($"type {After(page, "NOTLAR", "Editor")} İlk görüşme");
-                phone.Run("answer Kaydet");
-                Assert.Contains("Ziyaret kaydı başarıyla tamamlandı.", phone.Run("tap Ziyareti Tamamla"));
-                using (var visits = new VisitLocalDB())
-                {
-                    var visit = new[] { 1, 2 }.SelectMany(s => visits.GetList(new eVisitSP { Status = s, Date1 = DateTime.Today, Date2 = DateTime.Today })).Single();
-                    Assert.Equal(("Kuzey Gıda", "İstanbul", "İlk görüşme"), (visit.CustomerName, visit.City, visit.Notes));
-                }
-            });
         }
 
         [Fact]

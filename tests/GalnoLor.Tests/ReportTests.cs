@@ -23,16 +23,6 @@ namespace GalnoLor.Tests
     [Collection("sData")]
     public class ReportTests
     {
-        /// <summary>The demo user signed in to the server stand-in, as the login page leaves sData.</summary>
-        internal static async Task SignIn(TestDevice device)
-        {
-            string url = device.StartServer();
-            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = url };
-            using (var users = new wUserManager())
-                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
-            sData.Company = sData.ActiveUser.UserDetail.Company;
-        }
-
         /// <summary>The report page as the parameter pages push it, shown on the phone; its grid.</summary>
         internal static GridControl Open(Phone phone, eReportParameter parameters, object lines)
         {

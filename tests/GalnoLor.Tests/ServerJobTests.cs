@@ -38,22 +38,12 @@ namespace GalnoLor.Tests
             });
         }
 
-        /// <summary>Signs the demo user in against a fresh server stand-in.</summary>
-        static async Task<TestDevice> SignIn()
-        {
-            var device = new TestDevice();
-            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = device.StartServer() };
-            using (var users = new wUserManager())
-                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
-            sData.Company = sData.ActiveUser.UserDetail.Company;
-            return device;
-        }
-
         /// <summary>The day's summary holds the asked salesman's documents and collections of that day, each kind named.</summary>
         [Fact]
         public async Task DailySummaryCountsTheSalesmansDocumentsOfTheDayByKind()
         {
-            using var device = await SignIn();
+            using var device = new TestDevice();
+            await device.SignIn(UsageType.Online);
             using (var reports = new wReports())
             {
                 var invoices = Assert.Single(await reports.DailySummary(new eDailySummarySP { Date = "2026-11-02", SalesmanCode = "S01" }));
@@ -67,7 +57,8 @@ namespace GalnoLor.Tests
         [Fact]
         public async Task CustomersWithNoMovementShowTheirPersonInCharge()
         {
-            using var device = await SignIn();
+            using var device = new TestDevice();
+            await device.SignIn(UsageType.Online);
             using (var reports = new wReports())
             {
                 var result = await reports.customerNotSales(new eReportParameter { ReportName = "HareketGormeyenCariler", Date1 = new System.DateTime(2026, 1, 1), Date2 = new System.DateTime(2026, 12, 31) });
@@ -80,7 +71,8 @@ namespace GalnoLor.Tests
         [Fact]
         public async Task SettingsModuleIsRefusedToAnUnknownUser()
         {
-            using var device = await SignIn();
+            using var device = new TestDevice();
+            await device.SignIn(UsageType.Online);
             var stranger = JObject.FromObject(sData.ActiveUser).ToObject<eUser>();
             stranger.SysUser.Code = "yabanci";
             using (var transfer = new TransferFile())

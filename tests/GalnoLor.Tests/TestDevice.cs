@@ -6,6 +6,11 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Helper.TransferManager;
+using GalnoLor.Mobile.Model;
+using GalnoLor.Mobile.Model.LocalDB;
+using GalnoLor.Mobile.Worker.User;
+using GalnoLor.EntityMain.CreateSQLITE;
+using GalnoLor.EntityMain.User;
 using Platform;
 using Xamarin.Forms;
 
@@ -45,6 +50,18 @@ namespace GalnoLor.Tests
             probe.Stop();
             server = GalnoLor.Server.ServerApp.Start(url, Path.Combine(Data, "server"));
             return url;
+        }
+
+        /// <summary>Starts the server stand-in and signs the demo user in through the app's workers, as the login page leaves sData, with the modules named downloaded.</summary>
+        public async Task SignIn(UsageType usage, params string[] modules)
+        {
+            sData.LocalDb = new LoginSettings { ActiveAdress = "Lan", LocalAdress = StartServer(), UsageType = (int)usage };
+            using (var users = new wUserManager())
+                sData.ActiveUser = await users.CheckUser(null, new UserSP { UserName = "demo", Password = "demo", IsFromLoginScreen = true });
+            sData.Company = sData.ActiveUser.UserDetail.Company;
+            if (modules.Length > 0)
+                using (var transfer = new TransferFile())
+                    Xunit.Assert.True((await transfer.TransferDatabase(new eDataTransfer { Company = sData.Company, ModuleName = new List<string>(modules), User = sData.ActiveUser }, 60d)).IsSucceeded);
         }
 
         public void Dispose()
