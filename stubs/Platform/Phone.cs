@@ -269,6 +269,9 @@ namespace Platform
 
         public void Dispose()
         {
+            // What the app left queued on this phone's loop (Forms' pending relayout among it) is done before the
+            // phone goes: Forms waits for that relayout before it queues another, on whichever phone comes next.
+            Loop.RunToRest(TimeSpan.FromSeconds(1));
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);

@@ -35,7 +35,8 @@ namespace GalnoLor.Server
             {
                 var card = b["Customer"]?["CardDefination"]?.ToObject<eCustomerCardDefination>();
                 if (card == null || string.IsNullOrWhiteSpace(card.DEFINITION_)) return Fail("Cari ünvanı boş bırakılamaz.");
-                if (string.IsNullOrWhiteSpace(card.CODE) || store.Customer(card.CODE) != null)
+                // A card made offline comes with the phone's temporary "M-" key and gets a server code too.
+                if (string.IsNullOrWhiteSpace(card.CODE) || card.CODE.StartsWith("M-") || store.Customer(card.CODE) != null)
                     card.CODE = "120.M." + (store.Data.Customers.Count + 1).ToString("0000");
                 card.ID = store.NextRef();
                 card.BALANCE = 0;
@@ -146,7 +147,7 @@ namespace GalnoLor.Server
         {
             var card = JObject.FromObject(s).ToObject<eStockCard>();
             var balances = store.StockBalances(s.CODE);
-            card.WarehouseBalance = balances;
+            card.WarehouseBalance = Store.WithGeneralRows(balances);
             card.BALANCE = balances.Sum(b => b.BALANCE); card.RESERVED = balances.Sum(b => b.RESERVED); card.AVAILABLE_BALANCE = balances.Sum(b => b.AVAILABLE_BALANCE);
             card.Units = new List<eStockUnit> { new eStockUnit { BRMNO = 1, BRMPAY = 1, BRMPAYDA = 1, NAME = s.UNIT1NAME } };
             if (!string.IsNullOrWhiteSpace(s.UNIT2NAME)) card.Units.Add(new eStockUnit { BRMNO = 2, BRMPAY = s.UNIT2_PAY, BRMPAYDA = s.UNIT2_PAYDA, NAME = s.UNIT2NAME });

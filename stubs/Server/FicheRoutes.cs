@@ -133,11 +133,12 @@ namespace GalnoLor.Server
                 store.Data.Visits.Add(v);
                 return Ok(v, "Ziyaret kaydedildi.");
             };
+            // Status 0 (or none) asks for visits of every status.
             r["RootVisit/VisitList"] = b =>
             {
                 DateTime d1 = (DateTime?)b["Date1"] ?? default, d2 = (DateTime?)b["Date2"] ?? default;
                 var list = store.Data.Visits.Where(v => Store.In(Store.Day((string)v["StartDate"]), d1, d2) && Store.Like((string)v["CustomerCode"], (string)b["CustomerCode"])
-                    && (!((bool?)b["OnlyOwnFiches"] ?? false) || (string)v["SalesmanCode"] == (string)b["SalesmanCode"]) && (b["Status"] == null || (int)v["Status"] == (int)b["Status"])).ToList();
+                    && (!((bool?)b["OnlyOwnFiches"] ?? false) || (string)v["SalesmanCode"] == (string)b["SalesmanCode"]) && (((int?)b["Status"] ?? 0) == 0 || (int)v["Status"] == (int)b["Status"])).ToList();
                 return List(list, "Ziyaret bulunamadı.");
             };
         }

@@ -92,8 +92,13 @@ namespace GalnoLor.Server
                     Db(dir, "Stock.db3", db =>
                     {
                         Table(db, d.Stocks.Select(s => store.StockForList(s, true, false)).ToList());
-                        PlainTable(db, d.Stocks.Select(s => { var c = JObject.FromObject(s).ToObject<eStockCard>(); c.BALANCE = store.StockBalances(s.CODE).Sum(b => b.BALANCE); return c; }).ToList());
-                        Table(db, store.StockBalances()); Table(db, d.SpecialPrices);
+                        PlainTable(db, d.Stocks.Select(s =>
+                        {
+                            var c = JObject.FromObject(s).ToObject<eStockCard>(); var b = store.StockForList(s, false, false);
+                            c.BALANCE = b.BALANCE; c.RESERVED = b.RESERVED; c.AVAILABLE_BALANCE = b.AVAILABLE_BALANCE;
+                            return c;
+                        }).ToList());
+                        Table(db, Store.WithGeneralRows(store.StockBalances())); Table(db, d.SpecialPrices);
                     });
                     Db(dir, "Picture.db3", db => Table(db, d.Stocks.Where(s => !string.IsNullOrEmpty(s.PICTURE)).Select(s => new eStockPicture { STOCKCODE = s.CODE, PICTURE = s.PICTURE, ORDERNR = 1 }).ToList()));
                     return new[] { "Stock.db3", "Picture.db3" };

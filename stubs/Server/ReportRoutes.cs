@@ -49,13 +49,13 @@ namespace GalnoLor.Server
             Reports["DepodakiUrunler"] = p => R(new { DepoKod = p.WarehouseNR.ToString(), DepoAd = store.WarehouseName(p.WarehouseNR) },
                 store.StockBalances().Where(b => b.WAREHOUESE_NR == p.WarehouseNR && b.BALANCE != 0).Select(b => new { StokKodu = b.STOCKCODE, StokCinsi = store.Stock(b.STOCKCODE)?.NAME, Bakiye = b.BALANCE }));
             Reports["UrunHangiDepolarda"] = p => R(new { StokKodu = p.StockCode, StokCinsi = store.Stock(p.StockCode)?.NAME },
-                store.StockBalances(p.StockCode).Select(b => new { StokKodu = b.STOCKCODE, StokCinsi = store.Stock(b.STOCKCODE)?.NAME, DepoKodu = b.WAREHOUESE_NR.ToString(), DepoAdi = b.WAREHOUSE_NAME, Bakiye = b.BALANCE }));
+                store.StockBalances(string.IsNullOrWhiteSpace(p.StockCode) ? null : p.StockCode).Select(b => new { StokKodu = b.STOCKCODE, StokCinsi = store.Stock(b.STOCKCODE)?.NAME, DepoKodu = b.WAREHOUESE_NR.ToString(), DepoAdi = b.WAREHOUSE_NAME, Bakiye = b.BALANCE }));
             Reports["EncokSatilanStok"] = p => TopStocks(p, true);
             Reports["EncokAlinanStok"] = p => TopStocks(p, false);
             Reports["StokEnvanter"] = p => R(new { StokKodu = p.StockCode, StokCinsi = p.StockName }, Stocks(p).Select(s =>
             {
-                double bal = Bal(s.CODE, p.WarehouseNR);
-                return new { StokKodu = s.CODE, StokCinsi = s.NAME, Bakiye = bal, Fiyat = s.PURCHASEPRICE1, Tutar = bal * s.PURCHASEPRICE1 };
+                double bal = Bal(s.CODE, p.WarehouseNR), price = Cost(s, p.CostPrice, p.Date2);
+                return new { StokKodu = s.CODE, StokCinsi = s.NAME, Bakiye = bal, Fiyat = price, Tutar = bal * price };
             }));
             Reports["BekleyenSiparisler"] = p => R(Period(p), store.Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && Store.IsSales(f.FicheHeader) && Store.In(Store.Day(f.FicheHeader.DATE), p.Date1, p.Date2) && Store.Like(f.FicheHeader.CUSTOMERCODE, p.CustomerCode))
                 .SelectMany(f => (f.FicheLines ?? new()).Where(l => l.AMOUNT > l.SHIPPED_AMOUNT).Select(l => new { Tarih = Store.Day(f.FicheHeader.DATE), EvrakNo = f.FicheHeader.DOCUMENT_NUMBER, CariKodu = f.FicheHeader.CUSTOMERCODE, CariUnvan = f.FicheHeader.CUSTOMERNAME,
@@ -115,7 +115,30 @@ namespace GalnoLor.Server
             && (string.IsNullOrWhiteSpace(p.StockCode2) ? string.IsNullOrWhiteSpace(p.StockCode) || s.CODE == p.StockCode : string.Compare(s.CODE, p.StockCode2, StringComparison.Ordinal) <= 0)
             && Store.Like(s.SPECODE1, p.SSpecode1) && Store.Like(s.SPECODE2, p.SSpecode2) && Store.Like(s.SPECODE3, p.SSpecode3));
 
-        double Bal(string stock, int warehouse) => store.StockBalances(stock).Where(b => warehouse == 0 || b.WAREHOUESE_NR == warehouse).Sum(b => b.BALANCE);
+        /// <summary>The stock's balance in one warehouse, or in all of them for -1 ("Tüm Depolar").</summary>
+        double Bal(string stock, int warehouse) => store.StockBalances(stock).Where(b => warehouse == -1 || b.WAREHOUESE_NR == warehouse).Sum(b => b.BALANCE);
+
+        /// <summary>
+        /// The inventory's unit cost in TL by the method picked: YOA the average net price of the year's
+        /// purchase invoice lines, SA-NET / SA-BRUT the last purchase's net / gross price, TA the card's
+        /// purchase price (in its currency, at the day's rate); with no purchase, 0.
+        /// </summary>
+        double Cost(GalnoLor.EntityMain.Stock.eStockCard s, string method, DateTime day)
+        {
+            if (method == "TA")
+                return s.PURCHASE_CURRENCYTYPE == 0 ? s.PURCHASEPRICE1
+                    : s.PURCHASEPRICE1 * (store.Data.CurrencyRates.LastOrDefault(r => r.CURNUMBER == s.PURCHASE_CURRENCYTYPE && Store.Day(r.CURDATE) == DateTime.Today)?.CURVALUE ?? 0);
+            var lines = store.Invoices.Where(f => !Store.IsSales(f.FicheHeader)).SelectMany(f => (f.FicheLines ?? new()).Where(l => l.STOCK_CODE == s.CODE && l.AMOUNT != 0)
+                .Select(l => (Date: Store.Day(f.FicheHeader.DATE), Ref: f.FicheHeader.DORLEVEL_REC_REFNO, l))).OrderBy(x => x.Date).ThenBy(x => x.Ref).ToList();
+            if (method == "YOA")
+            {
+                var year = lines.Where(x => x.Date.Year == (day == default ? DateTime.Today : day).Year).ToList();
+                return year.Count == 0 ? 0 : year.Sum(x => x.l.TOTAL - x.l.DISC_TOTAL) / year.Sum(x => x.l.AMOUNT);
+            }
+            if (lines.Count == 0) return 0;
+            var last = lines.Last().l;
+            return (method == "SA-NET" ? last.TOTAL - last.DISC_TOTAL : last.TOTAL) / last.AMOUNT;
+        }
 
         double CashBalance(string code) => store.Data.Collections.Where(c => c.CARD_CODE == code).Sum(c => c.SOURCE == 38 ? c.TOTAL : c.SOURCE == 40 ? -c.TOTAL : 0);
 

@@ -216,13 +216,25 @@ namespace GalnoLor.Server
             }).OrderBy(b => b.STOCKCODE).ThenBy(b => b.WAREHOUESE_NR).ToList();
         }
 
+        /// <summary>
+        /// The balance rows with, for each stock and department, the general row the app reads under
+        /// warehouse 0 (any branch, -1): the totals of all the warehouses.
+        /// </summary>
+        public static List<eStockBalance> WithGeneralRows(List<eStockBalance> rows) => rows.Concat(rows.GroupBy(b => (b.STOCKCODE, b.DEPARTMENT_NR)).Select(g => new eStockBalance
+            {
+                STOCKCODE = g.Key.STOCKCODE, DEPARTMENT_NR = g.Key.DEPARTMENT_NR, BRANCH_NR = -1, WAREHOUESE_NR = 0, WAREHOUSE_NAME = "Tüm Depolar",
+                BALANCE = g.Sum(b => b.BALANCE), RESERVED = g.Sum(b => b.RESERVED), AVAILABLE_BALANCE = g.Sum(b => b.AVAILABLE_BALANCE)
+            })).OrderBy(b => b.STOCKCODE).ThenBy(b => b.WAREHOUESE_NR).ToList();
+
         /// <summary>Sales orders reserve what is still to be delivered of their lines, until they are deleted.</summary>
         public double OpenOrderAmount(string stock, int warehouse) =>
             Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.WAREHOUSE_NR == warehouse)
                 .SelectMany(f => f.FicheLines ?? new()).Where(l => l.STOCK_CODE == stock).Sum(l => l.AMOUNT - l.SHIPPED_AMOUNT);
 
+        /// <summary>What is left to deliver of the customer's sales orders, at each line's total per unit.</summary>
         public double OpenOrderTotal(string customer) =>
-            Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.CUSTOMERCODE == customer).Sum(f => f.FicheHeader.GENERAL_TOTAL);
+            Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.CUSTOMERCODE == customer)
+                .SelectMany(f => f.FicheLines ?? new()).Where(l => l.AMOUNT != 0).Sum(l => l.GENERAL_TOTAL / l.AMOUNT * (l.AMOUNT - l.SHIPPED_AMOUNT));
 
         /// <summary>The customer card as the server holds it now: balance computed.</summary>
         public eCustomerCardDefination CustomerNow(eCustomerCardDefination c)

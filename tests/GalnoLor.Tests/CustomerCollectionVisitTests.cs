@@ -96,10 +96,11 @@ namespace GalnoLor.Tests
             Run(phone =>
             {
                 phone.Run("tap CARİ HESAP");
-                Pick(phone, "120.01.002");
+                Pick(phone, "120.01.001");
                 phone.Run("answer Detaylı Bilgi");
                 Assert.Contains("[Grafik] | İşlemler | Genel | İletişim | Risk", phone.Run("row lstCustomerCard 0"));
-                Assert.Contains("TOPLAM RİSKİ", phone.Run("tap Risk"));
+                // The open order counts what is left to deliver: 15 × 25,00 × 1,01 + 4 × 250,00 × 1,20.
+                Assert.Contains("Label 1.578,75", phone.Run("tap Risk"));
                 phone.Run("back");
                 phone.Run("tap btnNewCustomer");
                 Assert.Contains("Cari ünvan boş bırakılamaz.", phone.Run("tap imgSaveCustomer"));
@@ -142,6 +143,13 @@ namespace GalnoLor.Tests
                 Assert.Contains("(VisitPage) ==", phone.Run("row lstCustomerCard 0"));
                 phone.Run("answer Kaydet");
                 phone.Run("tap Ziyareti Tamamla");
+                phone.Run("tap RAPORLAR");
+                phone.Run("tap DİĞER RAPORLAR");
+                phone.Run("tap ZİYARET LİSTESİ");
+                Assert.Contains("Ali Satıcı | 120.01.002 | Deniz Bakkaliye", phone.Run("tap ShowReport.png"));
+                phone.Run("back");
+                phone.Run("back");
+                phone.Run("back");
                 phone.Run("tap ZİYARET");
                 Assert.Contains("Deniz Bakkaliye", phone.Run("tap GEÇMİŞ"));
                 phone.Run("answer İncele");
@@ -231,7 +239,7 @@ namespace GalnoLor.Tests
             using (var service = new FicheService())
             {
                 eCollection waiting = Assert.Single(db.GetList(1));
-                Assert.False(string.IsNullOrWhiteSpace(waiting.CUSTOMER_CODE));
+                Assert.StartsWith("120.", waiting.CUSTOMER_CODE);
                 var sent = await service.SaveCollection(waiting);
                 Assert.True(sent.IsSucceeded, sent.Message);
             }

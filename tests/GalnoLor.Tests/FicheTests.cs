@@ -183,7 +183,10 @@ namespace GalnoLor.Tests
         {
             CustomerCollectionVisitTests.Run(phone =>
             {
-                Assert.Contains("STOK : 460,00", InvoiceLine(phone, "ST001"));
+                // The general row holds all the warehouses (460 in Merkez Depo, 60 in Araç Depo) and the seed order's 15 to deliver.
+                string line = InvoiceLine(phone, "ST001");
+                Assert.Contains("lblGeneralBalance Label STOK : 520,00 - SİPARİŞ : 15,00 - SEVK B.: 505,00", line);
+                Assert.Contains("lblWarehouseBalance Label STOK : 460,00", line);
                 phone.Run("pick PickerUnitList KOLİ");
                 Assert.Contains("lblAmount Label 40,00", phone.Run("type txtLineAmount 2"));
                 phone.Run("tap lblSaveTempLine");
@@ -196,6 +199,25 @@ namespace GalnoLor.Tests
                 Assert.Contains("Fiş transfer işlemi başarıyla tamamlandı.", phone.Run("tap Kaydet"));
                 phone.Run("back");
                 Assert.Contains("STOK : 420,00", InvoiceLine(phone, "ST001"));
+            });
+        }
+
+        /// <summary>
+        /// Offline, the quick item popup reads the stock card the phone downloaded: ST003's 90 with the seed order's 4 to deliver;
+        /// the item page reads the downloaded balances' general row.
+        /// </summary>
+        [Fact]
+        public void OfflineTheQuickItemPopupShowsTheDownloadedOrderedAndAvailableAmounts()
+        {
+            CustomerCollectionVisitTests.Run(phone =>
+            {
+                foreach (var command in new[] { "tap ÇIKIŞ", "answer Sunucu Ayarları", "tap Settings.png", "pick SegConnectionTypeControl Offline", "tap btnSave", "back", "tap btnLogin",
+                    "tap FATURA", "tap SATIŞ", "row lstCustomerCard 2", "tap btnSelect", "pick SegStkCardControl Barkod" })
+                    phone.Run(command);
+                Assert.Contains("lblItemBalance Label BAKİYE : 90,00 - SİPARİŞ : 4,00 - SEVK B. : 86,00", phone.Run("type txtSearchByBarcode 8690000000035"));
+                foreach (var command in new[] { "tap btnClose", "pick SegStkCardControl Kod/Ad", "type txtSearchByCode ST001", "tap btnSearchByCode" })
+                    phone.Run(command);
+                Assert.Contains("lblGeneralBalance Label STOK : 520,00 - SİPARİŞ : 15,00 - SEVK B.: 505,00", phone.Run("row lstStockCard 0"));
             });
         }
 

@@ -94,13 +94,52 @@ namespace GalnoLor.Tests
                 phone.Run("back");
 
                 phone.Run("tap ÜRÜN HANGİ DEPOLARDA");
+                string all = Unnamed(phone.Run("tap imgShowReport"));
+                Assert.Contains("ST002 | Ayçiçek Yağı 1 L | 3 | Ankara Depo | " + N2(40), all);
+                Assert.Contains("- Tap " + N2(875), all);
+                phone.Run("back");
                 phone.Run("type txtCardCode ST001");
                 phone.Run("row lstCardList 0");
                 phone.Run("tap btnSelect");
                 string warehouses = Unnamed(phone.Run("tap imgShowReport"));
-                Assert.Contains("ST001 | Makarna 500 g | 0 | Merkez Depo | " + N2(460), warehouses);
-                Assert.Contains("ST001 | Makarna 500 g | 1 | Araç Depo | " + N2(60), warehouses);
+                Assert.Contains("ST001 | Makarna 500 g | 1 | Merkez Depo | " + N2(460), warehouses);
+                Assert.Contains("ST001 | Makarna 500 g | 2 | Araç Depo | " + N2(60), warehouses);
                 Assert.Contains("- Tap " + N2(520), warehouses);
+            });
+        }
+
+        /// <summary>
+        /// STOK ENVANTER for "Tüm Depolar" after two purchases of ST001 on the phone (100 at 20,00 and 50 at 24,00,
+        /// each 10% off): the year's average net price, the last net and gross prices, and the card's price, the
+        /// imported oil's 7 USD at the day's 42,50.
+        /// </summary>
+        [Fact]
+        public void TheInventoryOfAllWarehousesTakesTheCostMethodPicked()
+        {
+            CustomerCollectionVisitTests.Run(phone =>
+            {
+                foreach (var (amount, price) in new[] { (100, 20), (50, 24) })
+                    foreach (var command in new[] { "tap FATURA", "tap ALIŞ", "row lstCustomerCard 2", "tap btnSelect", "type txtSearchByCode ST001", "tap btnSearchByCode", "row lstStockCard 0",
+                        "type txtLineAmount " + amount, "type txtLinePrice " + price, "type txtLineDisc1 10", "tap lblSaveTempLine", "back", "tap Toplam", "pick PickerProject 1", "tap İşlemler", "tap Kaydet", "back" })
+                        phone.Run(command);
+                phone.Run("tap RAPORLAR");
+                phone.Run("tap STOK RAPORLARI");
+                phone.Run("tap STOK ENVANTER");
+                phone.Run("pick PickerWarehouseList Tüm Depolar");
+                string Inventory(string method)
+                {
+                    phone.Run("pick PickerCostList " + method);
+                    string report = Unnamed(phone.Run("tap imgShowReport"));
+                    phone.Run("back");
+                    return report;
+                }
+                // 520 in the seed's warehouses and 150 bought; (1.800,00 + 1.080,00) / 150 = 19,20.
+                Assert.Contains("ST001 | Makarna 500 g | " + N2(670) + " | " + N2(19.2) + " | " + N2(12864), Inventory("YILLIK ORTALAMA ALIŞ"));
+                Assert.Contains("ST001 | Makarna 500 g | " + N2(670) + " | " + N2(21.6) + " | " + N2(14472), Inventory("SON ALIŞ FİYATI (NET FİYAT)"));
+                Assert.Contains("ST001 | Makarna 500 g | " + N2(670) + " | " + N2(24) + " | " + N2(16080), Inventory("SON ALIŞ FİYATI (BRÜT FİYAT)"));
+                string defined = Inventory("TANIMLI ALIŞ FİYATI");
+                Assert.Contains("ST001 | Makarna 500 g | " + N2(670) + " | " + N2(18) + " | " + N2(12060), defined);
+                Assert.Contains("ST004 | Zeytinyağı 1 L (ithal) | " + N2(30) + " | " + N2(297.5) + " | " + N2(8925), defined);
             });
         }
     }
