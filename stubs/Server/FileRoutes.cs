@@ -91,10 +91,11 @@ namespace GalnoLor.Server
                 case "Stock":
                     Db(dir, "Stock.db3", db =>
                     {
-                        Table(db, d.Stocks.Select(s => store.StockForList(s, true, false)).ToList());
-                        PlainTable(db, d.Stocks.Select(s =>
+                        var list = d.Stocks.Select(s => store.StockForList(s, true, false)).ToList();
+                        Table(db, list);
+                        PlainTable(db, d.Stocks.Zip(list, (s, b) =>
                         {
-                            var c = JObject.FromObject(s).ToObject<eStockCard>(); var b = store.StockForList(s, false, false);
+                            var c = JObject.FromObject(s).ToObject<eStockCard>();
                             c.BALANCE = b.BALANCE; c.RESERVED = b.RESERVED; c.AVAILABLE_BALANCE = b.AVAILABLE_BALANCE;
                             return c;
                         }).ToList());

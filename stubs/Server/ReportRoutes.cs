@@ -57,7 +57,7 @@ namespace GalnoLor.Server
                 double bal = Bal(s.CODE, p.WarehouseNR), price = Cost(s, p.CostPrice, p.Date2);
                 return new { StokKodu = s.CODE, StokCinsi = s.NAME, Bakiye = bal, Fiyat = price, Tutar = bal * price };
             }));
-            Reports["BekleyenSiparisler"] = p => R(Period(p), store.Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && Store.IsSales(f.FicheHeader) && Store.In(Store.Day(f.FicheHeader.DATE), p.Date1, p.Date2) && Store.Like(f.FicheHeader.CUSTOMERCODE, p.CustomerCode))
+            Reports["BekleyenSiparisler"] = p => R(Period(p), store.SalesOrders.Where(f => Store.In(Store.Day(f.FicheHeader.DATE), p.Date1, p.Date2) && Store.Like(f.FicheHeader.CUSTOMERCODE, p.CustomerCode))
                 .SelectMany(f => (f.FicheLines ?? new()).Where(l => l.AMOUNT > l.SHIPPED_AMOUNT).Select(l => new { Tarih = Store.Day(f.FicheHeader.DATE), EvrakNo = f.FicheHeader.DOCUMENT_NUMBER, CariKodu = f.FicheHeader.CUSTOMERCODE, CariUnvan = f.FicheHeader.CUSTOMERNAME,
                     StokKodu = l.STOCK_CODE, StokCinsi = l.STOCK_NAME, Miktar = l.AMOUNT, SevkEdilen = l.SHIPPED_AMOUNT, Bekleyen = l.AMOUNT - l.SHIPPED_AMOUNT, Fiyat = l.PRICE, Tutar = l.TOTAL })));
             Reports["CashLineDetail"] = p => Ok(store.Data.Collections.Where(c => (c.SOURCE == 38 || c.SOURCE == 40) && Store.Like(c.CARD_CODE, p.GeneralCode) && Store.In(Store.Day(c.DATE), p.Date1, p.Date2))

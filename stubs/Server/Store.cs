@@ -161,6 +161,7 @@ namespace GalnoLor.Server
 
         public static bool IsSales(eTempFiche h) => h.TRCODE == 1 || h.TRCODE == 3 || h.TRCODE == 6 || h.TRCODE == 90;
         public IEnumerable<FICHE> Invoices => Data.Fiches.Where(f => f.FicheHeader.SOURCE == 1);
+        public IEnumerable<FICHE> SalesOrders => Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader));
         public eCustomerCardDefination Customer(string code) => Data.Customers.FirstOrDefault(c => c.CODE == code);
         public eStockCard Stock(string code) => Data.Stocks.FirstOrDefault(s => s.CODE == code);
         public string WarehouseName(int nr) => Data.Warehouses.FirstOrDefault(w => w.NR == nr)?.NAME ?? "";
@@ -228,12 +229,12 @@ namespace GalnoLor.Server
 
         /// <summary>Sales orders reserve what is still to be delivered of their lines, until they are deleted.</summary>
         public double OpenOrderAmount(string stock, int warehouse) =>
-            Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.WAREHOUSE_NR == warehouse)
+            SalesOrders.Where(f => f.FicheHeader.WAREHOUSE_NR == warehouse)
                 .SelectMany(f => f.FicheLines ?? new()).Where(l => l.STOCK_CODE == stock).Sum(l => l.AMOUNT - l.SHIPPED_AMOUNT);
 
         /// <summary>What is left to deliver of the customer's sales orders, at each line's total per unit.</summary>
         public double OpenOrderTotal(string customer) =>
-            Data.Fiches.Where(f => f.FicheHeader.SOURCE == 3 && IsSales(f.FicheHeader) && f.FicheHeader.CUSTOMERCODE == customer)
+            SalesOrders.Where(f => f.FicheHeader.CUSTOMERCODE == customer)
                 .SelectMany(f => f.FicheLines ?? new()).Where(l => l.AMOUNT != 0).Sum(l => l.GENERAL_TOTAL / l.AMOUNT * (l.AMOUNT - l.SHIPPED_AMOUNT));
 
         /// <summary>The customer card as the server holds it now: balance computed.</summary>
