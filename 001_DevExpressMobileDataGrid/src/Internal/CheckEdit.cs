@@ -85,7 +85,7 @@ namespace DevExpress.Mobile.DataGrid.Internal {
                 } else
                     IsChecked = true;
             } else {
-                IsChecked = !IsChecked.Value;
+                IsChecked = !(IsChecked ?? defaultIsCheckedValue);
             }
         }
         /// <summary>
