@@ -23,9 +23,9 @@ namespace DevExpress.Mobile.DataGrid.Internal {
             var editor = view.Editor;
             ColumnEditorFactory.ResetCellSettings(editor, VisibleColumns[cellHandle]);
             var field = VisibleColumns[cellHandle].FieldName;
-            // An editor is rebound only for a field that already holds a pending value. Other
+            // Every bindable editor is rebound to the values container after the reset. Other
             // editors keep the state ResetCellSettings left them in.
-            if (editor is IBindableEditValue && ValuesContainer.ContainsValueForField(field)) {
+            if (editor is IBindableEditValue) {
                 ((IBindableEditValue)editor).CreateEditValueBinding(EditValuesContainer.GetBindingPath(field),
                     ValuesContainer);
             }
