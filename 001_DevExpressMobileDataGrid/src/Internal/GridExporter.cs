@@ -325,8 +325,10 @@ namespace DevExpress.Mobile.DataGrid.Internal {
             }
         }
         private IEnumerable<ISummaryItemEx> CreateColumnSummaryCollection(IList<GridColumnSummary> gridColumnSummaryItemCollection) {
-            foreach(GridColumnSummary item in gridColumnSummaryItemCollection)
-                yield return new SummaryItemExportImplementer(item, viewCore.Columns[item.FieldName].ActualCaption, viewCore);
+            foreach(GridColumnSummary item in gridColumnSummaryItemCollection) {
+                GridColumn column = viewCore.Columns[item.FieldName];
+                yield return new SummaryItemExportImplementer(item, column != null ? column.ActualCaption : item.FieldName, viewCore);
+            }
         }
         public IEnumerable<TRow> GetAllRows() {
             if (viewCore.IsGrouped)
