@@ -18,7 +18,15 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 			// Builds the wrappers up front so they exist before the first compare.
 			UpdateRowDatas();
 		}
-		public string DisplayFormat { get; set; }
+		string displayFormat;
+		public string DisplayFormat {
+			get { return displayFormat; }
+			set {
+				if(displayFormat == value) return;
+				displayFormat = value;
+				UpdateRowDatas();
+			}
+		}
 		public ColumnGroupInterval GroupInterval {
 			get { return groupInterval; }
 			set {
@@ -68,8 +76,8 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 				case (ColumnGroupInterval.DateYear): return new DateYearRowData();
 				case (ColumnGroupInterval.DateRange): return new DateRangeRowData();
 				case (ColumnGroupInterval.Alphabetical): return new AlphabeticalRowData();
-				// The format is captured at creation. Changing only DisplayFormat does not rebuild
-				// the wrappers.
+				// The format is captured at creation. Changing DisplayFormat rebuilds the
+				// wrappers.
 				case (ColumnGroupInterval.DisplayText): return new DisplayTextRowData(DisplayFormat);
 			}
 			// Any interval not listed groups by the raw value.
