@@ -61,9 +61,9 @@ namespace DevExpress.Mobile.DataGrid.Internal {
         View IBaseEdit.Editor { get { return Editor; } }
         bool IBaseEdit.UseFormEditorsFont { get; set; }
         /// <summary>
-        /// A value not in the list falls back to index 0. Reading with SelectedIndex -1 throws.
+        /// A value not in the list clears the selection. Reading with SelectedIndex -1 gives null.
         /// </summary>
-        object IBaseEdit.EditValue { get { return values[Editor.SelectedIndex]; } set { Editor.SelectedIndex = Math.Max(0, values.IndexOf(value)); } }
+        object IBaseEdit.EditValue { get { return Editor.SelectedIndex >= 0 ? values[Editor.SelectedIndex] : null; } set { Editor.SelectedIndex = values.IndexOf(value); } }
 		object SelectedValue { 
 			get { return GetValue(SelectedValueProperty); } 
 			// The picker is moved first, so SelectedValueProperty is set only once the picker
@@ -119,6 +119,7 @@ namespace DevExpress.Mobile.DataGrid.Internal {
             // fire selection handling against a half-built list.
             result.PropertyChanged -= OnEditorPropertyChanged;
             int index = result.SelectedIndex;
+            object selected = index >= 0 && index < values.Count ? values[index] : null;
             values.Clear();
             result.Items.Clear();
             if (ShowAllItem) {
@@ -130,9 +131,9 @@ namespace DevExpress.Mobile.DataGrid.Internal {
                     values.Add(obj);
                     result.Items.Add(Column.FormattedDisplayTexts[obj]);
                 }
-            // The old index is restored by position, not by value, so it may point at a different
-            // entry after the items change.
-            result.SelectedIndex = index;
+            // The old selection is restored by value, so it stays on the same entry after the
+            // items change.
+            result.SelectedIndex = index < 0 ? -1 : values.IndexOf(selected);
             result.PropertyChanged += OnEditorPropertyChanged;
         }
         void OnColumnAfterPropertyChanged(object sender, PropertyChangedEventArgs e) {
@@ -147,7 +148,8 @@ namespace DevExpress.Mobile.DataGrid.Internal {
                 if (SelectedIndexChangedCommand != null && SelectedIndexChangedCommand.CanExecute(true))
                     SelectedIndexChangedCommand.Execute(Editor.SelectedIndex >= 0 ? values[Editor.SelectedIndex] : null);
                 // Pushes the selection back through the two-way binding into the row.
-                SelectedValue = ((IBaseEdit)this).EditValue;
+                if (Editor.SelectedIndex >= 0)
+                    SelectedValue = ((IBaseEdit)this).EditValue;
             }
         }
         System.Windows.Input.ICommand IBaseEdit.EditValueChangedCommand { get { return SelectedIndexChangedCommand; } set { SelectedIndexChangedCommand = value; } }
