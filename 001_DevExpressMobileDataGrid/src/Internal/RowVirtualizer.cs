@@ -609,6 +609,9 @@ namespace DevExpress.Mobile.DataGrid.Internal {
             public GroupedContentStrategy(IRowContentProvider rowContentProvider, int rangeInflation) : base(rowContentProvider, rangeInflation) { }
 
             void SetVisibleItem(int itemIndex, int rowHandle, int visibleIndex, bool isGroup, bool isCollapsed) {
+                // Rows beyond the buffer size are dropped rather than growing the buffer.
+                if(itemIndex >= VisibleItems.Count)
+                    return;
                 ItemLayout item = VisibleItems[itemIndex];
                 item.RowHandle = rowHandle;
                 item.VisibleIndex = visibleIndex;
