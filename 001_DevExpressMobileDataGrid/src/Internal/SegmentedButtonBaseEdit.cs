@@ -15,10 +15,10 @@ namespace DevExpress.Mobile.DataGrid.Internal {
             }
 		}
 		/// <summary>
-		/// This interface Column is stored apart from the public SwitchColumn Column, so assigning
-		/// one leaves the other unchanged.
+		/// This interface Column reads and writes the public SwitchColumn Column; a column
+		/// of another type is stored as null.
 		/// </summary>
-		GridColumn IBaseEdit.Column { get; set; }
+		GridColumn IBaseEdit.Column { get { return Column; } set { Column = value as SwitchColumn; } }
 		System.Windows.Input.ICommand IBaseEdit.EditValueChangedCommand { get { return null; } set {} }
         public SwitchColumn Column { get; set; }
 		Color IBaseEdit.FontColor { get { return Color.Default; } set {} }
