@@ -45,9 +45,9 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 			SwitchControl result = new SwitchControl();
 			result.Focused += (sender, e) => { RaiseIsFocusedChanged(); };
 			result.Unfocused += (sender, e) => { RaiseIsFocusedChanged(); };
-			// Column is dereferenced here before the null check below, so it must be set before
-			// Editor is first read.
-			result.HorizontalOptions = Column.GetControlContentAlignment(false);
+			// Column may not be set yet when Editor is first read.
+			if (Column != null)
+				result.HorizontalOptions = Column.GetControlContentAlignment(false);
             result.VerticalOptions = LayoutOptions.CenterAndExpand;
             if(Column != null) {
                 result.TextOn = Column.TextOn;
