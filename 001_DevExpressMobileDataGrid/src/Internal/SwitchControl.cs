@@ -25,7 +25,7 @@ namespace DevExpress.Mobile.DataGrid.Internal {
         /// as both the minimum and the request. Other platforms keep the measured size.
         /// </summary>
         protected override SizeRequest OnMeasure(double widthConstraint, double heightConstraint) {
-            SizeRequest sizeReq = Measure(widthConstraint, heightConstraint);
+            SizeRequest sizeReq = base.OnMeasure(widthConstraint, heightConstraint);
             if (PlatformHelper.Platform == PlatformHelper.Platforms.Android) {
                 if (sizeReq.Request.Width == -0.5) {
                     sizeReq.Minimum = new Size(104, 38);
