@@ -11,8 +11,8 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 		TextEditor editor;
 		#region IEditor
 		ICommand IBaseEdit.EditValueChangedCommand {
-			get { return editor.TextChangedCommand; }
-			set { editor.TextChangedCommand = value;  }
+			get { return Editor.TextChangedCommand; }
+			set { Editor.TextChangedCommand = value;  }
 		}
 		Color IBaseEdit.FontColor {
 			get { return Color.Default; }
