@@ -289,7 +289,6 @@ namespace GalnoLor.Mobile.SQLiteManager.Customer
 
         private Task<IList<eCustomerCardDefination>> customerCardListWithRoot()
         {
-            using (RotaLocalDB rota = new RotaLocalDB())
             {
 
                 return Task.Run(() =>
@@ -297,7 +296,11 @@ namespace GalnoLor.Mobile.SQLiteManager.Customer
                     IList<eCustomerCardDefination> customerList = null;
 
                     // Only stops dated today, by device-local date, are considered.
-                    List<eRoot> RootList = rota.GetRootList(DateTime.Now.Date);
+                    List<eRoot> RootList = null;
+                    using (RotaLocalDB rota = new RotaLocalDB())
+                    {
+                        RootList = rota.GetRootList(DateTime.Now.Date);
+                    }
                     if (RootList == null || RootList.Count == 0)
                     {
                         return customerList;
