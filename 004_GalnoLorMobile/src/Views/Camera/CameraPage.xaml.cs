@@ -113,16 +113,21 @@ namespace GalnoLor.Mobile.Views.Camera
         private void ReadingCompleted(object sender, BarcodeEventArgs e)
         {
             // The scanner can raise BarcodeChanged off the UI thread, so slider, image and
-            // navigation changes are marshalled to the main thread. Any read, even a blank one,
-            // disables the slider and stops zoom updates.
+            // navigation changes are marshalled to the main thread. A blank read is ignored; any
+            // other read disables the slider and stops zoom updates.
             Device.BeginInvokeOnMainThread(async () =>
             {
+                if (string.IsNullOrWhiteSpace(e.Barcode.Result))
+                {
+                    return;
+                }
+
                 zoomSlider.IsEnabled = false;
                 isScannerReady = false;
 
                 // The count guard lets only the first event through. Later events, including reads
-                // queued before the handler is detached, are ignored. Count is never reset, so a
-                // blank first result leaves the page unable to accept a later read.
+                // queued before the handler is detached, are ignored. Blank results return before
+                // this guard, so they do not use it up.
                 if (count == 0)
                 {
                     count++;
