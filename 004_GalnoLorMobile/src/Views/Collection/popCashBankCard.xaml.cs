@@ -75,7 +75,7 @@ namespace GalnoLor.Mobile.Views.Collection
             {
                 IList<eCashCard> list = _cashList;
                 // Empty or whitespace text shows the full loaded list again.
-                if (!string.IsNullOrWhiteSpace(SearchText))
+                if (list != null && !string.IsNullOrWhiteSpace(SearchText))
                 {
                     // A card matches if its code or name contains the text in any of these case
                     // forms, e.g. "ab" matches code "XAB1".
