@@ -96,6 +96,8 @@ namespace GalnoLor.Tests
             Run(phone =>
             {
                 phone.Run("tap CARİ HESAP");
+                // A code that no customer has empties the list that the opening filled.
+                Assert.Contains("lstCustomerCard List\n    (no rows)", Pick(phone, "999.99.999").Replace("\r", ""));
                 Pick(phone, "120.01.001");
                 phone.Run("answer Detaylı Bilgi");
                 Assert.Contains("[Grafik] | İşlemler | Genel | İletişim | Risk", phone.Run("row lstCustomerCard 0"));

@@ -102,8 +102,8 @@ namespace GalnoLor.Mobile.Views.Customers
                     {
                         // A condition with a code overrides the condition, expiry day and price
                         // list number in the fiche parameters. VADEGUNLERI2 is stored as the list
-                        // price number. A blank code starts the fiche with the parameters
-                        // unchanged.
+                        // price number. A blank code also takes these values from the popup, so
+                        // nothing from an earlier customer is kept.
                         if (!String.IsNullOrWhiteSpace(condition.KOSUL_KOD))
                         {
                             _Parameters.ConditionCode = condition.KOSUL_KOD;
@@ -114,6 +114,9 @@ namespace GalnoLor.Mobile.Views.Customers
                         }
                         else
                         {
+                            _Parameters.ConditionCode = condition.KOSUL_KOD;
+                            _Parameters.ExpiryDay = condition.VADEGUNLERI1;
+                            _Parameters.ListPriceNo = condition.VADEGUNLERI2;
                             _FicheManager.SetTempFiche(Navigation, indicator, _Source, _Parameters);
                         }
                     }
@@ -419,6 +422,7 @@ namespace GalnoLor.Mobile.Views.Customers
                 }
                 else
                 {
+                    lstCustomerCard.ItemsSource = customerList;
                     lblCustomerCount.Text = "Toplam 0 kayıt.";
                 }
                 lblCustomerCount.IsVisible = true;
