@@ -178,6 +178,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                             Permissions.CheckPermissions(Permission.Location)
                         )
                         {
+                            sData.hideIndicator(indicator);
                             return;
                         }
                         var locator = CrossGeolocator.Current;
