@@ -136,6 +136,9 @@ namespace GalnoLor.Mobile.Views.Customers
 
                 if (!permissionControlResult)
                 {
+                    contentNewCustomer.IsVisible = true;
+                    stackSave.IsVisible = true;
+                    sData.hideIndicator(indicator);
                     return;
                 } 
                 #endregion
