@@ -67,9 +67,9 @@ namespace GalnoLor.Mobile.Views.Fiche
             PickerWarehouse.IsEnabled = sData.ActiveUser.AuthorizationDetail.AuthWarehouse;
             PickerPaymentPlan.IsEnabled = sData.ActiveUser.AuthorizationDetail.ChangeFichePayplan;
             stackCondition.IsVisible = sData.ActiveUser.GeneralSettings.UseCondition;
-            // _Fiche is only loaded when sData.ActiveFiche is not null, so with no active fiche
-            // this line dereferences null.
-            dtExpiryDate.IsEnabled = string.IsNullOrWhiteSpace(_Fiche.CONDITION_CODE);
+            // _Fiche is only loaded when sData.ActiveFiche is not null, so it may still be null
+            // here.
+            dtExpiryDate.IsEnabled = string.IsNullOrWhiteSpace(_Fiche?.CONDITION_CODE);
 
             if (!string.IsNullOrWhiteSpace(sData.ActiveUser.UserDetail.ProjectCode))
             {
