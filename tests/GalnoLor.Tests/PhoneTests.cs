@@ -90,6 +90,22 @@ namespace GalnoLor.Tests
             });
         }
 
+        [Fact]
+        public void AFicheIsPrintedOnTheBluetoothPrinterPicked()
+        {
+            Run((phone, device) =>
+            {
+                // The host's stand-in for the Bluetooth adapter and its paired printer.
+                Xamarin.Forms.DependencyService.RegisterSingleton<GalnoLor.Mobile.Helper.BluetoothManager.IBluetoothManager>(new GalnoLor.Host.BluetoothManager(device.Data, phone));
+                string print = SaveInvoice(phone);
+                string bluetooth = phone.Run($"pick {After(print, "Yazdırma Tipi", "Segments")} Bluetooth Yazıcı");
+                phone.Run($"pick {After(bluetooth, "YAZICI SEÇİMİ", "Picker")} Printer");
+                phone.Run("tap " + Regex.Match(bluetooth, @"(#\d+) Button Yazdır").Groups[1].Value);
+                string job = File.ReadAllText(Directory.GetFiles(Path.Combine(device.Data, "Printer")).Single());
+                Assert.Contains("\"CariUnvan\": \"Deniz Bakkaliye\"", job);
+            });
+        }
+
         static string CustomerBalances(Phone phone)
         {
             phone.Run("tap RAPORLAR");

@@ -361,11 +361,13 @@ namespace GalnoLor.Mobile.Views.Fiche
                 var blutoothDevices = bm.DeviceList(out opReult);
                 if (opReult.IsSucceeded && blutoothDevices != null && blutoothDevices.Count > 0)
                 {
+                    var SelectedPrinter = PickerBluetoothPrinterList.SelectedItem;
                     PickerBluetoothPrinterList.Items.Clear();
                     foreach (var v in blutoothDevices)
                     {
                         PickerBluetoothPrinterList.Items.Add(v.Name);
                     }
+                    PickerBluetoothPrinterList.SelectedItem = SelectedPrinter;
                 }
                 else
                 {
