@@ -140,8 +140,8 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
 
         /// <summary>
         /// Converts the chosen period segment into a begin and end date through screen-format
-        /// strings, writes them to the pickers, and reloads. Setting the picker dates can also
-        /// raise DateSelected, which reloads again.
+        /// strings, writes them to the pickers, and reloads once. DateSelected raised while the
+        /// pickers are set does not reload.
         /// </summary>
         private void SegDateControl_ValueChanged(object sender, EventArgs e)
         {
@@ -149,8 +149,11 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
             var sEndDate = "";
             sData.GetDateStringForReport(SegDateControl.SelectedSegment, out sBeginDate, out sEndDate);
 
+            var pageLoaded = PageLoaded;
+            PageLoaded = false;
             dtBeginDate.Date = sData.DateTimeFromScreen(sBeginDate);
             dtEndDate.Date = sData.DateTimeFromScreen(sEndDate);
+            PageLoaded = pageLoaded;
             GetFicheList();
         }
 
@@ -461,8 +464,8 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                     }
                 }
 
-                // The error row is only ever shown, never hidden, so a recycled cell can keep a
-                // previous item's error text for a row with no error.
+                // The error row is shown for a row with an error and hidden for a row without
+                // one, so a recycled cell does not keep a previous item's error.
                 if (!string.IsNullOrWhiteSpace(Fiche.TRANSFER_ERROR))
                 {
                     var StackTransferError = ViewCell.FindByName<StackLayout>("stackTransferError");
@@ -475,6 +478,12 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                             lblTransferError.Text = " HATA !. " + Fiche.TRANSFER_ERROR;
                         }
                     }
+                }
+                else
+                {
+                    var StackTransferError = ViewCell.FindByName<StackLayout>("stackTransferError");
+                    if (StackTransferError != null)
+                        StackTransferError.IsVisible = false;
                 }
             }
         }
@@ -689,6 +698,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                             sData.showIndicator(indicator);
                             using (wCustomerManager cm = new wCustomerManager())
                             {
+                                Fiche = JsonConvert.DeserializeObject<eTempFiche>(JsonConvert.SerializeObject(Fiche));
                                 Fiche.DATE = sData.DateStringForDatabase(Fiche.DATE);
                                 switch (result)
                                 {
@@ -698,6 +708,11 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                                         {
                                             await Navigation.PushAsync(new CollectionMain(CustomerCD.CardDefination), true);
                                             sData.hideIndicator(indicator);
+                                        }
+                                        else
+                                        {
+                                            sData.hideIndicator(indicator);
+                                            lstFicheList.SelectedItem = null;
                                         }
                                         break;
                                     case "Düzenle":
@@ -779,6 +794,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                     {
                         await Task.Delay(50);
                         sData.showIndicator(indicator);
+                        Fiche = JsonConvert.DeserializeObject<eTempFiche>(JsonConvert.SerializeObject(Fiche));
                         Fiche.DATE = sData.DateStringForDatabase(Fiche.DATE);
                         // This is not awaited, so the indicator is hidden and the selection is
                         // cleared while the tracking view is still loading.
@@ -847,6 +863,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                         {
                             if (tFiche.DORLEVEL_REC_REFNO > 0)
                             {
+                                Fiche.DATE = sData.DateStringFromDatabase(Fiche.DATE);
                                 lstFicheList.SelectedItem = null;
                                 await Task.Delay(50);
                                 await DisplayAlert("UYARI", "Güncelleme için açılmış başka bir fiş bulundu.\nÖnce bu fişin işlemini tamamlayın.", "Tamam");
@@ -871,6 +888,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                         }
                         else
                         {
+                            Fiche.DATE = sData.DateStringFromDatabase(Fiche.DATE);
                             lstFicheList.SelectedItem = null;
                             return;
                         }
@@ -916,6 +934,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
             }
             else
             {
+                Fiche.DATE = sData.DateStringFromDatabase(Fiche.DATE);
                 lstFicheList.SelectedItem = null;
             }
         }
