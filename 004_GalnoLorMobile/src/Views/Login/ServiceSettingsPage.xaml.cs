@@ -182,6 +182,7 @@ namespace GalnoLor.Mobile.Views.Login
                 }
                 catch (Exception)
                 {
+                    await DisplayAlert("HATA !.", "Kayıt Başarısız", "TAMAM");
                 }
             }
         }
