@@ -50,8 +50,11 @@ namespace GalnoLor.Mobile.Views.OrderConfirm
 
             GetDateStringForReport(SegDateControl.SelectedSegment, out BeginDateString, out EndDateString);
 
+            var pageLoaded = PageLoaded;
+            PageLoaded = false;
             dtBeginDate.Date = DateTimeFromScreen(BeginDateString);
             dtEndDate.Date = DateTimeFromScreen(EndDateString);
+            PageLoaded = pageLoaded;
 
             GetFicheList();
         }
@@ -181,11 +184,6 @@ namespace GalnoLor.Mobile.Views.OrderConfirm
 
                                 if (TempSelectedFiche != null)
                                 {
-                                    // DATE is turned back into database format on the shared list
-                                    // item. This happens for both actions once the sheet is not
-                                    // cancelled.
-                                    TempSelectedFiche.DATE = DateStringForDatabase(TempSelectedFiche.DATE);
-
                                     if (action == "Onayla / Onayı Kaldır")
                                     {
                                         // This only flips the local mark. Nothing reaches the
