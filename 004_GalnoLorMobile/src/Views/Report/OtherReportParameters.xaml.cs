@@ -289,8 +289,8 @@ namespace GalnoLor.Mobile.Views.Report
             _Parameters.Date1           = sData.DateTimeFromScreen(dtDate1.Date.Date.ToString(sData.DateStringFormatForScreen()));
             _Parameters.Date2           = sData.DateTimeFromScreen(dtDate2.Date.Date.ToString(sData.DateStringFormatForScreen()));
             _Parameters.SalesmanCode    = txtSalesmanCode.Text;
-            // BranchCode always comes from the user's own branch, not from PickerBranch.
-            _Parameters.BranchCode      = sData.ActiveUser.UserDetail.Branch.NAME;
+            // BranchCode comes from PickerBranch, or from the user's own branch when nothing is picked.
+            _Parameters.BranchCode      = PickerBranch.SelectedItem == null ? sData.ActiveUser.UserDetail.Branch.NAME : PickerBranch.SelectedItem.ToString();
 
             var WarehouseCode           = PickerWarehouse.SelectedItem == null ? "" : PickerWarehouse.SelectedItem.ToString();
 
@@ -404,7 +404,7 @@ namespace GalnoLor.Mobile.Views.Report
             _Parameters.Date1 = sData.DateTimeFromScreen(dtDate1.Date.Date.ToString(sData.DateStringFormatForScreen()));
             _Parameters.Date2 = sData.DateTimeFromScreen(dtDate2.Date.Date.ToString(sData.DateStringFormatForScreen()));
             _Parameters.SalesmanCode = txtSalesmanCode.Text;
-            _Parameters.BranchCode = sData.ActiveUser.UserDetail.Branch.NAME;
+            _Parameters.BranchCode = PickerBranch.SelectedItem == null ? sData.ActiveUser.UserDetail.Branch.NAME : PickerBranch.SelectedItem.ToString();
 
             var WarehouseCode = PickerWarehouse.SelectedItem == null ? "" : PickerWarehouse.SelectedItem.ToString();
 
