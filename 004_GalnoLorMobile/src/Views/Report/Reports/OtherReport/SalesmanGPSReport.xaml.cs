@@ -68,9 +68,9 @@ namespace GalnoLor.Mobile.Views.Report.Reports.OtherReport
                         customerPin.Clicked += customerPin_Clicked;
                     }
                 }
-                // The map centres on the first entry even if its coordinates are blank; a blank or
+                // The map centres on the first pinned entry; with no pins it uses the first entry, and a blank or
                 // unparsable value throws here and ends in the "location not found" message.
-                map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(
+                map.MoveToRegion(MapSpan.FromCenterAndRadius(map.Pins.Count > 0 ? map.Pins[0].Position : new Position(
                        Convert.ToDouble(_GpsList[0].Latitude, sData.numberFormat),
                     Convert.ToDouble(_GpsList[0].Longtitude, sData.numberFormat)),
                     Distance.FromMeters(10000)));
