@@ -80,15 +80,17 @@ namespace GalnoLor.Mobile.Views.Stock
             // Setting SelectedItem raises SelectedIndexChanged when the index changes. That runs
             // GetConditionPrice, which can replace the price and discounts copied from the line
             // above.
-            PickerUnitList.SelectedItem = (_StockCard.Units != null) ? _StockCard.Units[0].NAME : "";
+            var storedUnitNr = _TempLine.ACTIVEUNITNR;
+            var storedCevrim = _TempLine.CEVRIM;
+            PickerUnitList.SelectedItem = (_StockCard.Units != null && _StockCard.Units.Count > 0) ? _StockCard.Units[0].NAME : "";
 
-            if (_TempLine.CEVRIM != 0)
+            if (storedCevrim != 0)
             {
                 // A stored amount is in the base unit, so it is multiplied by CEVRIM to show it in
                 // the line's active unit. For example, 2 with CEVRIM 12 is shown as 24.
                 // ACTIVEUNITNR is 1-based, so it is shifted to index Units.
-                txtAmount.Text = sData.convertStringFromDouble(sData.UnitDecimal(), _TempLine.AMOUNT * _TempLine.CEVRIM);
-                PickerUnitList.SelectedItem = _StockCard.Units[_TempLine.ACTIVEUNITNR - 1].NAME;
+                txtAmount.Text = sData.convertStringFromDouble(sData.UnitDecimal(), _TempLine.AMOUNT * storedCevrim);
+                PickerUnitList.SelectedItem = _StockCard.Units[storedUnitNr - 1].NAME;
             }
 
             if (_isUpdate)
@@ -145,7 +147,7 @@ namespace GalnoLor.Mobile.Views.Stock
         {
             // Every way of closing the popup copies the entries back into the caller's line, and
             // then "fromAddQuick" is sent so listeners can refresh.
-            _TempLine.AMOUNT = sData.convertDoubleFromString(txtAmount.Text);
+            _TempLine.AMOUNT = _TempLine.CEVRIM != 0 ? sData.convertDoubleFromString(txtAmount.Text) / _TempLine.CEVRIM : sData.convertDoubleFromString(txtAmount.Text);
             _TempLine.PRICE = sData.convertDoubleFromString(txtPrice.Text);
             _TempLine.DISC1_RATE = sData.convertDoubleFromString(txtIsk1.Text);
             _TempLine.DISC2_RATE = sData.convertDoubleFromString(txtIsk2.Text);
