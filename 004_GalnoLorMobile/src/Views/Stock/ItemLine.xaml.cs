@@ -291,7 +291,7 @@ namespace GalnoLor.Mobile.Views.Stock
 
                 // For new output ("C") lines, the customer price list opens automatically when
                 // that permission is set. Otherwise focus goes to the quantity.
-                if (sData.ActiveUser.AuthorizationDetail.AutoCustomerLastPrice == true && !_isUpdate && sData.ActiveFiche.InputOutput == "C")
+                if (sData.ActiveUser.AuthorizationDetail.AutoCustomerLastPrice == true && !_isUpdate && sData.ActiveFiche != null && sData.ActiveFiche.InputOutput == "C")
                 {
                     showCustomerPrice();
 
@@ -383,6 +383,7 @@ namespace GalnoLor.Mobile.Views.Stock
                                 if (currency != null)
                                 {
                                     PickerCurrencyCode.SelectedItem = currency.CURCODE;
+                                    txtLineCurrencyPrice.Text = sData.convertStringFromDouble(sData.CurrencyDecimal(), temPrice);
                                     double rate = db.GetCurrencyRate(DateTime.Now.Date, currency.CURNUMBER);
                                     txtLineCurrencyRate.Text = sData.convertStringFromDouble(sData.CurrencyDecimal(), rate);
                                     _TempLine.CURRENCY_ORDERNO = currency.ORDERNUMBER;
