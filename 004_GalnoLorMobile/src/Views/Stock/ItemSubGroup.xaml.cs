@@ -111,11 +111,11 @@ namespace GalnoLor.Mobile.Views.Stock
                 {
                     // Re-queries one level deeper with the picked CODE; a non-empty result means
                     // another popup level exists, an empty or null one means this is the last
-                    // level, so its stock cards open instead. Replaces the list the search box
-                    // filters.
-                    _SubGroupList = ws.StockSubGroupList(_CriteriaNumber + 1, stockGroup.CODE);
+                    // level, so its stock cards open instead. The list the search box filters
+                    // is left as it is.
+                    var childList = ws.StockSubGroupList(_CriteriaNumber + 1, stockGroup.CODE);
 
-                    if (_SubGroupList != null && _SubGroupList.Count > 0)
+                    if (childList != null && childList.Count > 0)
                     {
 
                         await Task.Delay(50);
