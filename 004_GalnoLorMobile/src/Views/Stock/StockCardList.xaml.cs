@@ -663,6 +663,10 @@ namespace GalnoLor.Mobile.Views.Stock
                                                 // Lines saved before this card stay saved, and the
                                                 // remaining cards are not processed.
                                                 sData.ShortMessage(_CurrentFiche.CURRENCY_CODE + " dövizinin kur değerine ulaşılamadı.");
+                                                imgAddMultipleItem.IsEnabled = true;
+                                                btnSearch.IsEnabled = true;
+                                                lstStockCard.IsEnabled = true;
+                                                sData.hideIndicator(indicator);
                                                 return;
                                             }
                                         }
