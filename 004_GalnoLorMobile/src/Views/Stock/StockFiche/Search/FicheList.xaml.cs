@@ -51,10 +51,13 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche.Search
             // Maps the date segment index (Today, This Week, This Month, This Year) to begin and
             // end strings in screen format, which are parsed back into the pickers.
             sData.GetDateStringForReport(SegDateControl.SelectedSegment, out BeginDate, out EndDate);
-            // Setting the picker dates can raise DateSelected, which also calls GetFicheList, so
-            // one segment change may start more than one load.
+            // DateSelected raised while the pickers are set does not reload, so one segment
+            // change starts one load.
+            var pageLoaded = PageLoaded;
+            PageLoaded = false;
             dtBeginDate.Date = sData.DateTimeFromScreen(BeginDate);
             dtEndDate.Date = sData.DateTimeFromScreen(EndDate);
+            PageLoaded = pageLoaded;
 
             GetFicheList();
         }
@@ -70,6 +73,10 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche.Search
                 // ToList hands the ListView a new list instance, so the binding refreshes even
                 // though the contents are unchanged.
                 lstFicheList.BindingContext = _TempFicheList.ToList();
+            }
+            else
+            {
+                GetFicheList();
             }
             sData.hideIndicator(indicator);
             base.OnAppearing();
@@ -168,9 +175,9 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche.Search
                 // DisplayActionSheet returns the tapped button text, so the switch below compares
                 // against these exact strings.
                 string Ret = await DisplayActionSheet("Seçim.", "Vazgeç", null, "İncele", "Sil");
-                // Any result other than the cancel text, including null from a dismissed sheet,
-                // enters this branch. Only the two option strings do anything in the switch.
-                if (Ret != "Vazgeç")
+                // Only the two option strings enter this branch. Any other result, including null
+                // from a dismissed sheet, goes to the else branch.
+                if (Ret == "İncele" || Ret == "Sil")
                 {
                     sData.showIndicator(indicator);
                     Fiche = lstFicheList.SelectedItem as eTempStockFiche;
@@ -454,7 +461,7 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche.Search
 
 
                 // The error row starts hidden in XAML and is only made visible here when
-                // TRANSFER_ERROR has text.
+                // TRANSFER_ERROR has text; otherwise it is hidden again.
                 if (!string.IsNullOrWhiteSpace(ent.TRANSFER_ERROR))
                 {
                     var stk2 = viewCell.FindByName<StackLayout>("stackTransferError");
@@ -466,6 +473,14 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche.Search
                         {
                             lbl.Text = " HATA !. " + ent.TRANSFER_ERROR;
                         }
+                    }
+                }
+                else
+                {
+                    var stk2 = viewCell.FindByName<StackLayout>("stackTransferError");
+                    if (stk2 != null)
+                    {
+                        stk2.IsVisible = false;
                     }
                 }
             }
