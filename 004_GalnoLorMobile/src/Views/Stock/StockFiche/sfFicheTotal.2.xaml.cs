@@ -24,9 +24,11 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche
             // Looks the selected branch's own BNUMBER up in _voBranches, so a branch not in that
             // list passes the default value on.
             var decDefaultWarehouse = (new CurrentModelService()).GetBranchCodeByOnlyNumberAccountService((from x in _voBranches where x.BNUMBER == ((VOBranch)PickerMainBranch.SelectedItem).BNUMBER select x.BNUMBER).FirstOrDefault());
-            // A project must already be picked and present in _voProjects, since its fields are
-            // read below.
-            var voProjectCurrent = (from x in _voProjects where x.SUB_PROJECT_NUMBER == ((VOSubProject)PickerProject.SelectedItem).SUB_PROJECT_NUMBER select x).FirstOrDefault();
+            // Nothing more is set up unless a project is picked and present in _voProjects, since
+            // its fields are read below.
+            var voProjectCurrent = PickerProject.SelectedItem == null ? null : (from x in _voProjects where x.SUB_PROJECT_NUMBER == ((VOSubProject)PickerProject.SelectedItem).SUB_PROJECT_NUMBER select x).FirstOrDefault();
+            if (voProjectCurrent == null)
+                return;
 
             // This replaces the previous object, so target branch values set earlier are dropped
             // and must be picked again.
