@@ -203,6 +203,31 @@ namespace GalnoLor.Tests
         }
 
         /// <summary>
+        /// A warehouse fiche's line in boxes opens again in boxes and keeps its 40 in the main unit; once saved, the stock fiche
+        /// list shows the fiche as it opens.
+        /// </summary>
+        [Fact]
+        public void AWarehouseFichesLineInBoxesIsUpdatedInBoxesAndTheSavedFicheIsListed()
+        {
+            CustomerCollectionVisitTests.Run(phone =>
+            {
+                foreach (var command in new[] { "tap STOK", "tap DEPO FİŞİ", "pick PickerTargetWarehouse Araç Depo", "tap btnSelect",
+                    "pick SegStkCardControl Barkod", "type txtSearchByBarcode 8690000000011", "pick PickerUnitList KOLİ", "type txtLineAmount 2", "tap imgSaveTempLine" })
+                    phone.Run(command);
+                Assert.Contains("ADET : 40", phone.Run("tap Liste"));
+                string line = phone.Run("row lstSelectedItems 0");
+                Assert.Contains("PickerUnitList Picker KOLİ", line);
+                Assert.Contains("lblAmount Label 40,00", line);
+                Assert.Contains("ADET : 40", phone.Run("tap imgSaveTempLine"));
+                foreach (var command in new[] { "tap Toplam", "pick PickerProject 0", "tap imgGeneralMenu" })
+                    phone.Run(command);
+                Assert.Contains("Fiş transfer işlemi başarıyla tamamlandı.", phone.Run("tap imgSaveTempFiche"));
+                phone.Run("tap STOK");
+                Assert.Contains("1 Adet", phone.Run("tap STOK FİŞ LİSTESİ"));
+            });
+        }
+
+        /// <summary>
         /// Offline, the quick item popup reads the stock card the phone downloaded: ST003's 90 with the seed order's 4 to deliver;
         /// the item page reads the downloaded balances' general row.
         /// </summary>

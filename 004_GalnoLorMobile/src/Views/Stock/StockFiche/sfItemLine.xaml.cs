@@ -162,12 +162,14 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche
             // The first unit is selected by default. That fires SelectedIndexChanged, which
             // recomputes MainUnitAmount from the text set just above and writes ACTIVEUNITNR and
             // CEVRIM.
-            this.PickerUnitList.SelectedItem = (_StockCard.Units != null ? _StockCard.Units[0].NAME : "");
-            if (et.CEVRIM != 0)
+            var savedCevrim = et.CEVRIM;
+            var savedActiveUnitNr = et.ACTIVEUNITNR;
+            this.PickerUnitList.SelectedItem = (_StockCard.Units != null && _StockCard.Units.Count > 0 ? _StockCard.Units[0].NAME : "");
+            if (savedCevrim != 0)
             {
                 // This relies on the units list being ordered so that the unit with BRMNO n sits
                 // at index n-1.
-                this.PickerUnitList.SelectedItem = _StockCard.Units[et.ACTIVEUNITNR - 1].NAME;
+                this.PickerUnitList.SelectedItem = _StockCard.Units[savedActiveUnitNr - 1].NAME;
             }
         }
         private void imgSaveTempLine_Tapped(object sender, EventArgs e)
@@ -184,6 +186,7 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche
             eTempStockLine BindingContext = this.BindingContext as eTempStockLine;
             // The binding carries the typed quantity, so the converted main-unit amount from
             // MainUnitAmount overwrites it before the line is validated.
+            TxtLineAmount_Unfocused(txtLineAmount, null);
             BindingContext.AMOUNT = MainUnitAmount;
             BindingContext.PRICE = 0;
             BindingContext.TRACKTYPE = _StockCard.TRACKTYPE;
