@@ -393,6 +393,7 @@ namespace GalnoLor.Mobile.Views.Transfer
                                         }
                                         catch (Exception)
                                         {
+                                            isCompleted = true;
                                             sData.ShortMessage("Fiş(ler) transfer edilemedi.");
                                         }
                                     }
@@ -478,6 +479,7 @@ namespace GalnoLor.Mobile.Views.Transfer
                                     }
                                     catch (Exception)
                                     {
+                                        isCompleted = true;
                                         sData.ShortMessage("Fiş(ler) transfer edilemedi.");
                                     }
                                 }
@@ -567,6 +569,7 @@ namespace GalnoLor.Mobile.Views.Transfer
                                     }
                                     catch (Exception)
                                     {
+                                        isCompleted = true;
                                         sData.ShortMessage("Fiş(ler) transfer edilemedi.");
                                     }
                                 }
@@ -668,6 +671,7 @@ namespace GalnoLor.Mobile.Views.Transfer
                                             }
                                             catch (Exception)
                                             {
+                                                isCompleted = true;
                                                 sData.ShortMessage("Tahsilat fişleri transfer edilemedi.");
                                             }
                                         }
@@ -762,6 +766,7 @@ namespace GalnoLor.Mobile.Views.Transfer
                                         }
                                         catch (Exception)
                                         {
+                                            isCompleted = true;
                                             sData.ShortMessage("Ziyaret fişleri transfer edilemedi.");
                                         }
                                     }
