@@ -246,12 +246,11 @@ namespace GalnoLor.Mobile.Worker.Fiche
 
             newItem.AMOUNT = 1;
             newItem.ACTIVEUNITNR = 1;
-            // Card.Units[0] is read before the null test further down, so a card with a null or
-            // empty Units list throws here. The later lookups by BRMNO overwrite these names
-            // whenever a matching unit exists.
-            newItem.UNIT1_NAME = Card.Units[0].NAME;
-            newItem.UNIT2_NAME = Card.Units.Count > 1 ? Card.Units[1].NAME : "";
-            newItem.UNIT3_NAME = Card.Units.Count > 2 ? Card.Units[2].NAME : "";
+            // A card with a null or empty Units list gets empty unit names here. The later
+            // lookups by BRMNO overwrite these names whenever a matching unit exists.
+            newItem.UNIT1_NAME = Card.Units != null && Card.Units.Count > 0 ? Card.Units[0].NAME : "";
+            newItem.UNIT2_NAME = Card.Units != null && Card.Units.Count > 1 ? Card.Units[1].NAME : "";
+            newItem.UNIT3_NAME = Card.Units != null && Card.Units.Count > 2 ? Card.Units[2].NAME : "";
 
             double Amount = newItem.AMOUNT;
             //UNIT 1
