@@ -40,9 +40,11 @@ namespace GalnoLor.Mobile.Views.Customers
         {
             indicator.IsBusy = true;
             indicator.IsVisible = true;
-            // On a refused permission this returns with the busy indicator still showing.
+            // On a refused permission this hides the busy indicator and returns.
             if (!await Permissions.CheckPermissions(Permission.Location))
             {
+                indicator.IsBusy = false;
+                indicator.IsVisible = false;
                 return;
             }
             CrossGeolocator.Current.DesiredAccuracy = 50;
