@@ -402,11 +402,10 @@ namespace GalnoLor.Mobile.Worker.Fiche
                             Line.AMOUNT = (double)QuickAmount;
 
                         Line.ACTIVEUNITNR = 1;
-                        // Units[0] is read before any null or empty check, so a card with no units
-                        // throws here.
-                        Line.UNIT1_NAME = Card.Units[0].NAME;
-                        Line.UNIT2_NAME = Card.Units.Count > 1 ? Card.Units[1].NAME : "";
-                        Line.UNIT3_NAME = Card.Units.Count > 2 ? Card.Units[2].NAME : "";
+                        // A card with a null or empty Units list gets empty unit names here.
+                        Line.UNIT1_NAME = Card.Units != null && Card.Units.Count > 0 ? Card.Units[0].NAME : "";
+                        Line.UNIT2_NAME = Card.Units != null && Card.Units.Count > 1 ? Card.Units[1].NAME : "";
+                        Line.UNIT3_NAME = Card.Units != null && Card.Units.Count > 2 ? Card.Units[2].NAME : "";
 
                         double _AMOUNT = Line.AMOUNT;
                         eStockUnit Unit = Card.Units == null ? null : Card.Units.FirstOrDefault(f => f.BRMNO == 1);
