@@ -344,7 +344,7 @@ namespace GalnoLor.Mobile.Views.Stock
 
                 // ACTIVEUNITNR is one-based, while the Units list index is zero-based.
                 var nr = et.ACTIVEUNITNR - 1;
-                this.PickerUnitList.SelectedItem = _StockCard.Units != null ? //first unit selected first
+                this.PickerUnitList.SelectedItem = _StockCard.Units != null && _StockCard.Units.Count > 0 ? //first unit selected first
                                                         _StockCard.Units[0].NAME :
                                                         "";
 
