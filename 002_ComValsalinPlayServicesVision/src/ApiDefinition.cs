@@ -17,14 +17,14 @@ namespace Com.Valsalin.Play.Services.Vision
         /// Builder.SetFacing to pick the back camera.
         /// </summary>
         [Register ("CAMERA_FACING_BACK")]
-        public const int CameraFacıngBack = 0;
+        public const int CameraFacingBack = 0;
 
         /// <summary>
         /// Must keep the same value as the Java CAMERA_FACING_FRONT constant. Pass it to
         /// Builder.SetFacing to pick the front camera.
         /// </summary>
         [Register ("CAMERA_FACING_FRONT")]
-        public const int CameraFacıngFront = 1;
+        public const int CameraFacingFront = 1;
 
         /// <summary>
         /// Each cb_ field holds a connector delegate. It is created on first request by its
@@ -506,7 +506,7 @@ namespace Com.Valsalin.Play.Services.Vision
             public virtual unsafe CameraSource.Builder SetFacing (int facing)
             {
                 JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-                // Expected to be CameraFacıngBack or CameraFacıngFront. The value is passed
+                // Expected to be CameraFacingBack or CameraFacingFront. The value is passed
                 // through unchecked.
                 __args [0] = new JniArgumentValue (facing);
                 JniObjectReference __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("setFacing.(I)Lcom/valsalin/play/services/vision/CameraSource$Builder;", this, __args);

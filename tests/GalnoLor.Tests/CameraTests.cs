@@ -24,7 +24,7 @@ namespace GalnoLor.Tests
         public void CameraSourceStartsZoomsTakesAPictureAndStops()
         {
             var source = new CameraSource.Builder(new Context(), new Detector())
-                .SetFacing(CameraSource.CameraFacıngBack)
+                .SetFacing(CameraSource.CameraFacingBack)
                 .SetConfigurator(new DefaultConfigurator().SetFlashMode("torch").SetFocusMode("continuous-picture").SetRequestedFps(15f).SetRequestedPreviewSize(320, 240))
                 .Build();
             Assert.Same(source, source.Start());
