@@ -53,9 +53,7 @@ namespace GalnoLor.Mobile.Worker.Reports
                 Parameters = Parameters
             };
             ServiceObject<string> inner = new ServiceObject<string>();
-            // This is the only call that casts the payload to object; the report calls pass the
-            // anonymous type directly.
-            return await inner.GetData(100, "SendEmail/Email", (object)parameter);
+            return await inner.GetData(100, "SendEmail/Email", parameter);
         }
 
         /// <summary>
