@@ -38,7 +38,7 @@ namespace DevExpress.Mobile.DataGrid {
 			TapGestureRecognizer recognizer = new TapGestureRecognizer();
 			recognizer.Tapped += recognizer_Tapped;
 			imageClearDate.GestureRecognizers.Add(recognizer); 
-			main.Children.Add((View)(editor as ContentView), 0, 0);
+			main.Children.Add(editor as ContentView, 0, 0);
 			main.Children.Add(imageClearDate, 1, 0);
 			this.Content = main;
 		}

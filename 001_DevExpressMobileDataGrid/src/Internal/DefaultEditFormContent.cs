@@ -79,7 +79,7 @@ namespace DevExpress.Mobile.DataGrid.Internal {
             else
                 RowDefinitions.Add(new RowDefinition() {Height = GridLength.Auto});
             var layoutHorOptions = LayoutOptions.EndAndExpand;
-            if (PlatformHelper.Platform == PlatformHelper.Platforms.WinPhone && (editor as object) is PickerBaseEdit)
+            if (PlatformHelper.Platform == PlatformHelper.Platforms.WinPhone && editor is PickerBaseEdit)
                 layoutHorOptions = LayoutOptions.FillAndExpand;
 
             // Text editors stretch across the cell and align their text to the end, so the text

@@ -32,7 +32,7 @@ namespace DevExpress.Mobile.DataGrid.Internal {
         protected override void LayoutChildren(double x, double y, double width, double height) {
             if(this.editRowContainer != null) {
                 var bounds = new Rectangle(editRowBounds.X + x, editRowBounds.Y + y, editRowBounds.Width, editRowBounds.Height);
-                ((VisualElement)editRowContainer).Layout(bounds);
+                editRowContainer.Layout(bounds);
                 ((ILayoutAccess)editRowContainer).Bounds = bounds;
             }
         }

@@ -23,7 +23,7 @@ namespace DevExpress.Mobile.DataGrid.Internal {
 		}
 		public TValue GetFieldValueGeneric<TValue>(string fieldName) {
 			PropertyAccessor accessor = cache.GetAccessor(obj.GetType(), fieldName);
-			return accessor != null ? (TValue)accessor.GetValueGeneric<TValue>(obj) : default(TValue);
+			return accessor != null ? accessor.GetValueGeneric<TValue>(obj) : default(TValue);
 		}
 		public void SetFieldValue(string fieldName, object value) {
 			PropertyAccessor accessor = cache.GetAccessor(obj.GetType(), fieldName);
