@@ -1,7 +1,8 @@
 namespace GalnoLor.Mobile.Helper
 {
     /// <summary>
-    /// LoginSettings.UsageType under the names of the settings page (0 Online, 1 Offline, 2 Hybrid).
+    /// LoginSettings.UsageType, the settings page's segment index: 0 Online, 1 Local (shown there as
+    /// "Offline"), 2 Hybrid.
     /// </summary>
     public enum UsageType
     {

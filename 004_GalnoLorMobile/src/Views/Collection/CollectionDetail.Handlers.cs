@@ -275,7 +275,7 @@ namespace GalnoLor.Mobile.Views.Collection
                             sData.ShortMessage(Result.Message);
                             if (sData.LocalDb != null)
                             {
-                                if (sData.LocalDb.UsageType != 1)
+                                if (sData.LocalDb.UsageType != (int)UsageType.Local)
                                 {
                                     if (await sData.isServerConnected() == true)
                                     {

@@ -156,7 +156,7 @@ namespace GalnoLor.Mobile.Views.Fiche
         /// </summary>
         private async Task FicheTransfer()
         {
-            if (sData.LocalDb != null && sData.LocalDb.UsageType == 1)
+            if (sData.LocalDb != null && sData.LocalDb.UsageType == (int)UsageType.Local)
             {
                 return;
             }

@@ -203,7 +203,7 @@ namespace GalnoLor.Mobile.Views.Login
 
                         }
                     }
-                    if (sData.LocalDb.UsageType == 1 || sData.LocalDb.UsageType == 2)
+                    if (sData.LocalDb.UsageType == (int)UsageType.Local || sData.LocalDb.UsageType == (int)UsageType.Hybrid)
                         await Task.Delay(100);  //iPhone 6 hatası...
                     await Navigation.PushAsync(new MasterMainPage(), true);
 

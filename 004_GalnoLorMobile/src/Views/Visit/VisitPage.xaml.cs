@@ -269,7 +269,7 @@ namespace GalnoLor.Mobile.Views.Visit
         {
             // With UsageType 1 nothing is sent to the server, and the indicator is hidden before
             // returning.
-            if (sData.LocalDb != null && sData.LocalDb.UsageType == 1)
+            if (sData.LocalDb != null && sData.LocalDb.UsageType == (int)UsageType.Local)
             {
                 sData.hideIndicator(indicator);
                 return;

@@ -33,7 +33,7 @@ namespace GalnoLor.Mobile.Worker.Customer
 
             switch (GalnoLor.Mobile.Helper.sData.LocalDb.UsageType)
             {
-                case 0:
+                case (int)Helper.UsageType.Online:
                     #region Data Source : Server
                     if (await Helper.sData.isServerConnected())
                     {
@@ -61,7 +61,7 @@ namespace GalnoLor.Mobile.Worker.Customer
                     }
                     #endregion
                     break;
-                case 1:
+                case (int)Helper.UsageType.Local:
                     #region Data Source : Local
                     using (CustomerLocalDB fLocalDB = new CustomerLocalDB())
                     {
@@ -77,7 +77,7 @@ namespace GalnoLor.Mobile.Worker.Customer
                     }
                     #endregion
                     break;
-                case 2:
+                case (int)Helper.UsageType.Hybrid:
                     #region Data Source : Fleksible
                     // In mode 2 a reachable server that answers with a failure shows its message
                     // and returns null. It does not fall back to the local store; only a missing
@@ -140,7 +140,7 @@ namespace GalnoLor.Mobile.Worker.Customer
 
             switch (GalnoLor.Mobile.Helper.sData.LocalDb.UsageType)
             {
-                case 0:
+                case (int)Helper.UsageType.Online:
                     #region Data Source : Server
                     if (await Helper.sData.isServerConnected())
                     {
@@ -164,7 +164,7 @@ namespace GalnoLor.Mobile.Worker.Customer
                     }
                     #endregion
                     break;
-                case 1:
+                case (int)Helper.UsageType.Local:
                     #region Data Source : Local
                     using (CustomerLocalDB fLocalDB = new CustomerLocalDB())
                     {
@@ -174,7 +174,7 @@ namespace GalnoLor.Mobile.Worker.Customer
                     }
                     #endregion
                     break;
-                case 2:
+                case (int)Helper.UsageType.Hybrid:
                     #region Data Source : Fleksible
                     if (await Helper.sData.isServerConnected())
                     {
@@ -216,7 +216,7 @@ namespace GalnoLor.Mobile.Worker.Customer
 
             switch (GalnoLor.Mobile.Helper.sData.LocalDb.UsageType)
             {
-                case 0:
+                case (int)Helper.UsageType.Online:
                     #region Data Source : Server
                     if (await Helper.sData.isServerConnected())
                     {
@@ -232,13 +232,13 @@ namespace GalnoLor.Mobile.Worker.Customer
                     }
                     #endregion
                     break;
-                case 1:
+                case (int)Helper.UsageType.Local:
                     #region Data Source : Local
                     await Task.Delay(50);
                     Helper.sData.ShortMessage("Sunucu bağlantısı sağlanamadı.");
                     #endregion
                     break;
-                case 2:
+                case (int)Helper.UsageType.Hybrid:
                     #region Data Source : Fleksible
                     if (await Helper.sData.isServerConnected())
                     {
@@ -272,7 +272,7 @@ namespace GalnoLor.Mobile.Worker.Customer
 
             switch (GalnoLor.Mobile.Helper.sData.LocalDb.UsageType)
             {
-                case 0:
+                case (int)Helper.UsageType.Online:
                     #region Data Source : Server
                     if (await Helper.sData.isServerConnected())
                     {
@@ -288,7 +288,7 @@ namespace GalnoLor.Mobile.Worker.Customer
                     }
                     #endregion
                     break;
-                case 1:
+                case (int)Helper.UsageType.Local:
                     #region Data Source : Local
                     using (CustomerCard fLocalDB = new CustomerCard())
                     {
@@ -298,7 +298,7 @@ namespace GalnoLor.Mobile.Worker.Customer
                     }
                     #endregion
                     break;
-                case 2:
+                case (int)Helper.UsageType.Hybrid:
                     #region Data Source : Fleksible
                     if (await Helper.sData.isServerConnected())
                     {

@@ -110,7 +110,7 @@ namespace GalnoLor.Mobile.Worker.Fiche
             eOperationResult<List<eTempStockFiche>> Result = null;
             switch (sData.LocalDb.UsageType)
             {
-                case 0: //Positive
+                case (int)UsageType.Online: //Positive
                     if (await sData.isServerConnected())
                     {
                         using (FicheService fs = new FicheService())
@@ -131,13 +131,13 @@ namespace GalnoLor.Mobile.Worker.Fiche
                     await Task.Delay(50);
                     sData.ShortMessage("Sunucu bağlantısı sağlanamadı.");
                     break;
-                case 1: //Passive
+                case (int)UsageType.Local: //Passive
                     using (StockFicheLocalDB db = new StockFicheLocalDB())
                     {
                         ficheList = db.GetStockFicheList(Parameters);
                     }
                     break;
-                case 2: //Random
+                case (int)UsageType.Hybrid: //Random
                     if (await sData.isServerConnected())
                     {
                         using (FicheService fs = new FicheService())
@@ -174,7 +174,7 @@ namespace GalnoLor.Mobile.Worker.Fiche
             eOperationResult<STOCKFICHE> Result = null;
             switch (sData.LocalDb.UsageType)
             {
-                case 0: //Positive
+                case (int)UsageType.Online: //Positive
                     if (await sData.isServerConnected())
                     {
                         using (FicheService fs = new FicheService())
@@ -190,13 +190,13 @@ namespace GalnoLor.Mobile.Worker.Fiche
                     await Task.Delay(50);
                     sData.ShortMessage("Sunucu bağlantısı sağlanamadı.");
                     break;
-                case 1: //Passive
+                case (int)UsageType.Local: //Passive
                     using (StockFicheLocalDB db = new StockFicheLocalDB())
                     {
                         fiche = db.GetStockFICHE(Parameters.RefNo);
                     }
                     break;
-                case 2: //Random
+                case (int)UsageType.Hybrid: //Random
                     if (await sData.isServerConnected())
                     {
                         using (FicheService fs = new FicheService())

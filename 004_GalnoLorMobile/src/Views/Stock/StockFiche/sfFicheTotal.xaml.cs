@@ -460,7 +460,7 @@ namespace GalnoLor.Mobile.Views.Stock.StockFiche
         {
             // When the local database UsageType is 1 nothing is sent, and the update after save
             // below is skipped as well.
-            if (sData.LocalDb != null && sData.LocalDb.UsageType == 1)
+            if (sData.LocalDb != null && sData.LocalDb.UsageType == (int)UsageType.Local)
             {
                 return;
             }
