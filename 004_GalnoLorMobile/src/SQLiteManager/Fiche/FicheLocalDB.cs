@@ -96,7 +96,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
                         TempFiche.GUID = sData.GUID();
                         TempFiche.SOURCE = Parameters.FicheSource;
                         TempFiche.TRCODE = Parameters.TRCODE;
-                        TempFiche.STATUS = 0;
+                        TempFiche.STATUS = (int)eFicheStatus.Aktif;
                         TempFiche.DORLEVEL_REC_REFNO = 0;
                         TempFiche.COMMON_REFNO = 0;
 
@@ -306,7 +306,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
             }
 
             eTempFiche TempFiche = Fiche.FicheHeader;
-            TempFiche.STATUS = 0;
+            TempFiche.STATUS = (int)eFicheStatus.Aktif;
             if (FromOrderUpdate)
             {
                 // A rebuilt order is owned by the user who is rebuilding it, not by its original
@@ -503,7 +503,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
                     {
                         //Burada fiş statusu 1 yapılıp özet tablosuna geçilirse normal bir fiş boyutunda veritabanı büyüyor.
                         //Kontrol ederken  direkt 2 status li olarak listeyler.
-                        s.STATUS = 2;
+                        s.STATUS = (int)eFicheStatus.TransferEdilemedi;
 
                         _sqLiteConnection.Update(s);
                     }
@@ -594,7 +594,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
                 {
                     eTempFiche tempFiche = _sqLiteConnection.Table<eTempFiche>().Where(f => f.SOURCE == Parameters.FicheSource &&
           f.TRCODE == Parameters.TRCODE &&
-          f.STATUS == 0
+          f.STATUS == (int)eFicheStatus.Aktif
         ).FirstOrDefault();
 
                    
@@ -660,7 +660,7 @@ namespace GalnoLor.Mobile.SQLiteManager.Fiche
             {
                 lock (locker)
                 {
-                    tempFicheList = _sqLiteConnection.Table<eTempFiche>().Where(s => s.SOURCE == Source && s.STATUS == 2).ToList();
+                    tempFicheList = _sqLiteConnection.Table<eTempFiche>().Where(s => s.SOURCE == Source && s.STATUS == (int)eFicheStatus.TransferEdilemedi).ToList();
                 }
             }
             catch (Exception)

@@ -276,7 +276,7 @@ namespace GalnoLor.Mobile.Views.Fiche
                 using (FicheLocalDB fLocal = new FicheLocalDB())
                 {
                     tempRecordForTotal();
-                    _Fiche.STATUS = 1;
+                    _Fiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                     fLocal.UpdateFiche(_Fiche, out eOperationResult<eTempFiche> ficheOperationResult);
                     if (ficheOperationResult.IsSucceeded)
                     {
@@ -331,7 +331,7 @@ namespace GalnoLor.Mobile.Views.Fiche
                             }
                             // The shared status is reset before the local delete. If the local
                             // delete then fails, the server status has already changed.
-                            var commonResult = await service.UpdateCommonStatus(_Fiche.COMMON_REFNO, 0);
+                            var commonResult = await service.UpdateCommonStatus(_Fiche.COMMON_REFNO, (int)eFicheStatus.Aktif);
                             if (!commonResult.IsSucceeded)
                             {
                                 ShowAllmenuItem();
@@ -543,7 +543,7 @@ namespace GalnoLor.Mobile.Views.Fiche
                                 // The shared status is reset only after a successful upload. A
                                 // failure here or in the local delete only shows a message and
                                 // does not stop the flow.
-                                var commonResult = await f.UpdateCommonStatus(_Fiche.COMMON_REFNO, 0);
+                                var commonResult = await f.UpdateCommonStatus(_Fiche.COMMON_REFNO, (int)eFicheStatus.Aktif);
                                 if (!commonResult.IsSucceeded)
                                 {
                                     await Task.Delay(50);

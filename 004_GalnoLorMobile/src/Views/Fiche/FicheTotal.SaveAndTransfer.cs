@@ -196,7 +196,7 @@ namespace GalnoLor.Mobile.Views.Fiche
                                                 // reference number, document number and time then
                                                 // overwrite the local values, so the device keeps
                                                 // the numbers the server gave.
-                                                LocalSavedFiche.STATUS = 3;
+                                                LocalSavedFiche.STATUS = (int)eFicheStatus.Tamamlandı;
                                                 LocalSavedFiche.TRANSFER_ERROR = "";
                                                 eTempFiche SavedFiche = JsonConvert.DeserializeObject<eTempFiche>(result.ReturnData.ToString());
                                                 LocalSavedFiche.DORLEVEL_REC_REFNO = SavedFiche.DORLEVEL_REC_REFNO;

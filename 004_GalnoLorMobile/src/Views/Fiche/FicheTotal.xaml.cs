@@ -234,7 +234,7 @@ namespace GalnoLor.Mobile.Views.Fiche
         {
             // Only a fiche with STATUS 0 is saved on leaving; a fiche with any other status is
             // left untouched.
-            if (_Fiche != null && _Fiche.STATUS == 0)
+            if (_Fiche != null && _Fiche.STATUS == (int)eFicheStatus.Aktif)
             {
                 tempRecordForTotal();
             }

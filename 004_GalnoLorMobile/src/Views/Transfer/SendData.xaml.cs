@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GalnoLor.Mobile.Helper;
+using GalnoLor.Mobile.Model;
 using System.Threading.Tasks;
 using GalnoLor.Mobile.Model.lorlarixProcess.Fiche;
 using GalnoLor.Mobile.Worker.Fiche;
@@ -348,7 +349,7 @@ namespace GalnoLor.Mobile.Views.Transfer
                                                     // document number and time are copied in from
                                                     // ReturnData, and the row is written back, so the
                                                     // next count leaves it out.
-                                                    var tmpFiche = Fiche.FicheHeader; tmpFiche.STATUS = 3; tmpFiche.TRANSFER_ERROR = ""; var rslt_ = JsonConvert.DeserializeObject<eTempFiche>(rslt.ReturnData.ToString());
+                                                    var tmpFiche = Fiche.FicheHeader; tmpFiche.STATUS = (int)eFicheStatus.Tamamlandı; tmpFiche.TRANSFER_ERROR = ""; var rslt_ = JsonConvert.DeserializeObject<eTempFiche>(rslt.ReturnData.ToString());
                                                     tmpFiche.DORLEVEL_REC_REFNO = rslt_.DORLEVEL_REC_REFNO; tmpFiche.DOCUMENT_NUMBER = rslt_.DOCUMENT_NUMBER; tmpFiche.TIME = rslt_.TIME; dbFiche.UpdateFiche(tmpFiche, out _);
                                                 }
                                                 else
@@ -448,7 +449,7 @@ namespace GalnoLor.Mobile.Views.Transfer
                                                 // The server values are copied into the in-memory
                                                 // header here and are not passed to any local
                                                 // update.
-                                                var tmpFiche = Fiche.FicheHeader; tmpFiche.STATUS = 3; tmpFiche.TRANSFER_ERROR = ""; var rslt_ = JsonConvert.DeserializeObject<eTempFiche>(rslt.ReturnData.ToString());
+                                                var tmpFiche = Fiche.FicheHeader; tmpFiche.STATUS = (int)eFicheStatus.Tamamlandı; tmpFiche.TRANSFER_ERROR = ""; var rslt_ = JsonConvert.DeserializeObject<eTempFiche>(rslt.ReturnData.ToString());
                                                 tmpFiche.DORLEVEL_REC_REFNO = rslt_.DORLEVEL_REC_REFNO; tmpFiche.DOCUMENT_NUMBER = rslt_.DOCUMENT_NUMBER; tmpFiche.TIME = rslt_.TIME;
                                             }
                                             else

@@ -211,7 +211,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                         // Parks the existing draft by setting STATUS to 1 and writing it back.
                         // isExistActiveFiche must then stop returning it, so the new document can
                         // start.
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         // The new document starts only if the park was written. If the update
                         // fails, the screen is restored and nothing is started, with no message
@@ -293,7 +293,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                         }
                         // The draft is parked only after both reference checks pass, and the new
                         // fiche starts only if the update succeeded.
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         if (updateOperationResult.IsSucceeded)
                         {
@@ -367,7 +367,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                             sData.ShortMessage("Ortak alana kaydedilmiş başka bir fiş bulundu.Önce bu fişin işlemini tamamlayın.");
                             return;
                         }
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         if (updateOperationResult.IsSucceeded)
                         {
@@ -441,7 +441,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                             sData.ShortMessage("Ortak alana kaydedilmiş başka bir fiş bulundu.Önce bu fişin işlemini tamamlayın.");
                             return;
                         }
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         if (updateOperationResult.IsSucceeded)
                         {
@@ -516,7 +516,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                             sData.ShortMessage("Ortak alana kaydedilmiş başka bir fiş bulundu.Önce bu fişin işlemini tamamlayın.");
                             return;
                         }
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         if (updateOperationResult.IsSucceeded)
                         {
@@ -590,7 +590,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                             sData.ShortMessage("Ortak alana kaydedilmiş başka bir fiş bulundu.Önce bu fişin işlemini tamamlayın.");
                             return;
                         }
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         if (updateOperationResult.IsSucceeded)
                         {
@@ -664,7 +664,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                             sData.ShortMessage("Ortak alana kaydedilmiş başka bir fiş bulundu.Önce bu fişin işlemini tamamlayın.");
                             return;
                         }
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         if (updateOperationResult.IsSucceeded)
                         {
@@ -738,7 +738,7 @@ namespace GalnoLor.Mobile.Views.Customers.CustomerDetail
                             sData.ShortMessage("Ortak alana kaydedilmiş başka bir fiş bulundu.Önce bu fişin işlemini tamamlayın.");
                             return;
                         }
-                        tempFiche.STATUS = 1;
+                        tempFiche.STATUS = (int)eFicheStatus.AktifOnBeklemede;
                         ficheLocalDB.UpdateFiche(tempFiche, out eOperationResult<eTempFiche> updateOperationResult);
                         if (updateOperationResult.IsSucceeded)
                         {
