@@ -563,6 +563,17 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
         }
 
         /// <summary>
+        /// A copy of the row with DATE in database format, to be written or passed on; the bound
+        /// row keeps its screen date.
+        /// </summary>
+        static eTempFiche CopyWithDatabaseDate(eTempFiche row)
+        {
+            eTempFiche copy = JsonConvert.DeserializeObject<eTempFiche>(JsonConvert.SerializeObject(row));
+            copy.DATE = sData.DateStringForDatabase(copy.DATE);
+            return copy;
+        }
+
+        /// <summary>
         /// Shows a different action menu for each page source. Every path that does not navigate
         /// away must clear SelectedItem, because setting it back to null is what lets the same row
         /// be tapped again.
@@ -580,9 +591,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                         Fiche = lstFicheList.SelectedItem as eTempFiche;
                         if (Fiche != null)
                         {
-                            // The row's DATE is turned back into database format before it is
-                            // written or passed on. The bound row object is changed in place.
-                            Fiche.DATE = sData.DateStringForDatabase(Fiche.DATE);
+                            Fiche = CopyWithDatabaseDate(Fiche);
                             switch (result)
                             {
                                 case "Aktif Et":
@@ -698,8 +707,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                             sData.showIndicator(indicator);
                             using (wCustomerManager cm = new wCustomerManager())
                             {
-                                Fiche = JsonConvert.DeserializeObject<eTempFiche>(JsonConvert.SerializeObject(Fiche));
-                                Fiche.DATE = sData.DateStringForDatabase(Fiche.DATE);
+                                Fiche = CopyWithDatabaseDate(Fiche);
                                 switch (result)
                                 {
                                     case "Tahsilat/Ödeme":
@@ -794,8 +802,7 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                     {
                         await Task.Delay(50);
                         sData.showIndicator(indicator);
-                        Fiche = JsonConvert.DeserializeObject<eTempFiche>(JsonConvert.SerializeObject(Fiche));
-                        Fiche.DATE = sData.DateStringForDatabase(Fiche.DATE);
+                        Fiche = CopyWithDatabaseDate(Fiche);
                         // This is not awaited, so the indicator is hidden and the selection is
                         // cleared while the tracking view is still loading.
                         ViewOrderTracking(Fiche);
@@ -863,7 +870,6 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                         {
                             if (tFiche.DORLEVEL_REC_REFNO > 0)
                             {
-                                Fiche.DATE = sData.DateStringFromDatabase(Fiche.DATE);
                                 lstFicheList.SelectedItem = null;
                                 await Task.Delay(50);
                                 await DisplayAlert("UYARI", "Güncelleme için açılmış başka bir fiş bulundu.\nÖnce bu fişin işlemini tamamlayın.", "Tamam");
@@ -888,7 +894,6 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
                         }
                         else
                         {
-                            Fiche.DATE = sData.DateStringFromDatabase(Fiche.DATE);
                             lstFicheList.SelectedItem = null;
                             return;
                         }
@@ -934,7 +939,6 @@ namespace GalnoLor.Mobile.Views.Fiche.Search
             }
             else
             {
-                Fiche.DATE = sData.DateStringFromDatabase(Fiche.DATE);
                 lstFicheList.SelectedItem = null;
             }
         }
