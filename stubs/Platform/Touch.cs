@@ -121,11 +121,12 @@ namespace Platform
             throw new ArgumentException($"{name} has no row {n}");
         }
 
-        /// <summary>As the phone's picker does, focusing a Picker opens its list: the answer (an item, by text or index) is picked, else the first item; an answer that is neither closes it.</summary>
+        /// <summary>As the phone's picker does, focusing a Picker opens its list: the answer (an item, by text or index) is picked, else the first item; an answer that is neither closes it.
+        /// A picker that is not shown takes no focus, as on the phone.</summary>
         void OpenPicker(object sender, VisualElement.FocusRequestArgs e)
         {
-            if (!e.Focus) return;
             var picker = (Picker)sender;
+            if (!e.Focus || !Reachable().Contains(picker)) return;
             e.Result = true;
             picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             var answer = NextAnswer();

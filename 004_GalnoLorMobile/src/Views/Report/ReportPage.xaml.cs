@@ -163,9 +163,9 @@ namespace GalnoLor.Mobile.Views.Report
                                     {
                                         // The detail popup opens only when the document has at
                                         // least one line. A document without lines shows nothing.
+                                        sData.hideIndicator(indicator);
                                         if (tFiche.FicheLines != null && tFiche.FicheLines.Count > 0)
                                         {
-                                            sData.hideIndicator(indicator);
                                             await Task.Delay(50);
                                             await Navigation.PushPopupAsync(new popFicheDetail(tFiche, false));
                                         }
@@ -200,9 +200,9 @@ namespace GalnoLor.Mobile.Views.Report
                                     }
                                     else
                                     {
+                                        sData.hideIndicator(indicator);
                                         if (tFiche.FicheLines != null && tFiche.FicheLines.Count > 0)
                                         {
-                                            sData.hideIndicator(indicator);
                                             await Task.Delay(50);
                                             await Navigation.PushPopupAsync(new popFicheDetail(tFiche, false));
                                         }
@@ -237,9 +237,9 @@ namespace GalnoLor.Mobile.Views.Report
                                     }
                                     else
                                     {
+                                        sData.hideIndicator(indicator);
                                         if (tFiche.FicheLines != null && tFiche.FicheLines.Count > 0)
                                         {
-                                            sData.hideIndicator(indicator);
                                             await Task.Delay(50);
                                             await Navigation.PushPopupAsync(new popFicheDetail(tFiche, false));
                                         }
@@ -1572,12 +1572,12 @@ namespace GalnoLor.Mobile.Views.Report
             else
             {
                 curWidth = ActiveColumn.Width;
-                PickerColumnWidth.IsVisible = true;
             }
             PickerColumnWidth.Title = "Mevcut Genişlik = " + curWidth;
             PickerColumnWidth.SelectedItem = curWidth;
-            // Focus opens the picker's selection dialog. The picker itself is hidden from the
-            // layout.
+            // Focus opens the picker's selection dialog. A hidden picker takes no focus, so it is
+            // shown after SelectedItem (whose change hides it again) and hidden once a width is picked.
+            PickerColumnWidth.IsVisible = true;
             PickerColumnWidth.Focus();
         }
 

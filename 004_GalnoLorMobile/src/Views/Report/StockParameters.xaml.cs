@@ -8,6 +8,7 @@ using GalnoLor.Mobile.Helper;
 using GalnoLor.Mobile.Helper.ShareDialog;
 using GalnoLor.Mobile.Model.Report.Stock.Balance;
 using GalnoLor.Mobile.Model.Report.Stock.Cost;
+using GalnoLor.Mobile.Model.Report.Stock.Extre;
 using GalnoLor.Mobile.Model.Report.Stock.StockInWarehouse;
 using GalnoLor.Mobile.Model.Report.Stock.TOPSALE_BUY;
 using GalnoLor.Mobile.Model.Report.Stock.WareHouseBalance;
@@ -449,6 +450,9 @@ namespace GalnoLor.Mobile.Views.Report
             switch (ReportType) {
                 case "StokBakiye":
                     await Navigation.PushAsync(new ReportPage(_Parameters, new eStockBalanceLines()));
+                    break;
+                case "StokExtre":
+                    await Navigation.PushAsync(new ReportPage(_Parameters, new eStockExtreLines()));
                     break;
                 case "DepodakiUrunler":
                     // This check reads WarehouseCode after the picker mapping above, so it fails

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GalnoLor.Mobile.Views.Stock.StockDetail
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class sDetailGeneral : CustomControls.mCntPage
 	{
 	}
